@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// 热更重载
+/// </summary>
+public delegate void OnReLoad();

@@ -1,0 +1,9 @@
+/// <summary>
+/// Vertical alignment for UI elements.
+/// </summary>
+public enum UIAlignment
+{
+    Upper,
+    Middle,
+    Lower,
+}
