@@ -273,7 +273,7 @@ public class Bath : MonoBehaviour
 
                     if (UnityEngine.Random.value < cfg.triggerProb)
                     {
-                        if (cfg.type == (int)eEventType.Technician)//技师只触发浴场之内的
+                        if (cfg.type == (int)eEventType.HideTip)//技师只触发浴场之内的
                         {
                             var tempArea = UnityEngine.Random.value < 0.5f ? area_wash : area_spa;
                             // Picks a random room in wash or SPA that has saved room data. A
@@ -285,11 +285,11 @@ public class Bath : MonoBehaviour
                             if (roomID != 0)
                                 MsgMgr.Ins.Publish(GameMsg.Event_Trigger_Technician, (roomID, cfg));
                         }
-                        else if (cfg.type == (int)eEventType.Menace)//导演
+                        else if (cfg.type == (int)eEventType.Director)//导演
                         {
                             event_Director.BeginEnterEvent();
                         }
-                        else if (cfg.type == (int)eEventType.Bandit)//流氓
+                        else if (cfg.type == (int)eEventType.Gang)//流氓
                         {
                             event_Gang.BeginEnterEvent();
                         }
@@ -663,7 +663,7 @@ public class Bath : MonoBehaviour
         }
 
         MsgMgr.Ins.Publish(GameMsg.Main_lost);
-        UnitySingleton<RedDotMgr>.Ins.Notify(eRedDotType.Main_lost);
+        UnitySingleton<RedDotMgr>.Ins.Notify(eRedDotType.LostAndFound);
     }
 
     /// <summary>

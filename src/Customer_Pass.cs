@@ -31,7 +31,7 @@ public class Customer_Pass : PathMover_Customer, IPathMoverOwner
         {
             case ePathMsgType.BeginMove:
                 break;
-            case ePathMsgType.Arrived:
+            case ePathMsgType.ReachEndOfPath:
                 ResMgr.Ins.RecycleObj(gameObject);
                 break;
         }

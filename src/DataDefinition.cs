@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Tool.Core;
 using System;
-using static EnumDefinition;
 
 /// <summary>
 /// 数值

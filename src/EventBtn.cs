@@ -42,16 +42,16 @@ public class EventBtn : DirtyNode
 
     protected override void OnReset()
     {
-        // Lichui events are always hidden.
-        if (config.type == (int)eEventType.Lichui)
+        // HideTip events are always hidden.
+        if (config.type == (int)eEventType.HideTip)
         {
             gameObject.SetActive(false);
             return;
         }
 
-        if (config.type == (int)eEventType.Cash)
+        if (config.type == (int)eEventType.Gang)
         {
-            // For Cash, nExParam 0 picks the "_01" icon and any other value picks "_02".
+            // For Gang, nExParam 0 picks the "_01" icon and any other value picks "_02".
             string sPostfx = nExParam == 0 ? "_01" : "_02";
             imgIcon.sprite = UnitySingleton<ResMgr>.Ins.GetSpriteResource(config.icon + sPostfx, ResouceType.Icon);
         }

@@ -16,7 +16,7 @@ public class EventTimer : MonoBehaviour
     private EventConfigData config;
     private void Awake()
     {
-        config = ConfigDataMgr.Ins.getAllEventConfigData().FirstOrDefault(a => a.type == (int)eEventType.BrainWash);
+        config = ConfigDataMgr.Ins.getAllEventConfigData().FirstOrDefault(a => a.type == (int)eEventType.Brainwash);
 
         MsgMgr.Ins.Subscribe(GameMsg.Event_Start_BrainWash, () =>
         {

@@ -465,7 +465,7 @@ public class FormDevice : Form
                         // delta 5 with a 20 s service time gives 5 × 3 = 15.
                         slotData.nextValue = (bHas ? time : 0) * (60 / curTime);
 
-                        if (curLvlConfig.propertyType == (int)ePropertyType.SpeedUp)
+                        if (curLvlConfig.propertyType == (int)ePropertyType.minusTime)
                         {
                             // For SpeedUp, the new rate is income per service × 60 / (curTime −
                             // time), minus the current rate. E.g. 30/min at 20 s with −5 s gives
@@ -473,7 +473,7 @@ public class FormDevice : Form
                             slotData.nextValue = GameDataMgr.Ins.RoomIncomeEachMiniute(nAreaID, nRoomID) / (60f / curTime) * (60 / (curTime - time)) -
                                                  GameDataMgr.Ins.RoomIncomeEachMiniute(nAreaID, nRoomID);
                         }
-                        else if (curLvlConfig.propertyType == (int)ePropertyType.AutoService)
+                        else if (curLvlConfig.propertyType == (int)ePropertyType.timeAdd)
                         {
                             // Here time is a fraction, and curTime × time is the time saved. E.g.
                             // curTime 20 with time 0.25 gives serviceTime 5.
@@ -489,9 +489,9 @@ public class FormDevice : Form
                     }
                     break;
                 case eRoomPropertyType.Time:
-                    if (bTitle || curLvlConfig.propertyType != (int)ePropertyType.AutoService)
+                    if (bTitle || curLvlConfig.propertyType != (int)ePropertyType.timeAdd)
                     {
-                        if (curLvlConfig.propertyType != (int)ePropertyType.AutoService)
+                        if (curLvlConfig.propertyType != (int)ePropertyType.timeAdd)
                         {
                             slotData.curValue = curTime;
                             slotData.nextValue = bHas ? time : 0;
@@ -508,7 +508,7 @@ public class FormDevice : Form
                         // With AutoService the device view shows percentages, so fractions are
                         // scaled by 100.
                         slotData.curValue = -income * 100;
-                        slotData.nextValue = bHas ? curLvlConfig.propertyType == (int)ePropertyType.AutoService ? time * 100 : time : 0;
+                        slotData.nextValue = bHas ? curLvlConfig.propertyType == (int)ePropertyType.timeAdd ? time * 100 : time : 0;
                     }
                     break;
                 case eRoomPropertyType.QueueWash:

@@ -40,7 +40,7 @@ public class FormGetItem : Form
 
         // With triple shown the text reads three times the amount, while GetItem grants only
         // dbCount.
-        txtDesc.text = txt + string.Format(ConstHandler.d, ToolsMgr.CountToKorM(bShowx3Get ? dbCount * 3 : dbCount));
+        txtDesc.text = txt + string.Format(ConstHandler.FmtMultiply, ToolsMgr.CountToKorM(bShowx3Get ? dbCount * 3 : dbCount));
 
         goGetNormal.SetActive(!bShowx3Get);
         goGetx3.SetActive(bShowx3Get);

@@ -115,7 +115,7 @@ public class FormMain : Form
             ownExp = maxExp;
         sld_Exp.maxValue = (float)maxExp;
         sld_Exp.value = (float)ownExp;
-        txt_SldExp.text = string.Format(ConstHandler.b, ToolsMgr.CountToKorM(ownExp), ToolsMgr.CountToKorM(maxExp));
+        txt_SldExp.text = string.Format(ConstHandler.FmtFraction, ToolsMgr.CountToKorM(ownExp), ToolsMgr.CountToKorM(maxExp));
         // Star display is refreshed here as well because an experience change may come with a star
         // change.
         UpdateStar();

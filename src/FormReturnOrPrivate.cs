@@ -7,29 +7,6 @@ using UniRx;
 using System.Linq;
 
 /// <summary>
-/// 判定结果
-/// </summary>
-public enum eLostAndFoundResult
-{
-    /// <summary>
-    /// 归还成功
-    /// </summary>
-    returnSucceed = 1,
-    /// <summary>
-    /// 归还失败
-    /// </summary>
-    returnFail = 2,
-    /// <summary>
-    /// 成功私藏
-    /// </summary>
-    privateSucceed = 3,
-    /// <summary>
-    /// 私藏失败
-    /// </summary>
-    privateFail = 4,
-}
-
-/// <summary>
 /// Popup shown after a lost-and-found judgement. It reads its state from param by position: [0]
 /// result, [1] reward type, [2] amount, [3] customer id, [4] item type, [8] owner flag, [9] owner
 /// key passed to CleanOwnerLostProperty.

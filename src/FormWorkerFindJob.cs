@@ -88,7 +88,7 @@ public class FormWorkerFindJob : Form {
 			var curWorkerConfig = ConfigDataMgr.Ins.getWorkerConfigData(curWorkerData.nID);
 			img_CurWorkerIcon.sprite = ResMgr.Ins.GetSpriteResource(curWorkerConfig.uiName);
 			txt_CurWorkerName.text = Localization.Get(curWorkerConfig.name);
-			txt_CurWorkerLvl.text = string.Format(ConstHandler.c, curWorkerData.nLvl);
+			txt_CurWorkerLvl.text = string.Format(ConstHandler.FmtLevel, curWorkerData.nLvl);
 			sld_CurWorkerMood.maxValue = 100;
 			sld_CurWorkerMood.value = curWorkerData.nMood;
 			img_CurWorkerNatureIcon.sprite = ResMgr.Ins.GetSpriteResource("icon_characterNature" + curWorkerConfig.natureType);

@@ -1,5 +1,3 @@
-using LC.ET;
-using UI.CommonPopup;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -3,6 +3,7 @@ using UnityEngine;
 public enum ePathMsgType
 {
     ReachEndOfPath,
+    BeginMove,
 }
 /// <summary>
 /// Receives messages from its PathMover and supplies the speed it moves at.

@@ -11,6 +11,7 @@ public enum eSdkCode
     SDK_Fail,
     SDK_Success, //不要用success，与SDK命名冲突，导致统计类型失败
     SDK_UnKnown,
+    RETCODE_SDK_CANCEL,
 }
 
 

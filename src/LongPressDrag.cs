@@ -1,5 +1,4 @@
 using System;
-using UI.CommonPopup;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

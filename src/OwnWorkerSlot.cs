@@ -32,7 +32,7 @@ public class OwnWorkerSlot : UISlotFancy {
 				txtName.text = Localization.Get(data.workerConfig.name);
 				imgIcon.sprite = ResMgr.Ins.GetSpriteResource(data.workerConfig.uiName);
 				var workerPropDatas = GameDataMgr.Ins.GetWorkerProperty(data.workerConfig.ID, data.workerData.nLvl);
-				txtLvl.text=string.Format(ConstHandler.c, data.workerData.nLvl);
+				txtLvl.text=string.Format(ConstHandler.FmtLevel, data.workerData.nLvl);
 				img_Nature.sprite = ResMgr.Ins.GetSpriteResource("icon_characterNature" +data.workerConfig.natureType);
 
 				// This flag is actually true at maximum level, so the can/can't objects are set to

@@ -1,4 +1,3 @@
-using LC.ET;
 
 /// <summary>
 /// Ties a check method to one red-dot type.

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tool.Common;
 using Tool.Database;
-using Tool.Notify;
 
 public class TaskSlot : UIItemSlot
 {

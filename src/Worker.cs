@@ -114,14 +114,14 @@ public class Worker : BaseMan
     //找到一个脏恐机器
     public void FindDirtyBrokenDevice(BaseDevice device, bool bStay = false)
     {
-        // Mood and dialog apply only when not staying and the worker's nature is Dirty or Broken.
-        // A dirty device counts as Dirty, anything else as Broken.
+        // Mood and dialog apply only when not staying and the worker's nature is Cleaner or ServiceMan.
+        // A dirty device counts as Cleaner, anything else as ServiceMan.
         if (!bStay)
         {
-            if (config.natureType == (int)eWorkerNatureType.Dirty || config.natureType == (int)eWorkerNatureType.Broken)
+            if (config.natureType == (int)eWorkerNatureType.Cleaner || config.natureType == (int)eWorkerNatureType.ServiceMan)
             {
-                var isSuccess = Singleton<GameDataMgr>.Ins.SetWorkerMood(this, device.IsDirty ? eWorkerNatureType.Dirty : eWorkerNatureType.Broken, device);
-                HUDCanvas.SetHUDDialog(Singleton<GameDataMgr>.Ins.GetWorkerDialog(config.ID, isSuccess ? eDialogStateType.worker_active : eDialogStateType.worker_passive), transform);
+                var isSuccess = Singleton<GameDataMgr>.Ins.SetWorkerMood(this, device.IsDirty ? eWorkerNatureType.Cleaner : eWorkerNatureType.ServiceMan, device);
+                HUDCanvas.SetHUDDialog(Singleton<GameDataMgr>.Ins.GetWorkerDialog(config.ID, isSuccess ? eDialogStateType.worker_Happy : eDialogStateType.worker_Angry), transform);
             }
         }
 

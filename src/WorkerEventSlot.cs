@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using FancyScrollView;
 using UniRx;
-using Tool.Common;
 using Tool.Database;
 
 public class WorkerEventSlot : UISlotFancy
@@ -76,7 +75,7 @@ public class WorkerEventSlot : UISlotFancy
                 List<ValueTuple<WorkerPropertyConfigData, int>> prop 
                     = GameDataMgr.Ins.GetWorkerProperty(data.workerConfig.ID, data.workerData.nLvl);
 
-                txt_Lvl.text = string.Format(ConstHandler.c, data.workerData.nLvl);
+                txt_Lvl.text = string.Format(ConstHandler.FmtLevel, data.workerData.nLvl);
 
                 img_NatureIcon.sprite = ResMgr.Ins.GetSpriteResource(
                         "icon_characterNature" + data.workerConfig.natureType, 
@@ -102,7 +101,7 @@ public class WorkerEventSlot : UISlotFancy
                 {
                     float tt = GameDataMgr.Ins.GetWorkerRepairCleanSpeed(
                         worker.ID, 
-                        worker.deviceRepairOrCleaning.IsDirty ? eWorkerMoveType.DirtyDevice : eWorkerMoveType.RepairDevice
+                        worker.deviceRepairOrCleaning.IsDirty ? eWorkerMoveType.Clean : eWorkerMoveType.Repair
                         );
                     // One second is added, so a speed of 5 gives a countdown ending 6 seconds from
                     // now.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using FancyScrollView;
-using Tool.Common;
 using Tool.Database;
 
 /// <summary>

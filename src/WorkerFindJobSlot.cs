@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using FancyScrollView;
-using Tool.Common;
 using Tool.Database;
 using DG.Tweening;
 
@@ -36,7 +35,7 @@ public class WorkerFindJobSlot : UISlotFancy
             List<ValueTuple<WorkerPropertyConfigData, int>> prop 
                 = GameDataMgr.Ins.GetWorkerProperty(data.workerConfig.ID, data.workerData.nLvl);
 
-            txtLvl.text = string.Format(ConstHandler.c, data.workerData.nLvl);
+            txtLvl.text = string.Format(ConstHandler.FmtLevel, data.workerData.nLvl);
             // hireCost[0] is the currency (0 gold, 1 diamond) and hireCost[1] is the amount.
             txtHireCost.text = ToolsMgr.CountToKorM(data.workerConfig.hireCost[1]);
 

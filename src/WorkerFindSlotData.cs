@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tool.Common;
 using FancyScrollView;
 using Tool.Database;
 

@@ -1,4 +1,3 @@
-using Cysharp.Threading.Tasks;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;
