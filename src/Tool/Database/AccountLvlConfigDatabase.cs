@@ -45,8 +45,6 @@ namespace Tool.Database
 				// a bad ID is only reachable with key 0.
 				if (!Int32.TryParse(m_datas[i][(int)EAccountLvlConfig.ID].Trim(), out data.ID)) data.ID = 0;
 				if (!Int32.TryParse(m_datas[i][(int)EAccountLvlConfig.lvl].Trim(), out data.lvl)) data.lvl = 0;
-				// Double parsing follows the current culture, so a decimal separator other than
-				// the one used in the file can turn the value into 0.
 				if (!Double.TryParse(m_datas[i][(int)EAccountLvlConfig.lvlup_cost_exp].Trim(), out data.lvlupCostExp)) data.lvlupCostExp = 0;
 				allConfigData.Add(data);
 			}

@@ -59,8 +59,7 @@ namespace Tool.Database
 				    tmpData.type = 0;
 			    }
 			
-			    // param is a float array and paramEx a single float. Both use the current
-			    // culture's number format.
+			    // param is a float array and paramEx a single float.
 			    tmpData.param=CSVConverter.ConvertToArray<float>(m_datas[i][4].Trim());
 			
 			    // An empty or non-numeric paramEx cell yields 0.
