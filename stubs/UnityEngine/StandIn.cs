@@ -279,8 +279,11 @@ namespace UnityEngine
                 if (!moved)
                 {
                     c.stack.Pop();
-                    if (c.stack.Count == 0) Stop(c);
-                    continue;
+                    if (c.stack.Count > 0) continue;
+                    Stop(c);
+                    foreach (var w in coroutines.ToArray())
+                        if (w.waitCoroutine == c) Advance(w);   // a coroutine waiting on this one goes on at once
+                    return;
                 }
                 c.resumeFrame = frameCount + 1;
                 c.resumeTime = 0;
