@@ -1,0 +1,53 @@
+using System.Globalization;
+using System.Linq;
+using Tool.Database;
+using Xunit;
+
+public class ConfigTests
+{
+    [Fact]
+    public void ShippedTablesHoldWhatTheStartNeeds()
+    {
+        var mgr = ConfigDataMgr.Ins;
+        Assert.NotNull(ConfigDataMgr.GlobalData);
+
+        var bath = mgr.getBathConfigData(1);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, bath.ownAreaIDs);
+        foreach (var areaID in bath.ownAreaIDs)
+        {
+            var area = mgr.getAreaConfigData(areaID);
+            Assert.Equal(areaID, area.areaType);
+            Assert.NotEmpty(area.initRoomIDs);
+            foreach (var roomID in area.ownRoomID)
+            {
+                var room = mgr.getRoomConfigData(roomID);
+                Assert.Equal(areaID, room.areaID);
+                foreach (var deviceID in room.ownDeviceIDs)
+                    Assert.NotNull(mgr.getDeviceLvlConfigData(mgr.getDeviceConfigData(deviceID).lvlConfigIDs[0]));
+            }
+        }
+        Assert.Equal(mgr.getAllRoomConfigData().Select(r => r.sort), mgr.getAllRoomConfigData().Select((r, i) => i + 1));
+    }
+
+    [Fact]
+    public void TablesParseTheSameUnderACommaDecimalCulture()
+    {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        ConfigDataMgr.Ins.Load();
+
+        Assert.Equal(1.2f, ConfigDataMgr.Ins.getTurnTableConfigData(5).iconScale);
+        var global = ConfigDataMgr.Ins.getAllGlobalConfigData().Single();
+        Assert.Equal(new[] { 10f, 0.3f }, global.deviceBrokenParam);
+        Assert.Equal(new[] { 1000, 1, 10 }, global.Match3DReward.Last());
+        Assert.Equal(new[] { 0d, 100d }, ConfigDataMgr.Ins.getTaskConfigData(1).reward.Single());
+        Assert.Empty(ConfigDataMgr.Ins.getDeviceLvlConfigData(10011).localPos);
+    }
+
+    [Fact]
+    public void LocalizationGivesTextOrTheKey()
+    {
+        Assert.Contains("English", Localization.knownLanguages);
+        Assert.Equal("You will get 5", string.Format(Localization.Get("str_willget"), 5));
+        Assert.Equal("no_such_key", Localization.Get("no_such_key", true));
+    }
+}
