@@ -19,28 +19,35 @@ namespace UnityEngine
 
         static Dictionary<string, Type> scripts;
         static readonly Dictionary<Type, Type> concrete = new Dictionary<Type, Type>();
+        static Type[] types;
+        static int nAssemblies;
 
         internal static GameObject Build(string name)
         {
             var go = new GameObject(name, true, null) { isAssetRoot = true };
             go.sceneData = null;
-            if (Scripts().TryGetValue(name, out var type)) Fill(go, type, new List<Type>(), 0);
+            AllTypes();
+            if (scripts.TryGetValue(name, out var type)) Fill(go, type, new List<Type>(), 0);
             return go;
         }
 
-        static Dictionary<string, Type> Scripts()
+        /// <summary>The types of the stand-in and of the loaded assemblies that use it, by full name; rescanned when assemblies load.</summary>
+        static Type[] AllTypes()
         {
-            if (scripts != null) return scripts;
+            var asms = AppDomain.CurrentDomain.GetAssemblies();
+            if (types != null && asms.Length == nAssemblies) return types;
+            nAssemblies = asms.Length;
+            string stubs = typeof(Object).Assembly.GetName().Name;
+            types = asms.Where(a => !a.IsDynamic && (a == typeof(Object).Assembly || a.GetReferencedAssemblies().Any(n => n.Name == stubs)))
+                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .OrderBy(t => t.FullName, StringComparer.Ordinal).ToArray();
             scripts = new Dictionary<string, Type>();
-            foreach (var t in AllTypes())
+            foreach (var t in types)
                 if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition && !scripts.ContainsKey(t.Name))
                     scripts[t.Name] = t;
-            return scripts;
+            concrete.Clear();
+            return types;
         }
-
-        static IEnumerable<Type> AllTypes() => AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
-            .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
-            .OrderBy(t => t.FullName, StringComparer.Ordinal);
 
         /// <summary>The type itself, or for an abstract one its first concrete subclass by name (null when none).</summary>
         static Type Concrete(Type t)

@@ -61,7 +61,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (typeof(RectTransform).IsAssignableFrom(type) || NeedsRect(type)) MakeRect();
-            if (type == typeof(RectTransform)) return transform;
+            if (typeof(Transform).IsAssignableFrom(type)) return transform;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);

@@ -42,7 +42,7 @@ namespace UnityEngine
             foreach (var asm in scriptAssemblies)
                 foreach (var t in asm.GetTypes())
                     foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)) && m.GetParameters().Length == 0)
+                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)) && m.GetParameters().Length == 0 && !t.ContainsGenericParameters)
                             Call(null, m, null);
         }
 
@@ -163,6 +163,13 @@ namespace UnityEngine
             }
             catch (TargetInvocationException ex) { LogException(ex.InnerException ?? ex); }
             catch (Exception ex) when (ex is ArgumentException || ex is TargetParameterCountException) { LogException(ex); }
+        }
+
+        /// <summary>Runs an engine callback into script code; an exception is logged, as Unity does.</summary>
+        internal static void Guard(Action action)
+        {
+            try { action(); }
+            catch (Exception e) { LogException(e); }
         }
 
         /// <summary>Prints an exception the way Unity's console shows it and records it in Errors.</summary>

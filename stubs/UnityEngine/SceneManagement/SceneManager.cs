@@ -18,7 +18,7 @@ namespace UnityEngine
         {
             isDone = true;
             progress = 1;
-            completed?.Invoke(this);
+            StandIn.Guard(() => completed?.Invoke(this));
         }
     }
 }
@@ -153,7 +153,7 @@ namespace UnityEngine.SceneManagement
                 active = scene;
                 StandIn.levelLoadTime = StandIn.time;
             }
-            sceneLoaded?.Invoke(new Scene { data = scene }, mode);
+            StandIn.Guard(() => sceneLoaded?.Invoke(new Scene { data = scene }, mode));
         }
 
         static void Unload(SceneData s)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's graphics (Graphic, Image, Text), Canvas raycasting and layout
+// Stand-in for UnityEngine.UI's graphics (Graphic, MaskableGraphic, Image, Text), Canvas raycasting and layout
 // (GraphicRaycaster, GridLayoutGroup, LayoutRebuilder): they hold their values; nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -14,14 +14,16 @@ namespace UnityEngine.UI
         public virtual void SetNativeSize() { }
     }
 
-    public class Image : Graphic
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
     {
         float fill = 1;
         public Sprite sprite;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
-    public class Text : Graphic
+    public class Text : MaskableGraphic
     {
         public string text = "";
     }
