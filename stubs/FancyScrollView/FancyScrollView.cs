@@ -1,0 +1,89 @@
+// Stands in for FancyScrollView's views: FancyScrollView<TItemData, TContext>, FancyScrollView<TItemData>,
+// FancyScrollRect and Scroller. UpdateContents makes one cell from CellPrefab per item (re-using the
+// cells of earlier updates) under cellContainer, or the view itself when none is set.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace FancyScrollView
+{
+    public abstract class FancyScrollView<TItemData, TContext> : MonoBehaviour where TContext : class, new()
+    {
+        /// <summary>The distance between neighbouring cells in the position handed to UpdatePosition.</summary>
+        [SerializeField] protected float cellInterval = 0.2f;
+        /// <summary>The position of the first cell.</summary>
+        [SerializeField] protected float scrollOffset = 0.5f;
+        [SerializeField] protected Transform cellContainer = default;
+
+        readonly List<FancyCell<TItemData, TContext>> listCell = new List<FancyCell<TItemData, TContext>>();
+
+        protected abstract GameObject CellPrefab { get; }
+
+        protected IList<TItemData> ItemsSource { get; set; } = new List<TItemData>();
+
+        protected TContext Context { get; } = new TContext();
+
+        /// <summary>Shows itemsSource: cell i gets Index i and UpdateContent(itemsSource[i]); spare cells are hidden.</summary>
+        protected virtual void UpdateContents(IList<TItemData> itemsSource)
+        {
+            ItemsSource = itemsSource;
+            Refresh();
+        }
+
+        protected virtual void Refresh()
+        {
+            Transform parent = cellContainer != null ? cellContainer : transform;
+            while (listCell.Count < ItemsSource.Count)
+            {
+                var cell = Instantiate(CellPrefab, parent).GetComponent<FancyCell<TItemData, TContext>>();
+                if (cell == null)
+                    throw new InvalidOperationException(CellPrefab.name + " has no " + typeof(FancyCell<TItemData, TContext>).Name + " component");
+                cell.SetContext(Context);
+                cell.Initialize();
+                listCell.Add(cell);
+            }
+            for (int i = 0; i < listCell.Count; i++)
+            {
+                var cell = listCell[i];
+                bool bShow = i < ItemsSource.Count;
+                cell.gameObject.SetActive(bShow);
+                if (!bShow)
+                    continue;
+                cell.Index = i;
+                cell.UpdateContent(ItemsSource[i]);
+                cell.UpdatePosition(scrollOffset + i * cellInterval);
+            }
+        }
+    }
+
+    public abstract class FancyScrollView<TItemData> : FancyScrollView<TItemData, NullContext>
+    {
+    }
+
+    /// <summary>A vertical list: cell i sits i * (CellSize + spacing) below the top of the content.</summary>
+    public abstract class FancyScrollRect<TItemData, TContext> : FancyScrollView<TItemData, TContext>
+        where TContext : FancyScrollRectContext, new()
+    {
+        [SerializeField] protected float spacing = 0f;
+
+        /// <summary>The height of one cell: the cell prefab's height unless a subclass says otherwise.</summary>
+        protected virtual float CellSize => CellPrefab.transform is RectTransform rect ? rect.sizeDelta.y : 0;
+
+        protected override void Refresh()
+        {
+            Context.fCellInterval = cellInterval;
+            Context.fScrollOffset = scrollOffset;
+            Context.fCellSize = CellSize + spacing;
+            base.Refresh();
+        }
+    }
+
+    /// <summary>The scroller of a view; it is told how many items the view shows.</summary>
+    public class Scroller : UIBehaviour
+    {
+        int totalCount;
+
+        public void SetTotalCount(int totalCount) => this.totalCount = totalCount;
+    }
+}

@@ -1,0 +1,73 @@
+// Stands in for UniRx.Triggers: the destroy trigger behind AddTo and the pointer triggers behind
+// OnPointerClick/Down/UpAsObservable.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace UniRx.Triggers
+{
+    /// <summary>Disposes what was added to it when its GameObject is destroyed.</summary>
+    [DisallowMultipleComponent]
+    public class ObservableDestroyTrigger : MonoBehaviour
+    {
+        [NonSerialized] List<IDisposable> listDisposable = new List<IDisposable>();
+        [NonSerialized] bool bDestroyed;
+
+        public void AddDisposableOnDestroy(IDisposable disposable)
+        {
+            if (bDestroyed)
+                disposable.Dispose();
+            else
+                listDisposable.Add(disposable);
+        }
+
+        void OnDestroy()
+        {
+            bDestroyed = true;
+            var arr = listDisposable.ToArray();
+            listDisposable.Clear();
+            foreach (var disposable in arr)
+                disposable.Dispose();
+        }
+    }
+
+    /// <summary>Turns the pointer events the EventSystem sends to its GameObject into observables.</summary>
+    [DisallowMultipleComponent]
+    public class ObservablePointerTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    {
+        [NonSerialized] Subject<PointerEventData> onPointerClick = new Subject<PointerEventData>();
+        [NonSerialized] Subject<PointerEventData> onPointerDown = new Subject<PointerEventData>();
+        [NonSerialized] Subject<PointerEventData> onPointerUp = new Subject<PointerEventData>();
+
+        public void OnPointerClick(PointerEventData eventData) => onPointerClick.OnNext(eventData);
+        public void OnPointerDown(PointerEventData eventData) => onPointerDown.OnNext(eventData);
+        public void OnPointerUp(PointerEventData eventData) => onPointerUp.OnNext(eventData);
+
+        public IObservable<PointerEventData> OnPointerClickAsObservable() => onPointerClick;
+        public IObservable<PointerEventData> OnPointerDownAsObservable() => onPointerDown;
+        public IObservable<PointerEventData> OnPointerUpAsObservable() => onPointerUp;
+
+        void OnDestroy()
+        {
+            onPointerClick.OnCompleted();
+            onPointerDown.OnCompleted();
+            onPointerUp.OnCompleted();
+        }
+    }
+
+    public static class ObservableTriggerExtensions
+    {
+        static ObservablePointerTrigger GetTrigger(Component component)
+        {
+            var trigger = component.GetComponent<ObservablePointerTrigger>();
+            if (trigger == null)
+                trigger = component.gameObject.AddComponent<ObservablePointerTrigger>();
+            return trigger;
+        }
+
+        public static IObservable<PointerEventData> OnPointerClickAsObservable(this UIBehaviour component) => GetTrigger(component).OnPointerClickAsObservable();
+        public static IObservable<PointerEventData> OnPointerDownAsObservable(this UIBehaviour component) => GetTrigger(component).OnPointerDownAsObservable();
+        public static IObservable<PointerEventData> OnPointerUpAsObservable(this UIBehaviour component) => GetTrigger(component).OnPointerUpAsObservable();
+    }
+}
