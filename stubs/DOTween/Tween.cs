@@ -62,7 +62,7 @@ namespace DG.Tweening
                 return;
             EnsureStarted();
             float fPlayed = fTime - fDelay;
-            if (nLoops >= 0 && fPlayed >= fDuration * Math.Max(nLoops, 1))
+            if (nLoops >= 0 && fPlayed >= fDuration * Math.Max(nLoops, 1) - 1e-5f)
                 Complete();
             else
                 Render(fDuration > 0 ? fPlayed % fDuration : 0);

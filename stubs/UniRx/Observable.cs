@@ -30,11 +30,11 @@ namespace UniRx
         /// <summary>Emits 0 and completes once dueTime of game time has passed, counted from the next frame.</summary>
         public static IObservable<long> Timer(TimeSpan dueTime) => Create<long>(o =>
         {
-            float fLeft = (float)dueTime.TotalSeconds;
+            double dbLeft = dueTime.TotalSeconds;
             return UniRxLoop.Add(() =>
             {
-                fLeft -= Time.deltaTime;
-                if (fLeft > 0)
+                dbLeft -= Time.deltaTime;
+                if (dbLeft > 1e-5)
                     return false;
                 o.OnNext(0);
                 o.OnCompleted();

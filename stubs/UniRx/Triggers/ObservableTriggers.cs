@@ -11,8 +11,8 @@ namespace UniRx.Triggers
     [DisallowMultipleComponent]
     public class ObservableDestroyTrigger : MonoBehaviour
     {
-        [NonSerialized] List<IDisposable> listDisposable = new List<IDisposable>();
-        [NonSerialized] bool bDestroyed;
+        readonly List<IDisposable> listDisposable = new List<IDisposable>();
+        bool bDestroyed;
 
         public void AddDisposableOnDestroy(IDisposable disposable)
         {
@@ -36,9 +36,9 @@ namespace UniRx.Triggers
     [DisallowMultipleComponent]
     public class ObservablePointerTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
     {
-        [NonSerialized] Subject<PointerEventData> onPointerClick = new Subject<PointerEventData>();
-        [NonSerialized] Subject<PointerEventData> onPointerDown = new Subject<PointerEventData>();
-        [NonSerialized] Subject<PointerEventData> onPointerUp = new Subject<PointerEventData>();
+        readonly Subject<PointerEventData> onPointerClick = new Subject<PointerEventData>();
+        readonly Subject<PointerEventData> onPointerDown = new Subject<PointerEventData>();
+        readonly Subject<PointerEventData> onPointerUp = new Subject<PointerEventData>();
 
         public void OnPointerClick(PointerEventData eventData) => onPointerClick.OnNext(eventData);
         public void OnPointerDown(PointerEventData eventData) => onPointerDown.OnNext(eventData);
