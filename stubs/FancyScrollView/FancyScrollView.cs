@@ -61,12 +61,10 @@ namespace FancyScrollView
     {
     }
 
-    /// <summary>A vertical list: cell i sits i * (CellSize + spacing) below the top of the content.</summary>
+    /// <summary>A vertical list: cell i sits i * CellSize below the top of the content.</summary>
     public abstract class FancyScrollRect<TItemData, TContext> : FancyScrollView<TItemData, TContext>
         where TContext : FancyScrollRectContext, new()
     {
-        [SerializeField] protected float spacing = 0f;
-
         /// <summary>The height of one cell: the cell prefab's height unless a subclass says otherwise.</summary>
         protected virtual float CellSize => CellPrefab.transform is RectTransform rect ? rect.sizeDelta.y : 0;
 
@@ -74,7 +72,7 @@ namespace FancyScrollView
         {
             Context.fCellInterval = cellInterval;
             Context.fScrollOffset = scrollOffset;
-            Context.fCellSize = CellSize + spacing;
+            Context.fCellSize = CellSize;
             base.Refresh();
         }
     }
