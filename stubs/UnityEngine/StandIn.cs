@@ -42,7 +42,7 @@ namespace UnityEngine
             foreach (var asm in scriptAssemblies)
                 foreach (var t in asm.GetTypes())
                     foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)) && m.GetParameters().Length == 0)
+                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)) && m.GetParameters().Length == 0 && !t.ContainsGenericParameters)
                             Call(null, m, null);
         }
 
@@ -165,6 +165,13 @@ namespace UnityEngine
             catch (Exception ex) when (ex is ArgumentException || ex is TargetParameterCountException) { LogException(ex); }
         }
 
+        /// <summary>Runs an engine callback into script code; an exception is logged, as Unity does.</summary>
+        internal static void Guard(Action action)
+        {
+            try { action(); }
+            catch (Exception e) { LogException(e); }
+        }
+
         /// <summary>Prints an exception the way Unity's console shows it and records it in Errors.</summary>
         internal static void LogException(Exception e)
         {
@@ -279,8 +286,11 @@ namespace UnityEngine
                 if (!moved)
                 {
                     c.stack.Pop();
-                    if (c.stack.Count == 0) Stop(c);
-                    continue;
+                    if (c.stack.Count > 0) continue;
+                    Stop(c);
+                    foreach (var w in coroutines.ToArray())
+                        if (w.waitCoroutine == c) Advance(w);   // a coroutine waiting on this one goes on at once
+                    return;
                 }
                 c.resumeFrame = frameCount + 1;
                 c.resumeTime = 0;
