@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public abstract class TMP_Text : Graphic
+    public abstract class TMP_Text : MaskableGraphic
     {
         [SerializeField] protected string m_text = "";
 
