@@ -1,6 +1,7 @@
 // Stands in for FancyScrollView's views: FancyScrollView<TItemData, TContext>, FancyScrollView<TItemData>,
 // FancyScrollRect and Scroller. UpdateContents makes one cell from CellPrefab per item (re-using the
-// cells of earlier updates) under cellContainer, or the view itself when none is set.
+// cells of earlier updates) under cellContainer, or the view itself when none is set. A blank cell
+// prefab gets the cell class named after the item's data class.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -36,9 +37,8 @@ namespace FancyScrollView
             Transform parent = cellContainer != null ? cellContainer : transform;
             while (listCell.Count < ItemsSource.Count)
             {
-                var cell = Instantiate(CellPrefab, parent).GetComponent<FancyCell<TItemData, TContext>>();
-                if (cell == null)
-                    throw new InvalidOperationException(CellPrefab.name + " has no " + typeof(FancyCell<TItemData, TContext>).Name + " component");
+                var prefab = CellPrefab.GetComponent<FancyCell<TItemData, TContext>>() != null ? CellPrefab : BlankCellPrefab(ItemsSource[listCell.Count]);
+                var cell = Instantiate(prefab, parent).GetComponent<FancyCell<TItemData, TContext>>();
                 cell.SetContext(Context);
                 cell.Initialize();
                 listCell.Add(cell);
@@ -54,6 +54,17 @@ namespace FancyScrollView
                 cell.UpdateContent(ItemsSource[i]);
                 cell.UpdatePosition(scrollOffset + i * cellInterval);
             }
+        }
+
+        /// <summary>A blank cell prefab (its art is missing) stands for the blank prefab of the cell class named
+        /// after the item's data class (XxxData -> Xxx), as a blank prefab carries the class of its name.</summary>
+        GameObject BlankCellPrefab(TItemData item)
+        {
+            string name = item?.GetType().Name ?? "";
+            var prefab = Resources.Load<GameObject>(name.EndsWith("Data") ? name.Substring(0, name.Length - 4) : name);
+            if (prefab == null || prefab.GetComponent<FancyCell<TItemData, TContext>>() == null)
+                throw new InvalidOperationException(CellPrefab.name + " has no " + typeof(FancyCell<TItemData, TContext>).Name + " component");
+            return prefab;
         }
     }
 
