@@ -76,6 +76,13 @@ public class GameMgr : UnitySingleton<GameMgr>
                     SceneManager.SetActiveScene(SceneManager.GetSceneAt(sceneIndex));
                     HUDCanvas.Show(true);
                     SDKMgr.Event_GameEnter();
+                    LoadBath(Singleton<GameDataMgr>.Ins.SceneID);
+                    UnitySingleton<FormMgr>.Ins.pushForm<FormMain>();
+                    if (!Singleton<GameDataMgr>.Ins.IsSigninRewardGetted(Singleton<GameDataMgr>.Ins.SigninDay))
+                        UnitySingleton<FormMgr>.Ins.pushPopForm<FormSignIn>();
+                    var guideCfg = ConfigDataMgr.Ins.getAllGuideConfigData().Find(a => !Singleton<GameDataMgr>.Ins.IsGuideShowed(a.ID));
+                    if (guideCfg != null)
+                        UnitySingleton<FormMgr>.Ins.pushPopForm<FormGuide>(guideCfg.ID);
                 });
                 break;
             case SceneType.Game:

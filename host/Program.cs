@@ -1,0 +1,71 @@
+// Plays Unity's part for the game: boots it (scene 0 and the [RuntimeInitializeOnLoadMethod]s), then
+// steps the player loop by the commands read from standard input, one a line:
+//   wait S                   run S seconds of game time
+//   call Class.Method [args] invoke that method on the newest active object of that class, as a tap would
+//   screen                   print the open forms and the active texts, sliders and toggles under them
+//   quit                     Application.Quit (the game saves), then exit; so does the end of input
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+StandIn.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+StandIn.Boot(3, typeof(GameMgr).Assembly);
+string line;
+while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+{
+    var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+    try
+    {
+        if (words.Length == 0) continue;
+        else if (words[0] == "wait") StandIn.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+        else if (words[0] == "call") Call(words);
+        else if (words[0] == "screen") Screen();
+        else Console.WriteLine("unknown command: " + line);
+    }
+    catch (Exception e)
+    {
+        Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+    }
+    foreach (var error in StandIn.Errors) Console.WriteLine("error: " + error);
+    StandIn.Errors.Clear();
+}
+Application.Quit();
+
+static void Call(string[] words)
+{
+    var names = words[1].Split('.');
+    var type = typeof(GameMgr).Assembly.GetType(names[0]) ?? throw new ArgumentException("no class " + names[0]);
+    var target = Objects(type).LastOrDefault() ?? throw new ArgumentException("no active " + names[0]);
+    var method = type.GetMethod(names[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+    var args = method.GetParameters().Select((p, i) => i + 2 >= words.Length ? p.DefaultValue
+        : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, words[i + 2])
+        : Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+    method.Invoke(target, args);
+    StandIn.Step();
+}
+
+static void Screen()
+{
+    foreach (Form form in Objects(typeof(Form)))
+    {
+        Console.WriteLine("[" + form.name + "]");
+        foreach (var c in form.GetComponentsInChildren<Component>().Where(c => c is Text || c is TMP_Text || c is Slider || c is Toggle))
+        {
+            var path = c.name;
+            for (var t = c.transform.parent; t != null && t != form.transform; t = t.parent) path = t.name + "/" + path;
+            var value = c is Text text ? text.text : c is TMP_Text tmp ? tmp.text : c is Slider slider ? slider.value + "/" + slider.maxValue : ((Toggle)c).isOn.ToString();
+            Console.WriteLine("  " + path + ": " + value);
+        }
+    }
+}
+
+// The active objects of a type, oldest first.
+static Component[] Objects(Type type)
+{
+    return UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+}
