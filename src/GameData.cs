@@ -19,6 +19,10 @@ public struct Day
     {
         return dateTime.Year == Year && dateTime.DayOfYear == DayOfYear;
     }
+
+    // A save writes a Day dictionary key with ToString and reads it back through this cast.
+    public override string ToString() { return Year + "-" + DayOfYear; }
+    public static explicit operator Day(string s) { var a = s.Split('-'); return new Day(int.Parse(a[0]), int.Parse(a[1])); }
 }
 
 [Serializable]
