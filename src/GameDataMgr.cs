@@ -293,14 +293,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
     }
 
     /// <summary>
-    /// Raises the level and gives the exp the device panel shows; the caller pays the cost and
-    /// counts the task.
+    /// Raises the level and gives the exp of the level reached; the caller pays the cost and counts
+    /// the task.
     /// </summary>
     public bool DeviceLvlUp(int areaID, int roomID, int deviceID)
     {
         if (IsDeviceCanLvlUp(areaID, roomID, deviceID) != eResultType.Success)
             return false;
-        var expConfig = GetDeviceCurLvlConfig(areaID, roomID, deviceID) ?? GetDeviceNextLvlConfig(areaID, roomID, deviceID);
+        var expConfig = GetDeviceNextLvlConfig(areaID, roomID, deviceID);
         GetDeviceData(areaID, roomID, deviceID).nLvl++;
         SaveGameData();
         Singleton<MsgMgr>.Ins.Publish(GameMsg.Room_RefreshDevice, (areaID, roomID, deviceID));

@@ -1,0 +1,234 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using Tool.Database;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in and the save folder are process-wide.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameDataMgrTests
+{
+    class FreshStart : AssemblyLoadContext
+    {
+        protected override Assembly Load(AssemblyName name)
+        {
+            var path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+            return name.Name == "Game" || name.Name == "Stubs" || name.Name == "Game.Tests" ? LoadFromAssemblyPath(path) : null;
+        }
+    }
+
+    /// <summary>
+    /// Runs each step as a new process would, on one save folder that starts empty; a step gets
+    /// what the step before it returned.
+    /// </summary>
+    static void Play(params string[] steps)
+    {
+        object result = null;
+        var dir = Path.Combine(Path.GetTempPath(), "gamedata-" + Guid.NewGuid());
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        try
+        {
+            foreach (var step in steps)
+            {
+                var assembly = new FreshStart().LoadFromAssemblyPath(typeof(GameDataMgrTests).Assembly.Location);
+                try { result = assembly.GetType(nameof(GameDataMgrTests)).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { result }); }
+                catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            Directory.Delete(dir, true);
+        }
+    }
+
+    static GameDataMgr Data { get { return Singleton<GameDataMgr>.Ins; } }
+    static ConfigDataMgr Config { get { return ConfigDataMgr.Ins; } }
+    static GlobalConfigData Global { get { return ConfigDataMgr.GlobalData; } }
+    static FormMgr Forms { get { return UnitySingleton<FormMgr>.Ins; } }
+
+    /// <summary>
+    /// What scene 1 and FormStart do before the bath: the UI root with GameMgr, the HUD, the clock,
+    /// the data.
+    /// </summary>
+    static void Start()
+    {
+        StandIn.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+        var root = new GameObject("UIRoot");
+        var gameMgr = root.AddComponent<GameMgr>();
+        gameMgr.gameSetting = root.AddComponent<GameSetting>();
+        gameMgr.uiCanvas = root.AddComponent<Canvas>();
+        var transHUD = new GameObject("HUDCanvas", typeof(CanvasGroup)).transform;
+        var transRoot = new GameObject("Root").transform;
+        transRoot.SetParent(transHUD);
+        foreach (var strLayer in new[] { "UI", "HUD", "Guide" })
+            new GameObject(strLayer).transform.SetParent(transRoot);
+        transHUD.gameObject.AddComponent<HUDCanvas>().transRoot = transRoot;
+        TimeHandler.Init(null);
+        Data.Init(null);
+    }
+
+    [Fact]
+    public void NewGameFromTheConfigThenBuildAndUpgradeTakeTheirCost() { Play(nameof(NewGameBuildUpgrade)); }
+
+    static object NewGameBuildUpgrade(object _)
+    {
+        Start();
+        // The free areas with their initial rooms; a room holds all its devices, the initial ones built.
+        var bathConfig = Config.getBathConfigData(Data.SceneID);
+        Assert.Equal(bathConfig.ownAreaIDs.Where(a => Config.getAreaConfigData(a).buildCost == 0 && Config.getAreaConfigData(a).limit == 0), Data.CurBathData.dicAreaData.Keys);
+        var areaConfig = Config.getAreaConfigData(Data.CurBathData.dicAreaData.Keys.First());
+        var roomConfig = Config.getRoomConfigData(areaConfig.initRoomIDs[0]);
+        Assert.Equal(roomConfig.ownDeviceIDs.Select(a => roomConfig.initDeviceID.Contains(a) ? 1 : 0), roomConfig.ownDeviceIDs.Select(a => Data.GetDeviceData(areaConfig.ID, roomConfig.ID, a).nLvl));
+        Assert.Equal(0, Data.Gold);
+
+        // An area short of stars, a room short of gold; with the gold the room is built and paid.
+        var lockedArea = Config.getAllAreaConfigData().First(a => a.limit > 0);
+        Assert.Equal((false, eResultType.Fail_Lack_Star), Data.CanBuildRoomOrArea(lockedArea.ID, 0));
+        var newRoom = Config.getRoomConfigData(areaConfig.ownRoomID.First(a => Config.getRoomConfigData(a).limit == 0 && Data.GetRoomData(areaConfig.ID, a) == null));
+        Data.BuildRoom(areaConfig.ID, newRoom.ID);
+        Assert.Null(Data.GetRoomData(areaConfig.ID, newRoom.ID));
+        Assert.Equal(eResultType.Fail_Lack_Gold, Data.IsRoomCanUnlock(areaConfig.ID, newRoom.ID));
+        Data.Gold += newRoom.buildCost + 1000;
+        Data.BuildRoom(areaConfig.ID, newRoom.ID);
+        Assert.NotNull(Data.GetRoomData(areaConfig.ID, newRoom.ID));
+        Assert.Equal(1000, Data.Gold);
+
+        // A device too dear is refused; built, it gives the exp the form shows and counts in the room.
+        int deviceID = roomConfig.ownDeviceIDs.First(a => !roomConfig.initDeviceID.Contains(a));
+        var lvlConfig = Data.GetDeviceNextLvlConfig(areaConfig.ID, roomConfig.ID, deviceID);
+        var (nNow, nTotal) = Data.RoomProgress(areaConfig.ID, roomConfig.ID);
+        Data.Gold -= 1000 - lvlConfig.lvlupCosts + 1;
+        Assert.Equal(eResultType.Fail_Lack_Gold, Data.IsDeviceCanLvlUp(areaConfig.ID, roomConfig.ID, deviceID));
+        Assert.False(Data.DeviceLvlUp(areaConfig.ID, roomConfig.ID, deviceID));
+        Data.Gold += 1;
+        Assert.True(Data.DeviceLvlUp(areaConfig.ID, roomConfig.ID, deviceID));
+        Assert.Equal(lvlConfig, Data.GetDeviceCurLvlConfig(areaConfig.ID, roomConfig.ID, deviceID));
+        Assert.Equal((nNow + 1, nTotal), Data.RoomProgress(areaConfig.ID, roomConfig.ID));
+        Assert.Equal(lvlConfig.exp, Data.Exp);
+        int starDeviceID = roomConfig.initDeviceID.First(a => Data.GetDeviceNextLvlConfig(areaConfig.ID, roomConfig.ID, a).starLimit > Data.OwnStar);
+        Data.Gold += 1e6;
+        Assert.Equal(eResultType.Fail_Lack_Star, Data.IsDeviceCanLvlUp(areaConfig.ID, roomConfig.ID, starDeviceID));
+
+        // Exp up to the first star's cap raises the star.
+        var devices = Data.CurBathData.dicAreaData.Values.SelectMany(a => a.dicRoomData.Values.SelectMany(r => r.dictDeviceData.Keys.Select(d => (a.nID, r.nID, d))));
+        while (Data.OwnStar == 0)
+        {
+            var (nArea, nRoom, nDevice) = devices.First(a => Data.IsDeviceCanLvlUp(a.Item1, a.Item2, a.Item3) == eResultType.Success);
+            Data.DeviceLvlUp(nArea, nRoom, nDevice);
+        }
+        Assert.True(Data.bShowStarEff);
+        Assert.Equal(eResultType.Success, Data.IsDeviceCanLvlUp(areaConfig.ID, roomConfig.ID, starDeviceID));
+        return null;
+    }
+
+    [Fact]
+    public void SaveAndLoadGiveBackTheProgressWithItsDays() { Play(nameof(MakeProgress), nameof(FindProgress)); }
+
+    static readonly Day pastDay = new Day(2020, 100);
+
+    /// <summary>
+    /// Gold, diamonds, rooms, a task's count and statistics of two days, as the game holds them.
+    /// </summary>
+    static double[] Progress()
+    {
+        var today = TimeHandler.Now.GetDay();
+        return new[] { Data.Gold, Data.Diamond, Data.CurBathData.dicAreaData.Values.Sum(a => a.dicRoomData.Count), Data.CurTaskProgress().dbProgress,
+            Data.GetStatisticsOfDay(today, eStatisticsType.Income), Data.GetStatisticsOfDay(pastDay, eStatisticsType.Income) };
+    }
+
+    static object MakeProgress(object _)
+    {
+        Start();
+        Data.Gold += 500;
+        Data.Diamond += 7;
+        Data.BuildRoom(1, Config.getAreaConfigData(1).ownRoomID[1]);
+        Data.AddStatistics(eStatisticsType.Income, 3);
+        Data.CurBathData.dicStatistics[pastDay] = new System.Collections.Generic.Dictionary<int, double> { { (int)eStatisticsType.Income, 9 } };
+        Data.SetTaskProgressByType(eTaskType.ServeCustomer);
+        var progress = Progress();
+        Application.Quit();
+        return progress;
+    }
+
+    static object FindProgress(object progress)
+    {
+        Start();
+        Assert.Equal((double[])progress, Progress());
+        Assert.Equal(new double[] { 3, 9 }, ((double[])progress).Skip(4));
+        return null;
+    }
+
+    [Fact]
+    public void WorkersAreHiredFromTheCandidatesLevelUpForGoldAndQuitWhenUnhappy() { Play(nameof(Workers)); }
+
+    static object Workers(object _)
+    {
+        Start();
+        var candidates = Data.GetCurWorkerDataFindJob().Keys.ToList();
+        Assert.NotEmpty(candidates);
+        Assert.All(candidates, a => Assert.True(Config.getWorkerConfigData(a).unlockStar <= Data.OwnStar));
+        int workerID = candidates[0];
+        Assert.Equal(eResultType.Success, Data.HireAWorker(workerID));
+        Assert.Equal(eResultType.Fail, Data.HireAWorker(workerID));
+        Assert.Equal(1, Data.GetAllWorkerData()[workerID].nLvl);
+
+        double dbCost = Data.GetWorkerCurLvlConfig(workerID).lvlupCosts;
+        Assert.Equal(eResultType.Fail_Lack_Gold, Data.DoWorkerLvlup(workerID));
+        Data.Gold += dbCost;
+        Assert.Equal(eResultType.Success, Data.DoWorkerLvlup(workerID));
+        Assert.Equal((2, 0d), (Data.GetAllWorkerData()[workerID].nLvl, Data.Gold));
+
+        // Sent to jobs against their nature, mood falls until the letter of resignation comes.
+        var worker = new GameObject("Worker").AddComponent<Worker>();
+        worker.config = Config.getWorkerConfigData(workerID);
+        worker.ID = workerID;
+        var otherNature = worker.config.natureType == (int)eWorkerNatureType.Cleaner ? eWorkerNatureType.ServiceMan : eWorkerNatureType.Cleaner;
+        while (!Data.bDimissioning)
+            Assert.False(Data.SetWorkerMood(worker, otherNature, null));
+        Assert.True(Data.GetAllWorkerData()[workerID].nMood < Global.moodLimit);
+        Assert.Equal(workerID, (int)UnityEngine.Object.FindObjectOfType<FormDimission>().param[0]);
+        return null;
+    }
+
+    [Fact]
+    public void TaskProgressCountsAndItsRewardIsPaidOnceThenByAd() { Play(nameof(Tasks)); }
+
+    static object Tasks(object _)
+    {
+        Start();
+        // The first task asks for a device of its kind at a level: upgraded as the device form does.
+        var task = Data.CurTaskProgress();
+        var config = Config.getTaskConfigData(task.nID);
+        Assert.Equal(0, task.dbProgress);
+        var room = Data.CurBathData.dicAreaData.Values.SelectMany(a => a.dicRoomData.Values.Select(r => (a.nID, r)))
+            .First(a => a.r.dictDeviceData.Keys.Any(d => Config.getDeviceConfigData(d).taskType == config.taskType));
+        int deviceID = room.r.dictDeviceData.Keys.First(d => Config.getDeviceConfigData(d).taskType == config.taskType);
+        Data.Gold += 1e6;
+        while (room.r.dictDeviceData[deviceID].nLvl < config.target && Data.DeviceLvlUp(room.nID, room.r.nID, deviceID))
+            Data.SetTaskProgressByDeviceID(deviceID, room.r.dictDeviceData[deviceID].nLvl);
+        Assert.Equal(task.dbTarget, task.dbProgress);
+
+        double dbGold = Data.Gold, dbDiamond = Data.Diamond;
+        Data.GetTaskReward(task.nID, true);
+        Data.GetTaskReward(task.nID, true);
+        Data.GetTaskReward(task.nID, false);
+        Data.GetTaskReward(task.nID, false);
+        var rewards = new[] { config.reward[0], config.reward[Math.Min(1, config.reward.Length - 1)] };
+        Assert.Equal(dbGold + rewards.Where(a => a[0] == 0).Sum(a => a[1]), Data.Gold);
+        Assert.Equal(dbDiamond + rewards.Where(a => a[0] != 0).Sum(a => a[1]), Data.Diamond);
+        Assert.Equal(2, task.getRewardsCount);
+
+        // The claim opened the next task, which counts what it asks for.
+        var next = Data.CurTaskProgress();
+        Assert.NotEqual(task.nID, next.nID);
+        Data.SetTaskProgressByType(next.taskType, 2);
+        Assert.Equal(Math.Min(2, next.dbTarget), next.dbProgress);
+        return null;
+    }
+}
