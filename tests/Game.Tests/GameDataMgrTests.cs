@@ -231,4 +231,127 @@ public class GameDataMgrTests
         Assert.Equal(Math.Min(2, next.dbTarget), next.dbProgress);
         return null;
     }
+
+    [Fact]
+    public void LostItemsReturnedOrKeptPayAndChargeAsTheMatchingConfigSays() { Play(nameof(LostAndFound)); }
+
+    static object LostAndFound(object _)
+    {
+        Start();
+        var customer = Config.getAllCustomerConfigData().First(a => a.lostfoundIDs.Length > 0);
+        int nType = customer.lostfoundIDs[0];
+        var lostConfig = Config.getLostAndFoundConfigData(nType);
+        // The owner describes the item as it is (match 1); an ownerless one is kept (match 0); one
+        // whose colour and trait differ from the owner's word is returned (match 3).
+        Judge(Lost(nType, customer.ID, lostConfig.color[0], lostConfig.trait[0]), lostConfig.color[0], lostConfig.trait[0], true, 1);
+        Judge(Lost(nType, 0, lostConfig.color[0], lostConfig.trait[0]), lostConfig.color[0], lostConfig.trait[0], false, 0);
+        Judge(Lost(nType, customer.ID, lostConfig.color[0], lostConfig.trait[0]), lostConfig.color[1], lostConfig.trait[1], true, 3);
+        return null;
+    }
+
+    static LostData Lost(int nType, int nCustomerID, int nColor, int nTrait)
+    {
+        var lostData = new LostData(nType, 1, nColor, nTrait, 0, (eLostAndFoundType)nType);
+        lostData.nCustomerID = nCustomerID;
+        lostData.nInfoID = nCustomerID > 0 ? Config.getCustomerConfigData(nCustomerID).infoDesc[0] : 0;
+        Data.OwnerLostProperty()[nType] = lostData;
+        return lostData;
+    }
+
+    /// <summary>
+    /// Finds the item with this colour and trait, returns or keeps it, and takes what the result
+    /// form offers: the reward or the penalty of the outcome LostMatchingConfig[nMatchID] gives.
+    /// </summary>
+    static void Judge(LostData lostData, int nColor, int nTrait, bool bReturn, int nMatchID)
+    {
+        var formFound = Forms.pushPopForm<FormFound>(lostData.nAreaID, lostData.nID, nColor, nTrait, lostData.type);
+        if (bReturn) formFound.OnClickReturn(); else formFound.OnClickPrivate();
+        var formResult = UnityEngine.Object.FindObjectOfType<FormReturnOrPrivate>();
+        var result = (eLostAndFoundResult)formResult.param[0];
+        var (nRewardType, dbValue) = ((int)formResult.param[1], (double)formResult.param[2]);
+        var config = Config.getLostMatchingConfigData(nMatchID);
+        var outcome = result == eLostAndFoundResult.returnSucceed ? config.returnSucceed : result == eLostAndFoundResult.returnFail ? config.returnFail
+            : result == eLostAndFoundResult.privateSucceed ? config.privateSucceed : config.privateFail;
+        double dbRate = nRewardType == 0 ? Data.BathIncomeEachMiniute() / 60 : 1;
+        Assert.Equal(outcome[1], nRewardType);
+        Assert.InRange(dbValue, outcome[2] * dbRate, outcome[3] * dbRate);
+        Assert.Equal(bReturn, result == eLostAndFoundResult.returnSucceed || result == eLostAndFoundResult.returnFail);
+
+        Func<double> balance = () => nRewardType == 0 ? Data.Gold : Data.Diamond;
+        double dbBefore = balance();
+        if (result == eLostAndFoundResult.returnSucceed) formResult.OnClickReturnSucceed();
+        else if (result == eLostAndFoundResult.privateSucceed) formResult.OnClickPrivateSucceed();
+        else if (result == eLostAndFoundResult.returnFail) formResult.OnClickReturnPenalty();
+        else formResult.OnClickPrivatePenalty();
+        bool bSucceed = result == eLostAndFoundResult.returnSucceed || result == eLostAndFoundResult.privateSucceed;
+        Assert.Equal(dbBefore + (bSucceed ? dbValue : -dbValue), balance(), 6);
+        Assert.False(Data.OwnerLostProperty().ContainsKey(lostData.nID));
+    }
+
+    [Fact]
+    public void SigninRewardIsPaidOnceADay() { Play(nameof(Signin)); }
+
+    static object Signin(object _)
+    {
+        Start();
+        var days = Config.getAllSignInConfigData();
+        Assert.Equal((1, false), (Data.SigninDay, Data.IsSigninRewardGetted(1)));
+        Data.DoGetSigninReward(false);
+        Data.DoGetSigninReward(false);
+        Assert.Equal(days[0].rewardValue, days[0].rewardType == 0 ? Data.Gold : Data.Diamond);
+        Assert.Equal((1, true, false), (Data.SigninDay, Data.IsSigninRewardGetted(1), Data.IsSigninRewardGetted(2)));
+
+        // The next day pays the second day's reward, twice over with bDouble.
+        double dbGold = Data.Gold, dbDiamond = Data.Diamond;
+        StandIn.FrameSeconds = 24 * 3600;
+        StandIn.Step();
+        Assert.Equal((2, false), (Data.SigninDay, Data.IsSigninRewardGetted(2)));
+        Data.DoGetSigninReward(true);
+        Assert.Equal(2 * days[1].rewardValue, days[1].rewardType == 0 ? Data.Gold - dbGold : Data.Diamond - dbDiamond);
+        return null;
+    }
+
+    [Fact]
+    public void MiniGameScoresAPairFreezesAndEndsWhenTheTimeIsUp() { Play(nameof(MiniGame)); }
+
+    static object MiniGame(object _)
+    {
+        Start();
+        var match = new GameObject("MatchScene").AddComponent<MatchSceneBehaviour>();
+        Func<string, Transform, Transform> child = (name, parent) => { var t = new GameObject(name).transform; t.SetParent(parent); return t; };
+        match.mGround = child("Ground", match.transform).gameObject;
+        match.mGroundPart = new[] { child("GroundPart0", match.mGround.transform), child("GroundPart1", match.mGround.transform) };
+        match.mGroundMoveAnim = match.mGround.AddComponent<Animation>();
+        match.listBlock = new[] { child("BlockLeft", match.transform), child("BlockRight", match.transform) };
+        match.mSkillMag = child("SkillMag", match.transform).gameObject;
+        match.transParent = child("Items", match.transform);
+        UnitySingleton<GameMgr>.Ins.mGameMatchScene = match;
+        Data.EnterGameInit();
+        Forms.pushForm<FormGame>();
+        var items = match.transParent.GetComponentsInChildren<ItemBehaviour>().ToList();
+        Assert.Equal(2 * Global.ItemPairCount[0], items.Count);
+
+        // An item lands; another kind does not pair with it, its twin does, and the pair scores.
+        var first = items[0];
+        var twin = items.First(a => a != first && a.mItemID == first.mItemID);
+        first.doHintGround();
+        Assert.False(Data.isItemGetPair(items.First(a => a.mItemID != first.mItemID).mItemID));
+        twin.doHintGround();
+        StandIn.Run(1);
+        Assert.Equal(items.Count - 2, match.transParent.GetComponentsInChildren<ItemBehaviour>().Length);
+        Assert.Equal(Global.addBase[0], Data.dbCurScore);
+        Assert.Equal(2, Data.mComboRate);
+
+        // Frozen, the clock stands; then the round ends and the result shows the score.
+        float fLeft = Data.mGameEndCountDown;
+        Data.useSkill(eGameSkill.frozen);
+        Assert.Equal(Global.frozenTimes[0] - 1, Data.getSkillCount(eGameSkill.frozen));
+        StandIn.Run(Data.mFreezeCountDown - 0.1f);
+        Assert.Equal(fLeft, Data.mGameEndCountDown);
+        StandIn.Run(fLeft + 1);
+        var formResult = UnityEngine.Object.FindObjectOfType<FormMatch3DResult>();
+        Assert.True(formResult != null && formResult.gameObject.activeSelf);
+        Assert.Equal(Global.addBase[0], Data.Match3DMaxScore);
+        return null;
+    }
 }
