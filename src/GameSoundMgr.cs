@@ -49,7 +49,8 @@ public class GameSoundMgr : UnitySingleton<GameSoundMgr>
         var clip = Resources.Load<AudioClip>(strSoundPath + cfg.SoundName);
         if (bOnce)
         {
-            soundSource.PlayOneShot(clip, cfg.volume);
+            soundSource.volume = cfg.volume;
+            soundSource.PlayOneShot(clip);
             return;
         }
         soundSource.clip = clip;

@@ -90,9 +90,9 @@ public static class ToolsMgr
     /// </summary>
     public static void RandomShowInterstitial(string scene)
     {
-        if (Time.realtimeSinceStartup - fLastInterstitialTime < ConfigDataMgr.GlobalData.adCommonCD || UnityEngine.Random.value < 0.5f)
+        if (Time.time - fLastInterstitialTime < ConfigDataMgr.GlobalData.adCommonCD || UnityEngine.Random.value < 0.5f)
             return;
-        fLastInterstitialTime = Time.realtimeSinceStartup;
+        fLastInterstitialTime = Time.time;
         SDKMgr.ShowInterstitial(scene);
     }
 
