@@ -816,10 +816,11 @@ public class GameDataMgr : Singleton<GameDataMgr>
         int nCount = Random.Range(global.lostAndFoundMin, global.lostAndFoundMax + 1);
         for (int i = 0; i < nCount; i++)
         {
-            var config = Config.getAllLostAndFoundConfigData().Where(a => !OwnerLostProperty().ContainsKey(a.type)).ToList().GetRandomChild();
+            var listFree = Config.getAllLostAndFoundConfigData().Where(a => !OwnerLostProperty().ContainsKey(a.type)).ToList();
             var (transParent, areaID) = bath.LostsParent();
-            if (config == null || transParent == null)
+            if (listFree.Count == 0 || transParent == null)
                 break;
+            var config = listFree.GetRandomChild();
             var type = (eLostAndFoundType)config.type;
             int nColor = config.color.GetRandomChild(), nTrait = config.trait.GetRandomChild();
             // The item has an owner when the customer drawn is one who loses this kind of thing.
@@ -827,7 +828,7 @@ public class GameDataMgr : Singleton<GameDataMgr>
             LostData lostData;
             if (customer.lostfoundIDs.Contains(config.type))
             {
-                int nOtherAreaID = CurBathData.dicAreaData.Values.Where(a => a.areaType < eAreaType.Hall && a.nID != areaID).Select(a => a.nID).ToArray().GetRandomChild();
+                int nOtherAreaID = CurBathData.dicAreaData.Values.Where(a => a.areaType < eAreaType.Hall && a.nID != areaID).Select(a => a.nID).DefaultIfEmpty().ToArray().GetRandomChild();
                 lostData = new LostData(config.type, areaID, config.color.GetRandomChild(), config.trait.GetRandomChild(), nOtherAreaID, type);
                 lostData.nCustomerID = customer.ID;
                 lostData.nInfoID = customer.infoDesc.GetRandomChild();
