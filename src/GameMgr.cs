@@ -55,6 +55,8 @@ public class GameMgr : UnitySingleton<GameMgr>
     {
         dtLostAndFoundCD = TimeHandler.Now;
     }
+    void OnApplicationPause(bool pause) { if (pause) Singleton<GameDataMgr>.Ins.SaveGameData(); }
+    void OnApplicationQuit() { Singleton<GameDataMgr>.Ins.SaveGameData(); }
     /// <summary>
     /// param is the build index for Enter and Game. Logo loads index 0 non-additively, which
     /// replaces every loaded scene.
@@ -76,6 +78,13 @@ public class GameMgr : UnitySingleton<GameMgr>
                     SceneManager.SetActiveScene(SceneManager.GetSceneAt(sceneIndex));
                     HUDCanvas.Show(true);
                     SDKMgr.Event_GameEnter();
+                    LoadBath(Singleton<GameDataMgr>.Ins.SceneID);
+                    UnitySingleton<FormMgr>.Ins.pushForm<FormMain>();
+                    if (!Singleton<GameDataMgr>.Ins.IsSigninRewardGetted(Singleton<GameDataMgr>.Ins.SigninDay))
+                        UnitySingleton<FormMgr>.Ins.pushPopForm<FormSignIn>();
+                    var guideCfg = ConfigDataMgr.Ins.getAllGuideConfigData().Find(a => !Singleton<GameDataMgr>.Ins.IsGuideShowed(a.ID));
+                    if (guideCfg != null)
+                        UnitySingleton<FormMgr>.Ins.pushPopForm<FormGuide>(guideCfg.ID);
                 });
                 break;
             case SceneType.Game:
