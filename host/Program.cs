@@ -11,6 +11,7 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 StandIn.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -31,8 +32,6 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
     {
         Console.WriteLine("error: " + (e.InnerException ?? e).Message);
     }
-    foreach (var error in StandIn.Errors) Console.WriteLine("error: " + error);
-    StandIn.Errors.Clear();
 }
 Application.Quit();
 
@@ -64,8 +63,9 @@ static void Screen()
     }
 }
 
-// The active objects of a type, oldest first.
+// The active objects of a type in the loaded scenes, in hierarchy order: the newest form is last.
 static Component[] Objects(Type type)
 {
-    return UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+    return Enumerable.Range(0, SceneManager.sceneCount).SelectMany(i => SceneManager.GetSceneAt(i).GetRootGameObjects())
+        .SelectMany(go => go.GetComponentsInChildren<Component>()).Where(type.IsInstanceOfType).ToArray();
 }

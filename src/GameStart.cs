@@ -12,8 +12,8 @@ public static class GameStart
     [RuntimeInitializeOnLoadMethod]
     static void Start()
     {
-        new GameObject("PottingBg", typeof(RectTransform), typeof(Image));
-        new GameObject("PottingLogo", typeof(RectTransform), typeof(Image));
+        new GameObject("PottingBg", typeof(Image));
+        new GameObject("PottingLogo", typeof(Image));
         new GameObject("LogoZoom", typeof(LogoZoom));
         SceneManager.sceneLoaded += OnSceneLoaded;
     }
@@ -35,10 +35,12 @@ public static class GameStart
         gameMgr.uiCamera = new GameObject("UICamera").AddComponent<Camera>();
         gameMgr.transBathRoot = new GameObject("BathRoot").transform;
 
-        // GameMainCamera's Awake reads m_camera, so its object wakes only once that is set.
+        // GameMainCamera's Awake reads m_camera, so its object wakes only once that is set; the
+        // orthographic size is its widest zoom, here the size it starts at.
         var goCamera = new GameObject("MainCamera");
         goCamera.SetActive(false);
         gameMgr.mainCamera = goCamera.AddComponent<Camera>();
+        gameMgr.mainCamera.orthographic = true;
         gameMgr.mainCamera.orthographicSize = 21;
         gameMgr.gameMainCamera = goCamera.AddComponent<GameMainCamera>();
         gameMgr.gameMainCamera.m_camera = gameMgr.mainCamera;

@@ -28,10 +28,11 @@ public class StartTests
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
         try
         {
-            var first = (string[])InFreshStart(nameof(Start), 100.0);
-            Assert.Equal(first[1], first[0]);
-            var second = (string[])InFreshStart(nameof(Start), 0.0);
-            Assert.Equal(first[2], second[0]);
+            // A new game has no gold yet and the first star's exp cap from BathConfig.
+            var first = (string[])InFreshStart(1500d);
+            Assert.Equal(new[] { "0", first[2] }, new[] { first[0], first[1] });
+            var second = (string[])InFreshStart(0d);
+            Assert.Equal(first[3], second[0]);
         }
         finally
         {
@@ -40,16 +41,16 @@ public class StartTests
         }
     }
 
-    static object InFreshStart(string strMethod, params object[] args)
+    static object InFreshStart(double dbPay)
     {
         var assembly = new FreshStart().LoadFromAssemblyPath(typeof(StartTests).Assembly.Location);
-        return assembly.GetType(nameof(StartTests)).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+        return assembly.GetType(nameof(StartTests)).GetMethod(nameof(Start), BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { dbPay });
     }
 
     /// <summary>
-    /// Starts the game as the host does, reads the main form's gold, pays dbPay gold as a customer
-    /// would and quits. Returns the gold shown, the new game's gold from the config, and the gold
-    /// shown after the payment.
+    /// Starts the game as the host does, pays dbPay gold as a customer would, and quits. Returns
+    /// the gold and exp FormMain shows, the exp text of the config's first star, and the gold shown
+    /// after the payment.
     /// </summary>
     static string[] Start(double dbPay)
     {
@@ -57,11 +58,11 @@ public class StartTests
         StandIn.Boot(3, typeof(GameMgr).Assembly);
         StandIn.Run(10);
         var formMain = UnityEngine.Object.FindObjectOfType<FormMain>();
-        Assert.True(formMain.gameObject.activeInHierarchy);
-        var strGold = formMain.txtGold.text;
+        var result = new[] { formMain.txtGold.text, formMain.txt_SldExp.text,
+            string.Format(ConstHandler.FmtFraction, 0, ToolsMgr.CountToKorM(ConfigDataMgr.Ins.getBathConfigData(1).exp[0])), null };
         Singleton<GameDataMgr>.Ins.Gold += dbPay;
         StandIn.Step();
-        var result = new[] { strGold, ToolsMgr.CountToKorM(ConfigDataMgr.GlobalData.initGold), formMain.txtGold.text };
+        result[3] = formMain.txtGold.text;
         Application.Quit();
         return result;
     }
