@@ -7,9 +7,12 @@ using System.Linq;
 /// </summary>
 public static class MyEmumarableExtension
 {
+    /// <summary>
+    /// A random element; the default value (e.g. eAreaType.Null) for an empty list.
+    /// </summary>
     public static T GetRandomChild<T>(this IList<T> list)
     {
-        return list[UnityEngine.Random.Range(0, list.Count)];
+        return list.Count == 0 ? default : list[UnityEngine.Random.Range(0, list.Count)];
     }
 
     /// <summary>

@@ -127,12 +127,12 @@ public static class ToolsMgr
     }
 
     /// <summary>
-    /// "mm:ss", or "hh:mm:ss" from one hour on; a time past gives "00:00".
+    /// A countdown: "mm:ss", or "hh:mm:ss" from one hour on, counting a started second as whole; a
+    /// time past gives "00:00".
     /// </summary>
     public static string getTimeStrOfTimeSpan(TimeSpan span)
     {
-        if (span < TimeSpan.Zero)
-            span = TimeSpan.Zero;
+        span = TimeSpan.FromSeconds(Math.Ceiling(Math.Max(0, span.TotalSeconds)));
         if (span.TotalHours >= 1)
             return string.Format("{0:00}:{1:00}:{2:00}", (int)span.TotalHours, span.Minutes, span.Seconds);
         return string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
