@@ -5,9 +5,6 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// The Unity stand-in is one global world, so no two tests may step it at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class FrameworkTests
 {
     /// <summary>
