@@ -15,10 +15,6 @@ public class FSMSystem
     public eFSMStateID CurrentFsmStateID { get; private set; }
     public eFSMStateID PreFsmStateID { get; private set; }
 
-    public FSMSystem()
-    {
-    }
-
     /// <summary>
     /// Creates, with this system, every state class tagged [FSMState(attrType)].
     /// </summary>
