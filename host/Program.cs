@@ -40,7 +40,7 @@ static void Call(string[] words)
     var names = words[1].Split('.');
     var type = typeof(GameMgr).Assembly.GetType(names[0]) ?? throw new ArgumentException("no class " + names[0]);
     var target = Objects(type).LastOrDefault() ?? throw new ArgumentException("no active " + names[0]);
-    var method = type.GetMethod(names[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+    var method = type.GetMethod(names[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) ?? throw new ArgumentException("no method " + words[1]);
     var args = method.GetParameters().Select((p, i) => i + 2 >= words.Length ? p.DefaultValue
         : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, words[i + 2])
         : Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
