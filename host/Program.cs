@@ -11,6 +11,7 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 StandIn.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -31,8 +32,6 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
     {
         Console.WriteLine("error: " + (e.InnerException ?? e).Message);
     }
-    foreach (var error in StandIn.Errors) Console.WriteLine("error: " + error);
-    StandIn.Errors.Clear();
 }
 Application.Quit();
 
@@ -41,7 +40,7 @@ static void Call(string[] words)
     var names = words[1].Split('.');
     var type = typeof(GameMgr).Assembly.GetType(names[0]) ?? throw new ArgumentException("no class " + names[0]);
     var target = Objects(type).LastOrDefault() ?? throw new ArgumentException("no active " + names[0]);
-    var method = type.GetMethod(names[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+    var method = type.GetMethod(names[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) ?? throw new ArgumentException("no method " + words[1]);
     var args = method.GetParameters().Select((p, i) => i + 2 >= words.Length ? p.DefaultValue
         : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, words[i + 2])
         : Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
@@ -64,8 +63,9 @@ static void Screen()
     }
 }
 
-// The active objects of a type, oldest first.
+// The active objects of a type in the loaded scenes, in hierarchy order: the newest form is last.
 static Component[] Objects(Type type)
 {
-    return UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+    return Enumerable.Range(0, SceneManager.sceneCount).SelectMany(i => SceneManager.GetSceneAt(i).GetRootGameObjects())
+        .SelectMany(go => go.GetComponentsInChildren<Component>()).Where(type.IsInstanceOfType).ToArray();
 }
