@@ -196,7 +196,8 @@ public class GameDataMgr : Singleton<GameDataMgr>
     public eResultType IsRoomCanUnlock(int areaID, int roomID) { return CanBuildRoomOrArea(areaID, roomID).Item2; }
 
     /// <summary>
-    /// A room ID of 0 or less asks for the area. A room needs its area built first.
+    /// A room ID of 0 or less asks for the area; an area the config does not have cannot be built. A
+    /// room needs its area built first.
     /// </summary>
     public (bool, eResultType) CanBuildRoomOrArea(int areaID, int roomID)
     {
@@ -212,8 +213,8 @@ public class GameDataMgr : Singleton<GameDataMgr>
         }
         else
         {
-            var areaConfig = Config.getAreaConfigData(areaID);
-            if (GetCurAreaData(areaID) != null)
+            var areaConfig = Config.getAreaConfigData(areaID, false);
+            if (areaConfig == null || GetCurAreaData(areaID) != null)
                 return (false, eResultType.Fail);
             nLimit = areaConfig.limit;
             lCost = areaConfig.buildCost;

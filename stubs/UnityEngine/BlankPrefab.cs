@@ -1,12 +1,17 @@
 // Stand-in for Unity's prefab assets, which do not exist here (not a Unity API). A blank prefab is a
 // GameObject named after the asset; when a MonoBehaviour class of that name is loaded it carries it,
 // and that script's serialized reference fields get blank children, filled the same way a few
-// levels down. The prefab is an asset: it wakes only in its copies.
+// levels down; its whole-number fields, counts and sizes the editor would set, hold 1. A field
+// whose class has subclasses holds the subclass its owner's code feeds the data of (XxxData ->
+// Xxx, or the subclass that keeps an XxxData). Hidden fields that hold the game's own scripts,
+// and collections a script makes itself, are left as the script has them: the game fills those
+// at run time. The prefab is an asset: it wakes only in its copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace UnityEngine
 {
@@ -68,12 +73,13 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!Serialized(f) || f.GetValue(comp) is Object) continue;
+                    if (f.FieldType == typeof(int) && (int)f.GetValue(comp) == 0) { f.SetValue(comp, 1); continue; }
                     Type ft = f.FieldType, elem = ft.IsArray ? ft.GetElementType()
                         : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-                    Type make = Target(elem ?? ft, path);
-                    if (make == null) continue;
+                    Type make = Target(elem ?? ft, path, f);
+                    if (make == null || f.IsDefined(typeof(HideInInspector)) && make.Assembly != typeof(Object).Assembly) continue;
                     if (elem == null) { f.SetValue(comp, Child(go, f.Name, make, elem ?? ft, path, depth)); continue; }
-                    if (f.GetValue(comp) is ICollection existing && existing.Count > 0) continue;
+                    if (f.GetValue(comp) != null) continue;
                     var items = Array.CreateInstance(elem, ListCount);
                     for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth), i);
                     f.SetValue(comp, ft.IsArray ? items : Activator.CreateInstance(ft, items));
@@ -83,15 +89,80 @@ namespace UnityEngine
         }
 
         static bool Serialized(FieldInfo f) =>
-            (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(HideInInspector)) && !f.IsDefined(typeof(NonSerializedAttribute));
+            (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute));
 
-        /// <summary>What to put in a field of type ft: GameObject, a transform, or a concrete component type not yet on this path.</summary>
-        static Type Target(Type ft, List<Type> path)
+        /// <summary>What to put in field f of type ft: GameObject, a transform, or a concrete component type not yet on this path.</summary>
+        static Type Target(Type ft, List<Type> path, FieldInfo f)
         {
             if (ft == typeof(GameObject) || ft == typeof(Transform) || ft == typeof(RectTransform)) return ft;
             if (!typeof(Component).IsAssignableFrom(ft)) return null;
-            var c = Concrete(ft);
+            var c = Fed(f.DeclaringType, f, ft) ?? Concrete(ft);
             return c == null || path.Contains(c) ? null : c;
+        }
+
+        /// <summary>The subclass of ft paired with a data type (XxxData -> Xxx, or the subclass that keeps an XxxData).</summary>
+        internal static Type PairedWith(Type ft, Type data) =>
+            AllTypes().Where(t => ft.IsAssignableFrom(t) && t != ft && !t.IsAbstract && !t.IsGenericTypeDefinition)
+                .FirstOrDefault(t => data.Name == t.Name + "Data" || t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(x => x.FieldType == data));
+
+        /// <summary>The subclass of ft that owner's code feeds field f: where a method loads f and then, before loading
+        /// another field, calls a setter of ft, the data made by the owner's method it calls in between, else by the
+        /// loading method.</summary>
+        static Type Fed(Type owner, FieldInfo f, Type ft)
+        {
+            foreach (var m in owner.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                var code = Instructions(m).ToList();
+                for (int i = 0; i < code.Count; i++)
+                {
+                    if (code[i].op != OpCodes.Ldfld || Resolve(m, code[i].token, (mod, t) => mod.ResolveField(t)) != f) continue;
+                    MethodBase source = m;
+                    for (int j = i + 1; j < code.Count && code[j].op != OpCodes.Ldfld; j++)
+                    {
+                        if (code[j].op != OpCodes.Call && code[j].op != OpCodes.Callvirt) continue;
+                        var callee = Resolve(m, code[j].token, (mod, t) => mod.ResolveMethod(t));
+                        if (callee?.DeclaringType == owner) source = callee;
+                        if (callee == null || !callee.DeclaringType.IsAssignableFrom(f.FieldType)) continue;
+                        if (callee.Name.StartsWith("set_"))
+                            foreach (var made in Instructions(source).Where(a => a.op == OpCodes.Newobj))
+                                if (Resolve(source, made.token, (mod, t) => mod.ResolveMethod(t)) is MethodBase ctor && PairedWith(ft, ctor.DeclaringType) is Type c)
+                                    return c;
+                        break;
+                    }
+                }
+            }
+            return null;
+        }
+
+        static readonly Dictionary<short, OpCode> opCodes = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Select(a => (OpCode)a.GetValue(null)).ToDictionary(a => a.Value);
+
+        /// <summary>The method's IL, one (opcode, 4-byte operand) pair an instruction.</summary>
+        static IEnumerable<(OpCode op, int token)> Instructions(MethodBase m)
+        {
+            byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>();
+            for (int i = 0; i < il.Length;)
+            {
+                var op = opCodes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
+                i += op.Size;
+                int size = op.OperandType switch
+                {
+                    OperandType.InlineNone => 0,
+                    OperandType.ShortInlineBrTarget or OperandType.ShortInlineI or OperandType.ShortInlineVar => 1,
+                    OperandType.InlineVar => 2,
+                    OperandType.InlineI8 or OperandType.InlineR => 8,
+                    OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, i),
+                    _ => 4,
+                };
+                yield return (op, size == 4 ? BitConverter.ToInt32(il, i) : 0);
+                i += size;
+            }
+        }
+
+        static T Resolve<T>(MethodBase m, int token, Func<Module, int, T> resolve) where T : class
+        {
+            try { return resolve(m.Module, token); }
+            catch (ArgumentException) { return null; }
         }
 
         static object Child(GameObject parent, string name, Type make, Type fieldType, List<Type> path, int depth)
