@@ -56,10 +56,12 @@ public class ResMgr : UnitySingleton<ResMgr>
 
     /// <summary>
     /// Hides the object where it is and keeps it for the next request of its name; an object
-    /// already recycled is not kept twice.
+    /// already recycled is not kept twice, and no object (an effect never shown) is nothing to keep.
     /// </summary>
     public void RecycleObj(GameObject go)
     {
+        if (go == null)
+            return;
         if (!dicPool.TryGetValue(go.name, out Queue<GameObject> queue))
         {
             queue = new Queue<GameObject>();

@@ -1,7 +1,7 @@
 // Stands in for FancyScrollView's views: FancyScrollView<TItemData, TContext>, FancyScrollView<TItemData>,
 // FancyScrollRect and Scroller. UpdateContents makes one cell from CellPrefab per item (re-using the
 // cells of earlier updates) under cellContainer, or the view itself when none is set. A blank cell
-// prefab gets the cell class named after the item's data class.
+// prefab stands for the blank prefab of the cell class paired with the item's data class.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -56,12 +56,12 @@ namespace FancyScrollView
             }
         }
 
-        /// <summary>A blank cell prefab (its art is missing) stands for the blank prefab of the cell class named
-        /// after the item's data class (XxxData -> Xxx), as a blank prefab carries the class of its name.</summary>
+        /// <summary>A blank cell prefab (its art is missing) stands for the blank prefab of the cell class paired
+        /// with the item's data class (XxxData -> Xxx, or the cell that keeps an XxxData).</summary>
         GameObject BlankCellPrefab(TItemData item)
         {
-            string name = item?.GetType().Name ?? "";
-            var prefab = Resources.Load<GameObject>(name.EndsWith("Data") ? name.Substring(0, name.Length - 4) : name);
+            var cellType = item == null ? null : BlankPrefab.PairedWith(typeof(FancyCell<TItemData, TContext>), item.GetType());
+            var prefab = cellType == null ? null : Resources.Load<GameObject>(cellType.Name);
             if (prefab == null || prefab.GetComponent<FancyCell<TItemData, TContext>>() == null)
                 throw new InvalidOperationException(CellPrefab.name + " has no " + typeof(FancyCell<TItemData, TContext>).Name + " component");
             return prefab;

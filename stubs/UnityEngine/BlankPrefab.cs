@@ -3,15 +3,16 @@
 // and that script's serialized reference fields get blank children, filled the same way a few
 // levels down; its whole-number fields, counts and sizes the editor would set, hold 1. A field
 // whose class has subclasses holds the subclass its owner's code feeds the data of (XxxData ->
-// Xxx, or the subclass that keeps an XxxData). Hidden fields that hold the game's own scripts,
-// and collections a script makes itself, are left as the script has them: the game fills those
-// at run time. The prefab is an asset: it wakes only in its copies.
+// Xxx, or the subclass that keeps an XxxData). Fields the game's code assigns, and collections a
+// script makes itself, are left as the script has them: the game fills those at run time, the
+// editor the others. The prefab is an asset: it wakes only in its copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.Loader;
 
 namespace UnityEngine
 {
@@ -36,14 +37,15 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>The types of the stand-in and of the loaded assemblies that use it, by full name; rescanned when assemblies load.</summary>
+        /// <summary>The types of the stand-in and of the loaded assemblies that use it (in its load context), by full name; rescanned when assemblies load.</summary>
         static Type[] AllTypes()
         {
             var asms = AppDomain.CurrentDomain.GetAssemblies();
             if (types != null && asms.Length == nAssemblies) return types;
             nAssemblies = asms.Length;
             string stubs = typeof(Object).Assembly.GetName().Name;
-            types = asms.Where(a => !a.IsDynamic && (a == typeof(Object).Assembly || a.GetReferencedAssemblies().Any(n => n.Name == stubs)))
+            var context = AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly);
+            types = asms.Where(a => !a.IsDynamic && AssemblyLoadContext.GetLoadContext(a) == context && (a == typeof(Object).Assembly || a.GetReferencedAssemblies().Any(n => n.Name == stubs)))
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
                 .OrderBy(t => t.FullName, StringComparer.Ordinal).ToArray();
             scripts = new Dictionary<string, Type>();
@@ -51,6 +53,7 @@ namespace UnityEngine
                 if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition && !scripts.ContainsKey(t.Name))
                     scripts[t.Name] = t;
             concrete.Clear();
+            assigned = null;
             return types;
         }
 
@@ -69,16 +72,32 @@ namespace UnityEngine
             var comp = type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type);
             if (!(comp is MonoBehaviour) || depth > Depth) return comp;
             path.Add(type);
+            foreach (var e in Fetched(type))
+                if (go.GetComponent(e) == null) Add(go, e);
+            if (ChildrenRead(type, null, out var ownKind)) Kids(go, "child", ownKind, type, path, depth);
             for (var t = type; t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!Serialized(f) || f.GetValue(comp) is Object) continue;
                     if (f.FieldType == typeof(int) && (int)f.GetValue(comp) == 0) { f.SetValue(comp, 1); continue; }
+                    if (f.FieldType.IsEnum && Convert.ToInt64(f.GetValue(comp)) == 0 && !Assigned().Contains(f)) { f.SetValue(comp, Named(f.FieldType, go.name) ?? f.GetValue(comp)); continue; }
                     Type ft = f.FieldType, elem = ft.IsArray ? ft.GetElementType()
                         : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                     Type make = Target(elem ?? ft, path, f);
-                    if (make == null || f.IsDefined(typeof(HideInInspector)) && make.Assembly != typeof(Object).Assembly) continue;
-                    if (elem == null) { f.SetValue(comp, Child(go, f.Name, make, elem ?? ft, path, depth)); continue; }
+                    if (make == null || Assigned().Contains(f)) continue;
+                    if (elem == null)
+                    {
+                        var child = Child(go, f.Name, make, elem ?? ft, path, depth);
+                        if (child is GameObject || child is Transform)
+                        {
+                            var childGo = child is Transform trans ? trans.gameObject : (GameObject)child;
+                            foreach (var e in Fetched(type, f))
+                                if (childGo.GetComponent(e) == null) Add(childGo, e);
+                            if (ChildrenRead(type, f, out var kind)) Kids(childGo, f.Name, kind, type, path, depth);
+                        }
+                        f.SetValue(comp, child);
+                        continue;
+                    }
                     if (f.GetValue(comp) != null) continue;
                     var items = Array.CreateInstance(elem, ListCount);
                     for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth), i);
@@ -132,6 +151,103 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        /// <summary>ListCount blank children under parent, each carrying kind, or without one the engine components owner fetches.</summary>
+        static void Kids(GameObject parent, string name, Type kind, Type owner, List<Type> path, int depth)
+        {
+            kind = kind == null ? null : Concrete(kind);
+            for (int i = 0; i < ListCount; i++)
+            {
+                var kid = new GameObject(name + i, true, parent.transform);
+                if (kind != null && !path.Contains(kind)) Fill(kid, kind, path, depth + 1);
+                else foreach (var e in Fetched(owner)) Add(kid, e);
+            }
+        }
+
+        /// <summary>Adds an engine component as a prefab holds it: an agent stops short of its destination.</summary>
+        static void Add(GameObject go, Type e)
+        {
+            if (go.AddComponent(e) is AI.NavMeshAgent agent) agent.stoppingDistance = 0.1f;
+        }
+
+        /// <summary>The member of an enum that an object's name names by its first three letters (area_wash: Wash).</summary>
+        static object Named(Type e, string name) =>
+            Enum.GetValues(e).Cast<object>().FirstOrDefault(a => Convert.ToInt64(a) != 0 && a.ToString().Length >= 3 && name.ToLowerInvariant().Contains(a.ToString().Substring(0, 3).ToLowerInvariant()));
+
+        static readonly string[] fetchNames = { "GetComponent", "GetComponentInChildren", "GetComponentsInChildren", "GetComponentInParent", "GetOrAddComponent" };
+
+        /// <summary>The engine components that script s's code takes from objects (GetComponent&lt;T&gt; and the like), or
+        /// with f only those it takes right from the object in field f.</summary>
+        static IEnumerable<Type> Fetched(Type s, FieldInfo f = null) =>
+            Methods(s).SelectMany(m =>
+                {
+                    var code = Instructions(m).ToList();
+                    return code.Select((a, i) => (a, i)).Where(x => (x.a.op == OpCodes.Call || x.a.op == OpCodes.Callvirt)
+                            && (f == null || x.i > 0 && code[x.i - 1].op == OpCodes.Ldfld && Resolve(m, code[x.i - 1].token, (mod, t) => mod.ResolveField(t)) == f))
+                        .Select(x => Resolve(m, x.a.token, (mod, t) => mod.ResolveMethod(t)));
+                })
+                .Where(c => c != null && c.IsGenericMethod && fetchNames.Contains(c.Name))
+                .Select(c => c.GetGenericArguments()[0])
+                .Where(t => typeof(Component).IsAssignableFrom(t) && !typeof(Transform).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly && !t.IsAbstract)
+                .Distinct();
+
+        static readonly string[] childNames = { "GetChild", "get_childCount", "GetComponentsInChildren", "GetComponentInChildren", "GetChildrenTransformWithOutSelf", "GetEnumerator" };
+
+        /// <summary>Whether script s's code reads the children of transform field f (null: of its own transform), and
+        /// the component it takes from them when it names one; the script's own members read on the way are passed.</summary>
+        static bool ChildrenRead(Type s, FieldInfo f, out Type kind)
+        {
+            kind = null;
+            bool read = false;
+            foreach (var m in Methods(s))
+            {
+                var code = Instructions(m).ToList();
+                for (int i = 0; i < code.Count; i++)
+                {
+                    bool start = f == null
+                        ? (code[i].op == OpCodes.Call || code[i].op == OpCodes.Callvirt) && i > 0 && code[i - 1].op == OpCodes.Ldarg_0 && Resolve(m, code[i].token, (mod, t) => mod.ResolveMethod(t))?.Name == "get_transform"
+                        : code[i].op == OpCodes.Ldfld && Resolve(m, code[i].token, (mod, t) => mod.ResolveField(t)) == f;
+                    if (!start) continue;
+                    bool bChild = false;
+                    for (int j = i + 1; j < code.Count && j < i + 6 && code[j].op != OpCodes.Ldfld && code[j].op != OpCodes.Stfld; j++)
+                    {
+                        if (code[j].op != OpCodes.Call && code[j].op != OpCodes.Callvirt) continue;
+                        var callee = Resolve(m, code[j].token, (mod, t) => mod.ResolveMethod(t));
+                        if (callee == null) break;
+                        if (bChild && callee.IsGenericMethod && fetchNames.Contains(callee.Name)) { kind = callee.GetGenericArguments()[0]; break; }
+                        if (callee.DeclaringType.IsAssignableFrom(s) && callee.DeclaringType.Assembly != typeof(Object).Assembly && !bChild) continue;
+                        if (!childNames.Contains(callee.Name)) break;
+                        read = bChild = true;
+                        if (callee.IsGenericMethod) { kind = callee.GetGenericArguments()[0]; break; }
+                    }
+                }
+            }
+            return read;
+        }
+
+        /// <summary>The methods declared by s and its bases up to MonoBehaviour.</summary>
+        static IEnumerable<MethodInfo> Methods(Type s)
+        {
+            for (var t = s; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return m;
+        }
+
+        static HashSet<FieldInfo> assigned;
+
+        /// <summary>The fields that the methods (not the constructors) of their own assembly assign.</summary>
+        static HashSet<FieldInfo> Assigned()
+        {
+            var all = AllTypes();
+            if (assigned != null) return assigned;
+            assigned = new HashSet<FieldInfo>();
+            foreach (var t in all.Where(a => a.Assembly != typeof(Object).Assembly && !a.IsGenericTypeDefinition))
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (var (op, token) in Instructions(m))
+                        if (op == OpCodes.Stfld && Resolve(m, token, (mod, a) => mod.ResolveField(a)) is FieldInfo f && f.Module == m.Module)
+                            assigned.Add(f);
+            return assigned;
         }
 
         static readonly Dictionary<short, OpCode> opCodes = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)
