@@ -1,11 +1,15 @@
 // Stand-in for Unity's prefab assets, which do not exist here (not a Unity API). A blank prefab is a
 // GameObject named after the asset; when a MonoBehaviour class of that name is loaded it carries it,
 // and that script's serialized reference fields get blank children, filled the same way a few
-// levels down; its whole-number fields, counts and sizes the editor would set, hold 1. A field
-// whose class has subclasses holds the subclass its owner's code feeds the data of (XxxData ->
-// Xxx, or the subclass that keeps an XxxData). Fields the game's code assigns, and collections a
-// script makes itself, are left as the script has them: the game fills those at run time, the
-// editor the others. The prefab is an asset: it wakes only in its copies.
+// levels down. A blank object holds what its script's own code takes from it, read from that code:
+// the engine components it fetches (GetComponent<T> and the like), blank children under the
+// transforms whose children it reads (carrying the component it takes from them), and in a field
+// whose class has subclasses the subclass paired with the data the code feeds it (XxxData -> Xxx,
+// or the subclass that keeps an XxxData). Whole-number fields, counts and sizes the editor would
+// set, hold 1; an enum field holds the member the object's name names; an agent stops short of its
+// destination. Fields the script's own assembly assigns, and collections a script makes itself, are
+// left as the script has them: the game fills those at run time, the editor the others. The prefab
+// is an asset: it wakes only in its copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +37,7 @@ namespace UnityEngine
             var go = new GameObject(name, true, null) { isAssetRoot = true };
             go.sceneData = null;
             AllTypes();
-            if (scripts.TryGetValue(name, out var type)) Fill(go, type, new List<Type>(), 0);
+            if (scripts.TryGetValue(name, out var type)) Fill(go, type, new List<Type>(), 0, new List<Type>());
             return go;
         }
 
@@ -67,7 +71,7 @@ namespace UnityEngine
         }
 
         /// <summary>Adds the component of the given type to go and gives its serialized reference fields blank children.</summary>
-        static Component Fill(GameObject go, Type type, List<Type> path, int depth)
+        static Component Fill(GameObject go, Type type, List<Type> path, int depth, List<Type> fed)
         {
             var comp = type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type);
             if (!(comp is MonoBehaviour) || depth > Depth) return comp;
@@ -83,11 +87,12 @@ namespace UnityEngine
                     if (f.FieldType.IsEnum && Convert.ToInt64(f.GetValue(comp)) == 0 && !Assigned().Contains(f)) { f.SetValue(comp, Named(f.FieldType, go.name) ?? f.GetValue(comp)); continue; }
                     Type ft = f.FieldType, elem = ft.IsArray ? ft.GetElementType()
                         : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-                    Type make = Target(elem ?? ft, path, f);
+                    var data = Fed(type, f).Concat(fed).ToList();
+                    Type make = Target(elem ?? ft, path, data);
                     if (make == null || Assigned().Contains(f)) continue;
                     if (elem == null)
                     {
-                        var child = Child(go, f.Name, make, elem ?? ft, path, depth);
+                        var child = Child(go, f.Name, make, elem ?? ft, path, depth, data);
                         if (child is GameObject || child is Transform)
                         {
                             var childGo = child is Transform trans ? trans.gameObject : (GameObject)child;
@@ -100,7 +105,7 @@ namespace UnityEngine
                     }
                     if (f.GetValue(comp) != null) continue;
                     var items = Array.CreateInstance(elem, ListCount);
-                    for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth), i);
+                    for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
                     f.SetValue(comp, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                 }
             path.RemoveAt(path.Count - 1);
@@ -110,12 +115,13 @@ namespace UnityEngine
         static bool Serialized(FieldInfo f) =>
             (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute));
 
-        /// <summary>What to put in field f of type ft: GameObject, a transform, or a concrete component type not yet on this path.</summary>
-        static Type Target(Type ft, List<Type> path, FieldInfo f)
+        /// <summary>What to put in a field of type ft: GameObject, a transform, or a concrete component type not yet on
+        /// this path, the subclass paired with data fed to the field or its owner where there is one.</summary>
+        static Type Target(Type ft, List<Type> path, List<Type> data)
         {
             if (ft == typeof(GameObject) || ft == typeof(Transform) || ft == typeof(RectTransform)) return ft;
             if (!typeof(Component).IsAssignableFrom(ft)) return null;
-            var c = Fed(f.DeclaringType, f, ft) ?? Concrete(ft);
+            var c = data.Select(a => PairedWith(ft, a)).FirstOrDefault(a => a != null) ?? Concrete(ft);
             return c == null || path.Contains(c) ? null : c;
         }
 
@@ -124,10 +130,10 @@ namespace UnityEngine
             AllTypes().Where(t => ft.IsAssignableFrom(t) && t != ft && !t.IsAbstract && !t.IsGenericTypeDefinition)
                 .FirstOrDefault(t => data.Name == t.Name + "Data" || t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(x => x.FieldType == data));
 
-        /// <summary>The subclass of ft that owner's code feeds field f: where a method loads f and then, before loading
-        /// another field, calls a setter of ft, the data made by the owner's method it calls in between, else by the
-        /// loading method.</summary>
-        static Type Fed(Type owner, FieldInfo f, Type ft)
+        /// <summary>The data types owner's code feeds field f: where a method loads f and then, before loading another
+        /// field, calls a setter of the field's type, what the owner's method it calls in between makes, else what the
+        /// loading method makes.</summary>
+        static IEnumerable<Type> Fed(Type owner, FieldInfo f)
         {
             foreach (var m in owner.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
@@ -144,13 +150,12 @@ namespace UnityEngine
                         if (callee == null || !callee.DeclaringType.IsAssignableFrom(f.FieldType)) continue;
                         if (callee.Name.StartsWith("set_"))
                             foreach (var made in Instructions(source).Where(a => a.op == OpCodes.Newobj))
-                                if (Resolve(source, made.token, (mod, t) => mod.ResolveMethod(t)) is MethodBase ctor && PairedWith(ft, ctor.DeclaringType) is Type c)
-                                    return c;
+                                if (Resolve(source, made.token, (mod, t) => mod.ResolveMethod(t)) is MethodBase ctor)
+                                    yield return ctor.DeclaringType;
                         break;
                     }
                 }
             }
-            return null;
         }
 
         /// <summary>ListCount blank children under parent, each carrying kind, or without one the engine components owner fetches.</summary>
@@ -160,7 +165,7 @@ namespace UnityEngine
             for (int i = 0; i < ListCount; i++)
             {
                 var kid = new GameObject(name + i, true, parent.transform);
-                if (kind != null && !path.Contains(kind)) Fill(kid, kind, path, depth + 1);
+                if (kind != null && !path.Contains(kind)) Fill(kid, kind, path, depth + 1, new List<Type>());
                 else foreach (var e in Fetched(owner)) Add(kid, e);
             }
         }
@@ -281,11 +286,11 @@ namespace UnityEngine
             catch (ArgumentException) { return null; }
         }
 
-        static object Child(GameObject parent, string name, Type make, Type fieldType, List<Type> path, int depth)
+        static object Child(GameObject parent, string name, Type make, Type fieldType, List<Type> path, int depth, List<Type> fed)
         {
             var child = new GameObject(name, true, parent.transform);
             if (make == typeof(GameObject)) return child;
-            var c = Fill(child, make, path, depth + 1);
+            var c = Fill(child, make, path, depth + 1, fed);
             return fieldType == typeof(GameObject) ? (object)child : c;
         }
     }
