@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Runtime.Loader;
 using Tool.Database;
 using UnityEngine;
 using Xunit;
@@ -13,39 +10,7 @@ using Xunit;
 
 public class GameDataMgrTests
 {
-    class FreshStart : AssemblyLoadContext
-    {
-        protected override Assembly Load(AssemblyName name)
-        {
-            var path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-            return name.Name == "Game" || name.Name == "Stubs" || name.Name == "Game.Tests" ? LoadFromAssemblyPath(path) : null;
-        }
-    }
-
-    /// <summary>
-    /// Runs each step as a new process would, on one save folder that starts empty; a step gets
-    /// what the step before it returned.
-    /// </summary>
-    static void Play(params string[] steps)
-    {
-        object result = null;
-        var dir = Path.Combine(Path.GetTempPath(), "gamedata-" + Guid.NewGuid());
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        try
-        {
-            foreach (var step in steps)
-            {
-                var assembly = new FreshStart().LoadFromAssemblyPath(typeof(GameDataMgrTests).Assembly.Location);
-                try { result = assembly.GetType(nameof(GameDataMgrTests)).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { result }); }
-                catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
-            }
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            Directory.Delete(dir, true);
-        }
-    }
+    static void Play(params string[] steps) { Fresh.Play(typeof(GameDataMgrTests), steps); }
 
     static GameDataMgr Data { get { return Singleton<GameDataMgr>.Ins; } }
     static ConfigDataMgr Config { get { return ConfigDataMgr.Ins; } }
