@@ -1,15 +1,17 @@
 // Stand-in for Unity's prefab assets, which do not exist here (not a Unity API). A blank prefab is a
-// GameObject named after the asset; when a MonoBehaviour class of that name is loaded it carries it,
-// and that script's serialized reference fields get blank children, filled the same way a few
-// levels down. A blank object holds what its script's own code takes from it, read from that code:
-// the engine components it fetches (GetComponent<T> and the like), blank children under the
-// transforms whose children it reads (carrying the component it takes from them), and in a field
-// whose class has subclasses the subclass paired with the data the code feeds it (XxxData -> Xxx,
-// or the subclass that keeps an XxxData). Whole-number fields, counts and sizes the editor would
-// set, hold 1; an enum field holds the member the object's name names; an agent stops short of its
-// destination. Fields the script's own assembly assigns, and collections a script makes itself, are
-// left as the script has them: the game fills those at run time, the editor the others. The prefab
-// is an asset: it wakes only in its copies.
+// GameObject named after the asset; when a MonoBehaviour class of that name is loaded it carries it
+// (or, for a name the code builds from a literal head and a value, $"item_{id}", the script that code
+// takes from what it loads), and that script's serialized reference fields get blank children,
+// filled the same way a few levels down. A blank object holds what its script's own code takes from
+// it, read from that code: the engine components it fetches (GetComponent<T> and the like), blank
+// children under the transforms whose children it reads, also those in an array (carrying the
+// component it takes from them), and in a field whose class has subclasses the subclass paired
+// with the data the code feeds it (XxxData -> Xxx, or the subclass that keeps an XxxData).
+// Whole-number fields, counts and sizes the editor would set, hold 1; an enum field holds the member
+// the object's name names; an agent stops short of its destination. Fields the script's own
+// assembly assigns, and collections a script makes itself, are left as the script has them: the
+// game fills those at run time, the editor the others. The prefab is an asset: it wakes only in its
+// copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,8 +39,26 @@ namespace UnityEngine
             var go = new GameObject(name, true, null) { isAssetRoot = true };
             go.sceneData = null;
             AllTypes();
-            if (scripts.TryGetValue(name, out var type)) Fill(go, type, new List<Type>(), 0, new List<Type>());
+            if (scripts.TryGetValue(name, out var type) || (type = NamedBy(name)) != null) Fill(go, type, new List<Type>(), 0, new List<Type>());
             return go;
+        }
+
+        /// <summary>For a prefab no script is named after, the script that the code naming it from a literal head and a
+        /// value ($"item_{id}") takes from what it loads: the first script fetched in that method after the head.</summary>
+        static Type NamedBy(string name)
+        {
+            foreach (var m in AllTypes().Where(t => t.Assembly != typeof(Object).Assembly && !t.IsGenericTypeDefinition)
+                .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+            {
+                var code = Instructions(m).ToList();
+                int at = code.FindIndex(a => a.op == OpCodes.Ldstr && Resolve(m, a.token, (mod, t) => mod.ResolveString(t)) is string s
+                    && s.Split('{')[0] is var head && head.Length > 2 && name.Length > head.Length && name.StartsWith(head));
+                var fetch = at < 0 ? null : code.Skip(at).Where(a => a.op == OpCodes.Call || a.op == OpCodes.Callvirt)
+                    .Select(a => Resolve(m, a.token, (mod, t) => mod.ResolveMethod(t)))
+                    .FirstOrDefault(c => c != null && c.IsGenericMethod && fetchNames.Contains(c.Name) && typeof(MonoBehaviour).IsAssignableFrom(c.GetGenericArguments()[0]));
+                if (fetch != null) return fetch.GetGenericArguments()[0];
+            }
+            return null;
         }
 
         /// <summary>The types of the stand-in and of the loaded assemblies that use it (in its load context), by full name; rescanned when assemblies load.</summary>
@@ -106,6 +126,8 @@ namespace UnityEngine
                     if (f.GetValue(comp) != null) continue;
                     var items = Array.CreateInstance(elem, ListCount);
                     for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
+                    if (ChildrenRead(type, f, out var itemKind))
+                        foreach (var item in items) Kids(item as GameObject ?? ((Component)item).gameObject, f.Name, itemKind, type, path, depth);
                     f.SetValue(comp, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                 }
             path.RemoveAt(path.Count - 1);
@@ -214,8 +236,11 @@ namespace UnityEngine
                         ? (code[i].op == OpCodes.Call || code[i].op == OpCodes.Callvirt) && i > 0 && code[i - 1].op == OpCodes.Ldarg_0 && Resolve(m, code[i].token, (mod, t) => mod.ResolveMethod(t))?.Name == "get_transform"
                         : code[i].op == OpCodes.Ldfld && Resolve(m, code[i].token, (mod, t) => mod.ResolveField(t)) == f;
                     if (!start) continue;
+                    // An array field's children are those of the element read from it, after its index.
+                    int at = f != null && f.FieldType.IsArray ? code.FindIndex(i, a => a.op == OpCodes.Ldelem_Ref) : i;
+                    if (at < i || at > i + 8) continue;
                     bool bChild = false;
-                    for (int j = i + 1; j < code.Count && j < i + 6 && code[j].op != OpCodes.Ldfld && code[j].op != OpCodes.Stfld; j++)
+                    for (int j = at + 1; j < code.Count && j < at + 6 && code[j].op != OpCodes.Ldfld && code[j].op != OpCodes.Stfld; j++)
                     {
                         if (code[j].op != OpCodes.Call && code[j].op != OpCodes.Callvirt) continue;
                         var callee = Resolve(m, code[j].token, (mod, t) => mod.ResolveMethod(t));
