@@ -554,10 +554,9 @@ public class GameMgr : UnitySingleton<GameMgr>
 
         Vector3 pos = Vector3.zero;
         BaseAreaRoom node = null;
-        // The position is looked up only in area 1. If it stays at zero, the camera is not moved.
-        if (Singleton<ConfigDataMgr>.Ins.getRoomConfigData(roomID).areaID == 1)
+        // If the position stays at zero, the camera is not moved.
         {
-            foreach (var room in CurBath.area_wash.listRooms)
+            foreach (var room in CurBath.GetAreaFromType((eAreaType)areaID).listRooms)
             {
                 if (room.ID == roomID)
                 {
