@@ -40,10 +40,10 @@ public class Event_Gang : MonoBehaviour
         meshRenderer.sharedMaterial = (nColorIndex == 0 ? matYellow : matRed);
         gameObject.SetActive(true);
         anim.Play("event_gang_enter");
+        ToolsMgr.Timer(anim["event_gang_enter"].length, ShowEventBtn).AddTo(this);
     }
     /// <summary>
-    /// Not called from this script; presumably driven from the enter animation, so the trigger
-    /// fires once the car has arrived.
+    /// Called once the enter animation has played, so the trigger fires once the car has arrived.
     /// </summary>
     public void ShowEventBtn()
     {

@@ -45,6 +45,8 @@ public static class GameStart
         gameMgr.gameMainCamera = goCamera.AddComponent<GameMainCamera>();
         gameMgr.gameMainCamera.m_camera = gameMgr.mainCamera;
         goCamera.SetActive(true);
+        // The brain-wash countdown, waiting for its event from the start (hidden until it comes).
+        UnitySingleton<ResMgr>.Ins.GetResourceInstantiate("EventTimer", gameMgr.uiCanvas.transform, ResouceType.UI);
 
         // HUDCanvas.transRoot holds one child per sort layer: UI, HUD, Guide.
         var goHUD = new GameObject("HUDCanvas", typeof(CanvasGroup));
