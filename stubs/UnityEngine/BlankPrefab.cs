@@ -126,7 +126,7 @@ namespace UnityEngine
                     if (f.GetValue(comp) != null) continue;
                     var items = Array.CreateInstance(elem, ListCount);
                     for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
-                    if (ChildrenRead(type, f, out var itemKind))
+                    if (ft.IsArray && ChildrenRead(type, f, out var itemKind))
                         foreach (var item in items) Kids(item as GameObject ?? ((Component)item).gameObject, f.Name, itemKind, type, path, depth);
                     f.SetValue(comp, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                 }
