@@ -8,7 +8,10 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public virtual Material material { get; set; }
+        static Material defaultMaterial;
+        Material mat;
+        /// <summary>Without a material of its own a graphic has the default UI material, one for all.</summary>
+        public virtual Material material { get => mat ?? (defaultMaterial ??= new Material(Shader.Find("UI/Default"))); set => mat = value; }
         public RectTransform rectTransform => transform as RectTransform;
         /// <summary>There are no pixel sizes here, so the size is left as it is.</summary>
         public virtual void SetNativeSize() { }
