@@ -27,5 +27,6 @@ public class FormSignIn : Form
 	{
 		// The false argument is forwarded unchanged to DoGetSigninReward.
 		Singleton<GameDataMgr>.Ins.DoGetSigninReward(false);
+		Dirty();
 	}
 }

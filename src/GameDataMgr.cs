@@ -42,6 +42,7 @@ public class GameDataMgr : Singleton<GameDataMgr>
             CurBathData.dicOwnerLostProperty.Clear();
         }
         SaveGameData();
+        UnitySingleton<RedDotMgr>.Ins.Initilize();
         onComplete?.Invoke();
     }
 

@@ -3,9 +3,9 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Puts in place what the scenes held: the logo (scene 0), the UI root with GameMgr and the HUD
-/// (scene 1, its first load only: the Enter step loads it a second time, additively), and the
-/// match-3D scene's two root objects (scene 2). The game's own chain runs from FormStart.
+/// Puts in place what the scenes held: the logo (scene 0), the UI root with GameMgr, the HUD and the
+/// reward fly effect (scene 1, its first load only: the Enter step loads it a second time,
+/// additively), and the match-3D scene's two root objects (scene 2). The game's own chain runs from FormStart.
 /// </summary>
 public static class GameStart
 {
@@ -53,6 +53,9 @@ public static class GameStart
         foreach (var strLayer in new[] { "UI", "HUD", "Guide" })
             new GameObject(strLayer).transform.SetParent(transRoot);
         goHUD.AddComponent<HUDCanvas>().transRoot = transRoot;
+
+        // The effect that flies rewards to the main screen's counters (Main_ShowGet*FlyEff).
+        UnitySingleton<ResMgr>.Ins.GetResourceInstantiate("Eff_GetFlyItem", gameMgr.uiCanvas.transform, ResouceType.UI);
 
         SDKMgr.Init(new SDKHandler());
         UnitySingleton<FormMgr>.Ins.pushForm<FormStart>();
