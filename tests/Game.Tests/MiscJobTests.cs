@@ -52,15 +52,15 @@ public class MiscJobTests
         Assert.False(Open<FormSweepup>());
         var formGame = StartSweepup();
 
-        // A pair of score items lands and scores; the clock is frozen by the freeze skill's button
-        // (as the editor sets it: frozen, no select marker).
+        // A pair of score items lands, scores and raises the combo; the clock is frozen by the
+        // freeze skill's button (as the editor sets it: frozen, no select marker).
         var items = UnitySingleton<GameMgr>.Ins.mGameMatchScene.transParent.GetComponentsInChildren<ItemBehaviour>();
         var first = items.First(a => ConfigDataMgr.Ins.getItemConfigData(a.mItemID).addType == 0);
         first.doHintGround();
         items.First(a => a != first && a.mItemID == first.mItemID).doHintGround();
         StandIn.Run(1);
         int nScore = ConfigDataMgr.GlobalData.addBase[0];
-        Assert.Equal(nScore.ToString(), formGame.mTxt_CurScoreValue.text);
+        Assert.Equal((nScore.ToString(), "X2"), (formGame.mTxt_CurScoreValue.text, formGame.mTxtComboProp.text));
         var btn = formGame.mSkillBtn[0];
         btn.skillType = eGameSkill.frozen;
         btn.mObjSkillSelect = null;
