@@ -256,6 +256,8 @@ public class GameDataMgr : Singleton<GameDataMgr>
         var areaConfig = Config.getAreaConfigData(areaID);
         var areaData = new AreaData(areaID, (eAreaType)areaConfig.areaType);
         CurBathData.dicAreaData[areaID] = areaData;
+        // In area order, as Bath.LostsParent takes areas 1 to 4 from it in turn.
+        CurBathData.dicAreaData = CurBathData.dicAreaData.OrderBy(a => a.Key).ToDictionary(a => a.Key, a => a.Value);
         foreach (var roomID in areaConfig.initRoomIDs)
             AddRoom(areaData, roomID);
     }

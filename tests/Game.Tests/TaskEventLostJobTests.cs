@@ -157,13 +157,23 @@ public class TaskEventLostJobTests
         var types = ConfigDataMgr.Ins.getAllLostAndFoundConfigData().Select(a => a.type).ToArray();
         foreach (var customer in ConfigDataMgr.Ins.getAllCustomerConfigData())
             customer.lostfoundIDs = types;
-        // When the refresh time is up, items drop on free spots, one of a kind; not again so soon.
+        // When the refresh time is up, items drop on free spots, one of a kind; not again so soon;
+        // once the spa is built, in its spots too.
+        Data.CurBathData.nStar = 1;
+        Data.Gold += 1000;
+        Data.BuildArea(2);
         drop();
         int nItems = items().Length;
         StandIn.Run(1);
         drop();
         Assert.InRange(items().Length, global.lostAndFoundMin, global.lostAndFoundMax);
-        Assert.Equal(new[] { nItems, lost.Count, nItems }, new[] { items().Length, items().Length, items().Select(a => a.transform.parent).Distinct().Count() });
+        Assert.Equal(nItems, items().Length);
+        for (int i = 0; i < 10 && lost.Values.Select(a => a.nAreaID).Distinct().Count() < 2; i++)
+        {
+            StandIn.Run(global.LostAndFoundCD);
+            drop();
+        }
+        Assert.Equal(new[] { lost.Count, lost.Count, 2 }, new[] { items().Length, items().Select(a => a.transform.parent).Distinct().Count(), lost.Values.Select(a => a.nAreaID).Distinct().Count() });
 
         // The list shows the items whose owner is known, and follows the finds.
         Fresh.Tap<FormMain>("OnClickLostAndFound");
