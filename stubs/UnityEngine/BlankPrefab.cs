@@ -158,10 +158,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>ListCount blank children under parent, each carrying kind, or without one the engine components owner fetches.</summary>
+        /// <summary>ListCount blank children under parent, each carrying kind (the subclass of it that the name of the object
+        /// holding them names, as area_offce: Room_Office), or without one the engine components owner fetches.</summary>
         static void Kids(GameObject parent, string name, Type kind, Type owner, List<Type> path, int depth)
         {
-            kind = kind == null ? null : Concrete(kind);
+            var holder = name == "child" ? parent : parent.transform.parent.gameObject;
+            kind = kind == null ? null : NamedSubclass(kind, holder.name) ?? Concrete(kind);
             for (int i = 0; i < ListCount; i++)
             {
                 var kid = new GameObject(name + i, true, parent.transform);
@@ -179,6 +181,11 @@ namespace UnityEngine
         /// <summary>The member of an enum that an object's name names by its first three letters (area_wash: Wash).</summary>
         static object Named(Type e, string name) =>
             Enum.GetValues(e).Cast<object>().FirstOrDefault(a => Convert.ToInt64(a) != 0 && a.ToString().Length >= 3 && name.ToLowerInvariant().Contains(a.ToString().Substring(0, 3).ToLowerInvariant()));
+
+        /// <summary>The subclass of t whose name's last part an object's name names by its first three letters.</summary>
+        static Type NamedSubclass(Type t, string name) =>
+            AllTypes().Where(a => t.IsAssignableFrom(a) && a != t && !a.IsAbstract).Select(a => (a, part: a.Name.Substring(a.Name.LastIndexOf('_') + 1)))
+                .FirstOrDefault(x => x.part.Length >= 3 && x.part != x.a.Name && name.ToLowerInvariant().Contains(x.part.Substring(0, 3).ToLowerInvariant())).a;
 
         static readonly string[] fetchNames = { "GetComponent", "GetComponentInChildren", "GetComponentsInChildren", "GetComponentInParent", "GetOrAddComponent" };
 
@@ -215,8 +222,11 @@ namespace UnityEngine
                         : code[i].op == OpCodes.Ldfld && Resolve(m, code[i].token, (mod, t) => mod.ResolveField(t)) == f;
                     if (!start) continue;
                     bool bChild = false;
-                    for (int j = i + 1; j < code.Count && j < i + 6 && code[j].op != OpCodes.Ldfld && code[j].op != OpCodes.Stfld; j++)
+                    for (int j = i + 1; j < code.Count && j < i + 6 && code[j].op != OpCodes.Stfld; j++)
                     {
+                        // a list of the script's own passed to be filled (GetComponentsInChildren(list)) is read on the way
+                        if (code[j].op == OpCodes.Ldfld && !(Resolve(m, code[j].token, (mod, t) => mod.ResolveField(t)) is FieldInfo arg
+                            && arg.DeclaringType.IsAssignableFrom(s) && arg.FieldType.IsGenericType && arg.FieldType.GetGenericTypeDefinition() == typeof(List<>))) break;
                         if (code[j].op != OpCodes.Call && code[j].op != OpCodes.Callvirt) continue;
                         var callee = Resolve(m, code[j].token, (mod, t) => mod.ResolveMethod(t));
                         if (callee == null) break;
