@@ -512,7 +512,7 @@ public class Bath : MonoBehaviour
     /// <summary>
     /// Removes only the first worker with a matching ID.
     /// </summary>
-    void LeaveAWorkerFromScene(int nWorkerID)
+    public void LeaveAWorkerFromScene(int nWorkerID)
     {
         for (int i = 0; i < listWorkers.Count; i++)
         {
