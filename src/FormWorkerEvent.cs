@@ -31,6 +31,7 @@ public class FormWorkerEvent : Form {
 
 	protected override void OnShow() {
 		// Without a callback parameter, a selection only closes the form.
+		OnSelectWorker = null;
 		if (param.Length > 0) {
 			OnSelectWorker = (Action<WorkerData>)param[0];
 		}

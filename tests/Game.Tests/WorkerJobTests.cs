@@ -190,9 +190,11 @@ public class WorkerJobTests
         Assert.False(hudBroken.gameObject.activeSelf);
         Assert.Equal(device, worker.deviceRepairOrCleaning);
 
-        // While at work the worker shows busy with the countdown; done, the device serves again.
+        // While at work the worker shows busy, on the main screen and with the countdown; done, the device serves again.
         StandIn.Run(0.5f);
         Assert.Equal(eFSMStateID.Worker_RepairClean, worker.CurFsmState);
+        var statusSlot = Fresh.Newest<FormMain>().workerStatusSlots[0];
+        Assert.True(statusSlot.gameObject.activeSelf);
         Fresh.Tap<FormMain>("OnClickWorkerEvent");
         slot = Shown<WorkerEventSlot>()[0];
         Assert.True(slot.go_Busying.activeSelf && slot.txt_CountDown.gameObject.activeSelf);
@@ -203,6 +205,14 @@ public class WorkerJobTests
         StandIn.Run(1.5f);
         Assert.False(device.IsBrokenOrDirty);
         Assert.NotNull(device.GetIdlePt());
+        Assert.Null(worker.deviceRepairOrCleaning);
+        Assert.False(statusSlot.gameObject.activeSelf);
+
+        // Picked in the list the main screen opens, the worker is sent nowhere.
+        Fresh.Tap<FormMain>("OnClickWorkerEvent");
+        Shown<WorkerEventSlot>()[0].OnClickDispatchWorker();
+        StandIn.Run(0.5f);
+        Assert.Null(Fresh.Newest<FormWorkerEvent>());
         Assert.Null(worker.deviceRepairOrCleaning);
         Assert.Equal(1, Data.GetStatisticsAll(eStatisticsType.WorkerRepairClean));
         Assert.True(Data.GetAllWorkerData()[workerID].nMood < 100);
