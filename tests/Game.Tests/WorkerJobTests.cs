@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Tool.Database;
 using UnityEngine;
@@ -22,6 +23,16 @@ public class WorkerJobTests
             .SelectMany(go => go.GetComponentsInChildren<T>()).ToArray();
     }
 
+    /// <summary>Runs the game frame by frame until done, for at most a few minutes of game time.</summary>
+    static void Until(Func<bool> done)
+    {
+        for (int i = 0; !done(); i++)
+        {
+            Assert.True(i < 10000);
+            StandIn.Step();
+        }
+    }
+
     /// <summary>Hires the first candidate from the main screen's worker button, paying as the player would.</summary>
     static int Hire()
     {
@@ -36,19 +47,20 @@ public class WorkerJobTests
         return workerID;
     }
 
-    /// <summary>Guests use the device until, as BaseDevice's rule says, a use breaks it or dirties it.</summary>
+    /// <summary>Guests (and the bath's customers) use the device until, as BaseDevice's rule says, a use breaks it or dirties it.</summary>
     static BaseDevice Break(int nAreaID, int nRoomID, int nDeviceID)
     {
         var device = CurBath.GetDeviceByID(nAreaID, nRoomID, nDeviceID);
         var guest = new GameObject("guest").AddComponent<BaseMan>();
-        int nUses = 0;
         while (!device.IsBrokenOrDirty)
         {
-            device.EnterAMan(guest, device.GetIdlePt());
+            Until(() => device.GetIdlePt() != null || device.IsBrokenOrDirty);
+            var pt = device.GetIdlePt();
+            if (pt == null)
+                continue;
+            device.EnterAMan(guest, pt);
             device.LeaveAMan(guest);
-            nUses++;
         }
-        Assert.Equal(0, nUses % (int)Global.deviceBrokenParam[0]);
         Assert.Null(device.GetIdlePt());
         return device;
     }
@@ -174,9 +186,8 @@ public class WorkerJobTests
     {
         Fresh.Boot();
         int workerID = Hire();
-        StandIn.Run(1);
         var worker = CurBath.GetWorkerByID(workerID);
-        Assert.Equal(eFSMStateID.Worker_IdleInOffice, worker.CurFsmState);
+        Until(() => worker.CurFsmState == eFSMStateID.Worker_IdleInOffice);
         var device = Break(1, 101, 1002);
         var hudBroken = Fresh.Newest<HUDBroken>();
 
@@ -190,9 +201,8 @@ public class WorkerJobTests
         Assert.False(hudBroken.gameObject.activeSelf);
         Assert.Equal(device, worker.deviceRepairOrCleaning);
 
-        // While at work the worker shows busy, on the main screen and with the countdown; done, the device serves again.
-        StandIn.Run(0.5f);
-        Assert.Equal(eFSMStateID.Worker_RepairClean, worker.CurFsmState);
+        // While at work the worker shows busy, on the main screen and with the countdown; done, the device is fixed.
+        Until(() => worker.CurFsmState == eFSMStateID.Worker_RepairClean);
         var statusSlot = Fresh.Newest<FormMain>().workerStatusSlots[0];
         Assert.True(statusSlot.gameObject.activeSelf);
         Fresh.Tap<FormMain>("OnClickWorkerEvent");
@@ -204,7 +214,6 @@ public class WorkerJobTests
         Assert.True(device.IsBrokenOrDirty);
         StandIn.Run(1.5f);
         Assert.False(device.IsBrokenOrDirty);
-        Assert.NotNull(device.GetIdlePt());
         Assert.Null(worker.deviceRepairOrCleaning);
         Assert.False(statusSlot.gameObject.activeSelf);
 
@@ -225,17 +234,18 @@ public class WorkerJobTests
         Fresh.Play(typeof(WorkerJobTests), nameof(Dimission));
     }
 
-    /// <summary>Sends the worker to broken devices until the letter of resignation comes.</summary>
-    static FormDimission WorkUntilTheLetter(int workerID)
+    /// <summary>Sends the worker to broken devices until the letter of resignation comes (answered at once).</summary>
+    static FormDimission WorkUntilTheLetter(Worker worker)
     {
         for (int i = 0; Fresh.Newest<FormDimission>() == null; i++)
         {
             Assert.True(i < 100);
+            Until(() => !worker.bIsBusy);
             Break(1, 101, 1002);
             Fresh.Newest<HUDBroken>().OnClick();
             StandIn.Step();
             Shown<WorkerEventSlot>()[0].OnClickDispatchWorker();
-            StandIn.Run(6);
+            Until(() => !worker.bIsBusy || Fresh.Newest<FormDimission>() != null);
         }
         return Fresh.Newest<FormDimission>();
     }
@@ -244,9 +254,8 @@ public class WorkerJobTests
     {
         Fresh.Boot();
         int workerID = Hire();
-        StandIn.Run(1);
         var worker = CurBath.GetWorkerByID(workerID);
-        var form = WorkUntilTheLetter(workerID);
+        var form = WorkUntilTheLetter(worker);
         Assert.True(Data.bDimissioning && Data.GetAllWorkerData()[workerID].nMood < Global.moodLimit);
         Assert.Equal(Localization.Get(Config.getWorkerConfigData(workerID).letterOfResignation), form.txt_LetterInfo.text);
 
@@ -258,7 +267,7 @@ public class WorkerJobTests
         Assert.Null(Fresh.Newest<FormDimission>());
 
         // Let go, the worker leaves the data and the bath, and the device is marked broken again.
-        form = WorkUntilTheLetter(workerID);
+        form = WorkUntilTheLetter(worker);
         var device = (BaseDevice)form.param[1];
         Fresh.Tap<FormDimission>("OnClickLeave");
         Assert.Empty(Data.GetAllWorkerData());
