@@ -33,6 +33,7 @@ namespace UnityEngine.AI
         {
             this.target = target;
             hasPath = true;
+            isStopped = false;
             return true;
         }
         public void ResetPath() => hasPath = false;
