@@ -34,6 +34,8 @@ public static class GameStart
         gameMgr.uiCanvas = root.AddComponent<Canvas>();
         gameMgr.uiCamera = new GameObject("UICamera").AddComponent<Camera>();
         gameMgr.transBathRoot = new GameObject("BathRoot").transform;
+        // Off the world origin, which the bath's code takes for no place (a queue it cannot join).
+        gameMgr.transBathRoot.position = new Vector3(1, 0, 1);
 
         // GameMainCamera's Awake reads m_camera, so its object wakes only once that is set; the
         // orthographic size is its widest zoom, here the size it starts at.
