@@ -175,8 +175,6 @@ public class BaseMan : MonoBehaviour
     {
         PlayAnim(ConstHandler.Anim_Stand, 0.05f);
 
-        // isStopped stays true after this. MoveToTarget only sets a new path, so it does not clear
-        // isStopped.
         agent.isStopped = true;
         agent.ResetPath();
 
