@@ -86,6 +86,7 @@ public class FormDevice : Form
         ShowSwitchBtn();
         CamFocusDevice();
         MsgMgr.Ins.Publish(GameMsg.HUDLvlupFlag_HideOrShow, false);
+        MsgMgr.Ins.Publish(GameMsg.Main_out);
         // This only runs when nothing is selected, on first show or after a cross-area room
         // switch. After a grid selection, CurDeviceConfig was already set by OnItemSelect.
         if (CurItemData == null)
@@ -331,9 +332,9 @@ public class FormDevice : Form
         {
             var config_RoomNext = ConfigDataMgr.Ins.getRoomConfigData(switchRoomID);
             nRoomID = switchRoomID;
-            // Moving into another area invalidates the selected device. The first device of the
-            // new room is chosen, and CurItemData is cleared so OnReset rebuilds it.
-            if (nAreaID != config_RoomNext.areaID)
+            // A room without the selected device (another area's, or a hall room of other
+            // devices) gets its first device, and CurItemData is cleared so OnReset rebuilds it.
+            if (!config_RoomNext.ownDeviceIDs.Contains(nDeviceID))
             {
                 nDeviceID = config_RoomNext.ownDeviceIDs[0];
                 nAreaID = config_RoomNext.areaID;
@@ -366,6 +367,7 @@ public class FormDevice : Form
         // shown again.
         GameMgr.Ins.gameMainCamera.Focus(Vector3.zero);
         MsgMgr.Ins.Publish(GameMsg.HUDLvlupFlag_HideOrShow, true);
+        MsgMgr.Ins.Publish(GameMsg.Main_in);
         if (curDevice != null)
         {
             curDevice.ShowUnlockDevicePreview(false);
