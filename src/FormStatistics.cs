@@ -89,8 +89,7 @@ public class FormStatistics : Form
                     break;
                 case eStatisticsRateType.Star://酒店星级
                     curValue = Singleton<GameDataMgr>.Ins.OwnStar;
-                    // The star axis is scored against the rate_worker thresholds.
-                    nRateIndex = this.GetRate(this.config.rate_worker, curValue);
+                    nRateIndex = this.GetRate(this.config.rate_star, curValue);
                     break;
             }
             // Converts the rate index into the 0..1 radar range. For example, index 3 gives 0.6.
@@ -139,15 +138,15 @@ public class FormStatistics : Form
     }
 
     /// <summary>
-    /// Returns the index of the first threshold that curVal reaches, so thresholds are expected in
-    /// descending order. If none is reached, it returns 0.5 to leave a small sliver on the radar.
+    /// The thresholds are in descending order: reaching the highest of five scores 5, the lowest 1.
+    /// If none is reached, it returns 0.5 to leave a small sliver on the radar.
     /// </summary>
     public float GetRate(double[] arrRates, double curVal)
     {
         for (int i = 0; i < arrRates.Length; i++)
         {
             if (curVal >= arrRates[i])
-                return i;
+                return arrRates.Length - i;
         }
 
         return 0.5f;
