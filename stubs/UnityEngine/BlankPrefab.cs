@@ -2,11 +2,13 @@
 // GameObject named after the asset; when a MonoBehaviour class of that name is loaded it carries it,
 // and that script's serialized reference fields get blank children, filled the same way a few
 // levels down. A blank object holds what its script's own code takes from it, read from that code:
-// the engine components it fetches (GetComponent<T> and the like), blank children under the
-// transforms whose children it reads (carrying the component it takes from them), and in a field
+// the engine components it fetches (GetComponent<T> and the like, also from the components in its
+// fields), blank children under the transforms whose children it reads (carrying the component it
+// takes from them), and in a field
 // whose class has subclasses the subclass paired with the data the code feeds it (XxxData -> Xxx,
 // or the subclass that keeps an XxxData). Whole-number fields, counts and sizes the editor would
-// set, hold 1; an enum field holds the member the object's name names; an agent stops short of its
+// set, hold 1; an array holds as many entries as the largest fixed count its script loops to (three
+// at least); an enum field holds the member the object's name names; an agent stops short of its
 // destination. Fields the script's own assembly assigns, and collections a script makes itself, are
 // left as the script has them: the game fills those at run time, the editor the others. The prefab
 // is an asset: it wakes only in its copies.
@@ -100,17 +102,30 @@ namespace UnityEngine
                                 if (childGo.GetComponent(e) == null) Add(childGo, e);
                             if (ChildrenRead(type, f, out var kind)) Kids(childGo, f.Name, kind, type, path, depth);
                         }
+                        else if (child is Component held)
+                            foreach (var e in Fetched(type, f))
+                                if (held.GetComponent(e) == null) Add(held.gameObject, e);
                         f.SetValue(comp, child);
                         continue;
                     }
                     if (f.GetValue(comp) != null) continue;
-                    var items = Array.CreateInstance(elem, ListCount);
-                    for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
+                    int nCount = ft.IsArray ? Math.Max(ListCount, LoopBound(type)) : ListCount;
+                    var items = Array.CreateInstance(elem, nCount);
+                    for (int i = 0; i < nCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
                     f.SetValue(comp, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                 }
             path.RemoveAt(path.Count - 1);
             return comp;
         }
+
+        /// <summary>The largest fixed count script s's code loops up to (for (i = 0; i &lt; 7; i++)), which its arrays hold.</summary>
+        static int LoopBound(Type s) =>
+            Methods(s).SelectMany(m =>
+                {
+                    var code = Instructions(m).ToList();
+                    return code.Select((a, i) => i + 1 < code.Count && (code[i + 1].op == OpCodes.Blt || code[i + 1].op == OpCodes.Blt_S || code[i + 1].op == OpCodes.Clt)
+                        ? a.op == OpCodes.Ldc_I4_S ? a.token : a.op.Value >= OpCodes.Ldc_I4_0.Value && a.op.Value <= OpCodes.Ldc_I4_8.Value ? a.op.Value - OpCodes.Ldc_I4_0.Value : 0 : 0);
+                }).DefaultIfEmpty().Max();
 
         static bool Serialized(FieldInfo f) =>
             (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute));
@@ -258,7 +273,7 @@ namespace UnityEngine
         static readonly Dictionary<short, OpCode> opCodes = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)
             .Select(a => (OpCode)a.GetValue(null)).ToDictionary(a => a.Value);
 
-        /// <summary>The method's IL, one (opcode, 4-byte operand) pair an instruction.</summary>
+        /// <summary>The method's IL, one (opcode, operand of 4 bytes or 1) pair an instruction.</summary>
         static IEnumerable<(OpCode op, int token)> Instructions(MethodBase m)
         {
             byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>();
@@ -275,7 +290,7 @@ namespace UnityEngine
                     OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, i),
                     _ => 4,
                 };
-                yield return (op, size == 4 ? BitConverter.ToInt32(il, i) : 0);
+                yield return (op, size == 4 ? BitConverter.ToInt32(il, i) : size == 1 ? (sbyte)il[i] : 0);
                 i += size;
             }
         }
