@@ -10,7 +10,7 @@ public static class ConstHandler
 
     public static readonly eAreaType[] ArrAllAreaType = Enum.GetValues(typeof(eAreaType)).OfType<eAreaType>().ToArray();
 
-    public static readonly eAreaType[] ArrServiceAreaType = Enum.GetValues(typeof(eAreaType)).OfType<eAreaType>().Where(g => g >= eAreaType.Wash && g <= eAreaType.SPA).ToArray();
+    public static readonly eAreaType[] ArrServiceAreaType = Enum.GetValues(typeof(eAreaType)).OfType<eAreaType>().Where(g => g >= eAreaType.Wash && g <= eAreaType.Dining).ToArray();
 
     public static readonly eEventType[] ArrEventType = Enum.GetValues(typeof(eEventType)).OfType<eEventType>().ToArray();
 
