@@ -294,14 +294,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
     }
 
     /// <summary>
-    /// Raises the level and gives the exp of the level reached; the caller pays the cost and counts
-    /// the task.
+    /// Raises the level and gives the exp FormDevice shows for it: the level's, or an unbuilt
+    /// device's first level's; the caller pays the cost and counts the task.
     /// </summary>
     public bool DeviceLvlUp(int areaID, int roomID, int deviceID)
     {
         if (IsDeviceCanLvlUp(areaID, roomID, deviceID) != eResultType.Success)
             return false;
-        var expConfig = GetDeviceNextLvlConfig(areaID, roomID, deviceID);
+        var expConfig = GetDeviceCurLvlConfig(areaID, roomID, deviceID) ?? GetDeviceNextLvlConfig(areaID, roomID, deviceID);
         GetDeviceData(areaID, roomID, deviceID).nLvl++;
         SaveGameData();
         Singleton<MsgMgr>.Ins.Publish(GameMsg.Room_RefreshDevice, (areaID, roomID, deviceID));

@@ -60,7 +60,7 @@ public class BathJobTests
         Fresh.Tap<FormDevice>("OnClickLastRoom");
         double dbGold = Data.Gold;
         Fresh.Tap<FormDevice>("OnClickLvlUpCoin");
-        Assert.Equal(new[] { "Foot Bath Room 1", "2/5", "15/100", "1/1" }, new[] { form.txt_Title.text, form.txt_SldValue.text, formMain.txt_SldExp.text, formMain.txt_taskProgress.text });
+        Assert.Equal(new[] { "Foot Bath Room 1", "2/5", "10/80", "1/1" }, new[] { form.txt_Title.text, form.txt_SldValue.text, formMain.txt_SldExp.text, formMain.txt_taskProgress.text });
         Assert.Equal(dbGold - 100, Data.Gold);
 
         // Level 3 needs a star: nothing is paid; closing brings the panels back.
