@@ -3,15 +3,16 @@
 // (or, for a name the code builds from a literal head and a value, $"item_{id}", the script that code
 // takes from what it loads), and that script's serialized reference fields get blank children,
 // filled the same way a few levels down. A blank object holds what its script's own code takes from
-// it, read from that code: the engine components it fetches (GetComponent<T> and the like), blank
-// children under the transforms whose children it reads, also those in an array (carrying the
-// component it takes from them), and in a field whose class has subclasses the subclass paired
-// with the data the code feeds it (XxxData -> Xxx, or the subclass that keeps an XxxData).
-// Whole-number fields, counts and sizes the editor would set, hold 1; an enum field holds the member
-// the object's name names; an agent stops short of its destination. Fields the script's own
-// assembly assigns, and collections a script makes itself, are left as the script has them: the
-// game fills those at run time, the editor the others. The prefab is an asset: it wakes only in its
-// copies.
+// it, read from that code: the engine components it fetches (GetComponent<T> and the like, also from
+// the components in its fields), blank children under the transforms whose children it reads, also
+// those in an array (carrying the component it takes from them), and in a field whose class has
+// subclasses the subclass paired with the data the code feeds it (XxxData -> Xxx, or the subclass
+// that keeps an XxxData). Whole-number fields, counts and sizes the editor would set, hold 1; an
+// array holds as many entries as the largest fixed count its script loops to (three at least); an
+// enum field holds the member the object's name names; an agent stops short of its destination.
+// Fields the script's own assembly assigns, and collections a script makes itself, are left as the
+// script has them: the game fills those at run time, the editor the others. The prefab is an asset:
+// it wakes only in its copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -120,12 +121,16 @@ namespace UnityEngine
                                 if (childGo.GetComponent(e) == null) Add(childGo, e);
                             if (ChildrenRead(type, f, out var kind)) Kids(childGo, f.Name, kind, type, path, depth);
                         }
+                        else if (child is Component held)
+                            foreach (var e in Fetched(type, f))
+                                if (held.GetComponent(e) == null) Add(held.gameObject, e);
                         f.SetValue(comp, child);
                         continue;
                     }
                     if (f.GetValue(comp) != null) continue;
-                    var items = Array.CreateInstance(elem, ListCount);
-                    for (int i = 0; i < ListCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
+                    int nCount = ft.IsArray ? Math.Max(ListCount, LoopBound(type)) : ListCount;
+                    var items = Array.CreateInstance(elem, nCount);
+                    for (int i = 0; i < nCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
                     if (ft.IsArray && ChildrenRead(type, f, out var itemKind))
                         foreach (var item in items) Kids(item as GameObject ?? ((Component)item).gameObject, f.Name, itemKind, type, path, depth);
                     f.SetValue(comp, ft.IsArray ? items : Activator.CreateInstance(ft, items));
@@ -133,6 +138,15 @@ namespace UnityEngine
             path.RemoveAt(path.Count - 1);
             return comp;
         }
+
+        /// <summary>The largest fixed count script s's code loops up to (for (i = 0; i &lt; 7; i++)), which its arrays hold.</summary>
+        static int LoopBound(Type s) =>
+            Methods(s).SelectMany(m =>
+                {
+                    var code = Instructions(m).ToList();
+                    return code.Select((a, i) => i + 1 < code.Count && (code[i + 1].op == OpCodes.Blt || code[i + 1].op == OpCodes.Blt_S || code[i + 1].op == OpCodes.Clt)
+                        ? a.op == OpCodes.Ldc_I4_S ? a.token : a.op.Value >= OpCodes.Ldc_I4_0.Value && a.op.Value <= OpCodes.Ldc_I4_8.Value ? a.op.Value - OpCodes.Ldc_I4_0.Value : 0 : 0);
+                }).DefaultIfEmpty().Max();
 
         static bool Serialized(FieldInfo f) =>
             (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute));
@@ -180,10 +194,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>ListCount blank children under parent, each carrying kind, or without one the engine components owner fetches.</summary>
+        /// <summary>ListCount blank children under parent, each carrying kind (the subclass of it that the name of the object
+        /// holding them names, as area_offce: Room_Office), or without one the engine components owner fetches.</summary>
         static void Kids(GameObject parent, string name, Type kind, Type owner, List<Type> path, int depth)
         {
-            kind = kind == null ? null : Concrete(kind);
+            var holder = name == "child" ? parent : parent.transform.parent.gameObject;
+            kind = kind == null ? null : NamedSubclass(kind, holder.name) ?? Concrete(kind);
             for (int i = 0; i < ListCount; i++)
             {
                 var kid = new GameObject(name + i, true, parent.transform);
@@ -201,6 +217,11 @@ namespace UnityEngine
         /// <summary>The member of an enum that an object's name names by its first three letters (area_wash: Wash).</summary>
         static object Named(Type e, string name) =>
             Enum.GetValues(e).Cast<object>().FirstOrDefault(a => Convert.ToInt64(a) != 0 && a.ToString().Length >= 3 && name.ToLowerInvariant().Contains(a.ToString().Substring(0, 3).ToLowerInvariant()));
+
+        /// <summary>The subclass of t whose name's last part an object's name names by its first three letters.</summary>
+        static Type NamedSubclass(Type t, string name) =>
+            AllTypes().Where(a => t.IsAssignableFrom(a) && a != t && !a.IsAbstract).Select(a => (a, part: a.Name.Substring(a.Name.LastIndexOf('_') + 1)))
+                .FirstOrDefault(x => x.part.Length >= 3 && x.part != x.a.Name && name.ToLowerInvariant().Contains(x.part.Substring(0, 3).ToLowerInvariant())).a;
 
         static readonly string[] fetchNames = { "GetComponent", "GetComponentInChildren", "GetComponentsInChildren", "GetComponentInParent", "GetOrAddComponent" };
 
@@ -240,8 +261,11 @@ namespace UnityEngine
                     int at = f != null && f.FieldType.IsArray ? code.FindIndex(i, a => a.op == OpCodes.Ldelem_Ref) : i;
                     if (at < i || at > i + 8) continue;
                     bool bChild = false;
-                    for (int j = at + 1; j < code.Count && j < at + 6 && code[j].op != OpCodes.Ldfld && code[j].op != OpCodes.Stfld; j++)
+                    for (int j = at + 1; j < code.Count && j < at + 6 && code[j].op != OpCodes.Stfld; j++)
                     {
+                        // a list of the script's own passed to be filled (GetComponentsInChildren(list)) is read on the way
+                        if (code[j].op == OpCodes.Ldfld && !(Resolve(m, code[j].token, (mod, t) => mod.ResolveField(t)) is FieldInfo arg
+                            && arg.DeclaringType.IsAssignableFrom(s) && arg.FieldType.IsGenericType && arg.FieldType.GetGenericTypeDefinition() == typeof(List<>))) break;
                         if (code[j].op != OpCodes.Call && code[j].op != OpCodes.Callvirt) continue;
                         var callee = Resolve(m, code[j].token, (mod, t) => mod.ResolveMethod(t));
                         if (callee == null) break;
@@ -283,7 +307,7 @@ namespace UnityEngine
         static readonly Dictionary<short, OpCode> opCodes = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)
             .Select(a => (OpCode)a.GetValue(null)).ToDictionary(a => a.Value);
 
-        /// <summary>The method's IL, one (opcode, 4-byte operand) pair an instruction.</summary>
+        /// <summary>The method's IL, one (opcode, operand of 4 bytes or 1) pair an instruction.</summary>
         static IEnumerable<(OpCode op, int token)> Instructions(MethodBase m)
         {
             byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>();
@@ -300,7 +324,7 @@ namespace UnityEngine
                     OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, i),
                     _ => 4,
                 };
-                yield return (op, size == 4 ? BitConverter.ToInt32(il, i) : 0);
+                yield return (op, size == 4 ? BitConverter.ToInt32(il, i) : size == 1 ? (sbyte)il[i] : 0);
                 i += size;
             }
         }
