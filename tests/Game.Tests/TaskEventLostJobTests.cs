@@ -54,6 +54,44 @@ public class TaskEventLostJobTests
         return null;
     }
 
+    [Fact]
+    public void GuidancePointsAtTheAreaOrRoomToBuildUnlessGoldIsShortWhileOnTasks() { Play(nameof(Guidance)); }
+
+    static object Guidance(object _)
+    {
+        Fresh.Boot();
+        Data.CurBathData.nStar = 1;
+        Data.Gold += 10000;
+        // Unlock the spa: the cursor opens its build form, which builds it.
+        Game.GoDoTasks(7);
+        Fresh.Tap<HUDCursor>("OnClick");
+        Assert.Equal(new object[] { 2, 0 }, Fresh.Newest<FormBuildRoom>().param);
+        Fresh.Tap<FormBuildRoom>("OnClickBuild");
+        Assert.NotNull(Data.GetCurAreaData(2));
+        // A second spa room and a second foot bath room: the cursor opens the build form of each.
+        foreach (var (nTaskID, nAreaID, nRoomID) in new[] { (13, 2, 202), (3, 1, 102) })
+        {
+            Game.GoDoTasks(nTaskID);
+            Fresh.Tap<HUDCursor>("OnClick");
+            Assert.Equal(new object[] { nAreaID, nRoomID }, Fresh.Newest<FormBuildRoom>().param);
+            Fresh.Tap<FormBuildRoom>("OnClickClose");
+        }
+
+        // While on tasks, with no gold for the build or the upgrade, no cursor comes and the device
+        // panel closes; a task on customers or income has no place to point at.
+        Data.Gold = 0;
+        UnitySingleton<FormMgr>.Ins.pushPopForm<FormDevice>(1, 101, 1002);
+        foreach (int nTaskID in new[] { 3, 1, 2 })
+        {
+            Game.GoDoTasks(nTaskID);
+            StandIn.Step();
+            Assert.Null(Fresh.Newest<HUDCursor>());
+        }
+        Assert.Null(Fresh.Newest<FormDevice>());
+        Assert.Empty(StandIn.Errors);
+        return null;
+    }
+
     /// <summary>
     /// The events named come surely, at the given seconds after the bath opens; the others not in
     /// the time a test runs.
