@@ -71,8 +71,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
 
         /// <summary>
-        /// Copies the whole hierarchy of original with every component and its fields (public and private,
-        /// base classes included). References that lead inside the original hierarchy (fields, arrays,
+        /// Copies the whole hierarchy of original with every component and its fields (of a game script the
+        /// serialized ones, public or [SerializeField], as Unity does; of an engine component all of them). References that lead inside the original hierarchy (fields, arrays,
         /// List&lt;&gt;) are pointed at the matching objects of the copy; other objects stay shared. Arrays and
         /// lists are copied; other containers and delegates keep what the copy's own constructor made
         /// when it made one. The copy then wakes (Awake, OnEnable) if it is active.
@@ -124,7 +124,8 @@ namespace UnityEngine
         {
             for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly) f.SetValue(dst, Remap(f.GetValue(src), f.GetValue(dst), map));
+                    if (!f.IsInitOnly && (t.Assembly == typeof(Object).Assembly || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute))))
+                        f.SetValue(dst, Remap(f.GetValue(src), f.GetValue(dst), map));
             if (src is Behaviour b) ((Behaviour)dst).enabledSelf = b.enabledSelf;
         }
 
