@@ -8,7 +8,7 @@
 // those in an array (carrying the component it takes from them), and in a field whose class has
 // subclasses the subclass paired with the data the code feeds it (XxxData -> Xxx, or the subclass
 // that keeps an XxxData). Whole-number fields, counts and sizes the editor would set, hold 1; an
-// array holds as many entries as the largest fixed count its script loops to (three at least); an
+// array holds seven entries (a UI row as wide as the widest the scripts index), a List three; an
 // enum field holds the member the object's name names; an agent stops short of its destination.
 // Fields the script's own assembly assigns, and collections a script makes itself, are left as the
 // script has them: the game fills those at run time, the editor the others. The prefab is an asset:
@@ -25,8 +25,11 @@ namespace UnityEngine
 {
     internal static class BlankPrefab
     {
-        /// <summary>How many blank entries a serialized array or List gets.</summary>
+        /// <summary>How many blank entries a serialized List gets, and blank children a read transform.</summary>
         internal const int ListCount = 3;
+        /// <summary>How many blank entries a serialized array gets: a row of a UI, as wide as the widest the scripts
+        /// index (a week's seven days).</summary>
+        internal const int ArrayCount = 7;
         /// <summary>How many levels of scripts below the prefab's own are filled.</summary>
         internal const int Depth = 4;
 
@@ -128,7 +131,7 @@ namespace UnityEngine
                         continue;
                     }
                     if (f.GetValue(comp) != null) continue;
-                    int nCount = ft.IsArray ? Math.Max(ListCount, LoopBound(type)) : ListCount;
+                    int nCount = ft.IsArray ? ArrayCount : ListCount;
                     var items = Array.CreateInstance(elem, nCount);
                     for (int i = 0; i < nCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
                     if (ft.IsArray && ChildrenRead(type, f, out var itemKind))
@@ -138,15 +141,6 @@ namespace UnityEngine
             path.RemoveAt(path.Count - 1);
             return comp;
         }
-
-        /// <summary>The largest fixed count script s's code loops up to (for (i = 0; i &lt; 7; i++)), which its arrays hold.</summary>
-        static int LoopBound(Type s) =>
-            Methods(s).SelectMany(m =>
-                {
-                    var code = Instructions(m).ToList();
-                    return code.Select((a, i) => i + 1 < code.Count && (code[i + 1].op == OpCodes.Blt || code[i + 1].op == OpCodes.Blt_S || code[i + 1].op == OpCodes.Clt)
-                        ? a.op == OpCodes.Ldc_I4_S ? a.token : a.op.Value >= OpCodes.Ldc_I4_0.Value && a.op.Value <= OpCodes.Ldc_I4_8.Value ? a.op.Value - OpCodes.Ldc_I4_0.Value : 0 : 0);
-                }).DefaultIfEmpty().Max();
 
         static bool Serialized(FieldInfo f) =>
             (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute));
