@@ -469,7 +469,7 @@ public class FormDevice : Form
 
                         if (curLvlConfig.propertyType == (int)ePropertyType.minusTime)
                         {
-                            // For SpeedUp, the new rate is income per service × 60 / (curTime −
+                            // For minusTime, the new rate is income per service × 60 / (curTime −
                             // time), minus the current rate. E.g. 30/min at 20 s with −5 s gives
                             // 10 × 4 − 30 = 10.
                             slotData.nextValue = GameDataMgr.Ins.RoomIncomeEachMiniute(nAreaID, nRoomID) / (60f / curTime) * (60 / (curTime - time)) -
@@ -507,7 +507,7 @@ public class FormDevice : Form
                     }
                     else
                     {
-                        // With AutoService the device view shows percentages, so fractions are
+                        // With timeAdd the device view shows percentages, so fractions are
                         // scaled by 100.
                         slotData.curValue = -income * 100;
                         slotData.nextValue = bHas ? curLvlConfig.propertyType == (int)ePropertyType.timeAdd ? time * 100 : time : 0;
