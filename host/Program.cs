@@ -2,6 +2,7 @@
 // steps the player loop by the commands read from standard input, one a line:
 //   wait S                   run S seconds of game time
 //   call Class.Method [args] invoke that method on the newest active object of that class, as a tap would
+//                            (Class[i].Method: on the i-th active one in hierarchy order, as the screen lists them)
 //   screen                   print the open forms and the active texts, sliders and toggles under them
 //   quit                     Application.Quit (the game saves), then exit; so does the end of input
 using System;
@@ -38,8 +39,10 @@ Application.Quit();
 static void Call(string[] words)
 {
     var names = words[1].Split('.');
-    var type = typeof(GameMgr).Assembly.GetType(names[0]) ?? throw new ArgumentException("no class " + names[0]);
-    var target = Objects(type).LastOrDefault() ?? throw new ArgumentException("no active " + names[0]);
+    var cls = names[0].Split('[', ']');
+    var type = typeof(GameMgr).Assembly.GetType(cls[0]) ?? throw new ArgumentException("no class " + cls[0]);
+    var objects = Objects(type);
+    var target = (cls.Length > 1 ? objects.ElementAtOrDefault(int.Parse(cls[1])) : objects.LastOrDefault()) ?? throw new ArgumentException("no active " + names[0]);
     var method = type.GetMethod(names[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) ?? throw new ArgumentException("no method " + words[1]);
     var args = method.GetParameters().Select((p, i) => i + 2 >= words.Length ? p.DefaultValue
         : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, words[i + 2])
