@@ -306,13 +306,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
             return false;
         var expConfig = GetDeviceCurLvlConfig(areaID, roomID, deviceID) ?? GetDeviceNextLvlConfig(areaID, roomID, deviceID);
         GetDeviceData(areaID, roomID, deviceID).nLvl++;
-        SaveGameData();
         Singleton<MsgMgr>.Ins.Publish(GameMsg.Room_RefreshDevice, (areaID, roomID, deviceID));
         // A new level may lengthen the queues or speed up the workers.
         Singleton<MsgMgr>.Ins.Publish(GameMsg.Queue_MaxCountChange);
         foreach (var workerID in GetAllWorkerData().Keys.ToList())
             Singleton<MsgMgr>.Ins.Publish(GameMsg.Worker_SpeedChanged, workerID);
         AddExp(expConfig.exp);
+        SaveGameData();
         return true;
     }
 

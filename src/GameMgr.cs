@@ -555,14 +555,12 @@ public class GameMgr : UnitySingleton<GameMgr>
         Vector3 pos = Vector3.zero;
         BaseAreaRoom node = null;
         // If the position stays at zero, the camera is not moved.
+        foreach (var room in CurBath.GetAreaFromType((eAreaType)areaID).listRooms)
         {
-            foreach (var room in CurBath.GetAreaFromType((eAreaType)areaID).listRooms)
+            if (room.ID == roomID)
             {
-                if (room.ID == roomID)
-                {
-                    pos = room.transform.position;
-                    node = room;
-                }
+                pos = room.transform.position;
+                node = room;
             }
         }
 
