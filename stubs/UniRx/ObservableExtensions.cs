@@ -40,12 +40,11 @@ namespace UniRx
     public static class AsyncOperationExtensions
     {
         /// <summary>Emits the operation once it is done, then completes.</summary>
-        public static IObservable<T> AsAsyncOperationObservable<T>(this T asyncOperation, IProgress<float> progress = null) where T : AsyncOperation =>
+        public static IObservable<T> AsAsyncOperationObservable<T>(this T asyncOperation) where T : AsyncOperation =>
             new AnonymousObservable<T>(o =>
             {
                 Func<bool> fnCheck = () =>
                 {
-                    progress?.Report(asyncOperation.progress);
                     if (!asyncOperation.isDone)
                         return false;
                     o.OnNext(asyncOperation);

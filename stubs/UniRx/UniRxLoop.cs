@@ -1,7 +1,7 @@
 // Stands in for UniRx's main-thread dispatcher: a hidden DontDestroyOnLoad object whose Update runs the
-// timers, frame counters and micro coroutines, and whose end-of-frame step delivers ObserveOnMainThread.
+// timers, frame counters and micro coroutines, and whose end-of-frame step (after every LateUpdate)
+// delivers ObserveOnMainThread.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -45,7 +45,7 @@ namespace UniRx
 
         public static void AtEndOfFrame(Action action) => Ins.listEndOfFrame.Add(action);
 
-        void Awake() => StartCoroutine(EndOfFrameLoop());
+        void Awake() => StandIn.endOfFrame += EndOfFrame;
 
         void Update()
         {
@@ -67,23 +67,20 @@ namespace UniRx
             listWork.RemoveAll(a => a.bDone);
         }
 
-        IEnumerator EndOfFrameLoop()
+        void EndOfFrame()
         {
-            while (true)
+            var arr = listEndOfFrame.ToArray();
+            listEndOfFrame.Clear();
+            foreach (var action in arr)
             {
-                yield return new WaitForEndOfFrame();
-                var arr = listEndOfFrame.ToArray();
-                listEndOfFrame.Clear();
-                foreach (var action in arr)
-                {
-                    try { action(); }
-                    catch (Exception e) { Debug.LogException(e); }
-                }
+                try { action(); }
+                catch (Exception e) { Debug.LogException(e); }
             }
         }
 
         void OnDestroy()
         {
+            StandIn.endOfFrame -= EndOfFrame;
             if (ins == this)
                 ins = null;
         }

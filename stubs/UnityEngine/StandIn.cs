@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine's player loop (not a Unity API): the host program and the tests drive
 // the game through StandIn. It keeps the live objects, sends the script messages as Unity orders
-// them, runs coroutines and Invokes, advances simulated time by a fixed step per frame, and boots the
+// them, runs Invokes, advances simulated time by a fixed step per frame, and boots the
 // build scenes and the [RuntimeInitializeOnLoadMethod] methods.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -23,10 +22,11 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
-        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         internal static double time, levelLoadTime;
         internal static int frameCount;
+        /// <summary>Runs once a frame after LateUpdate (UniRx's end-of-frame step).</summary>
+        internal static event Action endOfFrame;
 
         internal class PendingInvoke { public MonoBehaviour owner; public string method; public double due; }
 
@@ -48,8 +48,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: time advances; scene loads due this frame complete; Start for new behaviours;
-        /// Update; navigation agents move; coroutines and Invokes that are due; LateUpdate;
-        /// end-of-frame coroutines; then the objects destroyed during the frame go.
+        /// Update; navigation agents move; Invokes that are due; LateUpdate; the end-of-frame
+        /// step; then the objects destroyed during the frame go.
         /// </summary>
         public static void Step()
         {
@@ -71,8 +71,6 @@ namespace UnityEngine
                     foreach (var c in go.components.ToArray())
                         if (c is AI.NavMeshAgent agent && agent.enabled) agent.Tick();
 
-            foreach (var c in coroutines.ToArray())
-                if (!c.done && !c.endOfFrame && Ready(c)) Advance(c);
             foreach (var inv in invokes.ToArray())
             {
                 if (inv.due > time + 1e-6 || !invokes.Remove(inv)) continue;
@@ -82,8 +80,7 @@ namespace UnityEngine
             foreach (var mb in behaviours.ToArray())
                 if (mb.started && Live(mb)) Send(mb, "LateUpdate");
 
-            foreach (var c in coroutines.ToArray())
-                if (!c.done && c.endOfFrame && c.resumeFrame <= frameCount) { c.endOfFrame = false; Advance(c); }
+            endOfFrame?.Invoke();
 
             FlushDestroyed();
         }
@@ -104,7 +101,6 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             pendingDestroy.Clear();
-            coroutines.Clear();
             invokes.Clear();
             SceneManager.Clear();
             Resources.Clear();
@@ -156,11 +152,7 @@ namespace UnityEngine
             object[] pass = ps.Length == 0 ? null : new object[ps.Length];
             for (int i = 0; pass != null && i < ps.Length; i++)
                 pass[i] = args != null && i < args.Length ? args[i] : (ps[i].HasDefaultValue ? ps[i].DefaultValue : null);
-            try
-            {
-                var r = m.Invoke(target, pass);
-                if (r is IEnumerator e && target != null) target.StartCoroutine(e);
-            }
+            try { m.Invoke(target, pass); }
             catch (TargetInvocationException ex) { LogException(ex.InnerException ?? ex); }
             catch (Exception ex) when (ex is ArgumentException || ex is TargetParameterCountException) { LogException(ex); }
         }
@@ -200,11 +192,11 @@ namespace UnityEngine
             if (mb.enabledSelf && !mb.onEnabled && !mb.destroyed && mb.go.activeInHierarchy) { mb.onEnabled = true; Send(mb, "OnEnable"); }
         }
 
-        /// <summary>go has just become inactive in the hierarchy: OnDisable down its hierarchy; its coroutines and Invokes stop.</summary>
+        /// <summary>go has just become inactive in the hierarchy: OnDisable down its hierarchy; its Invokes are dropped.</summary>
         internal static void Deactivate(GameObject go)
         {
             foreach (var c in go.components.ToArray())
-                if (c is MonoBehaviour mb) { Disable(mb); StopAll(mb); }
+                if (c is MonoBehaviour mb) { Disable(mb); DropInvokes(mb); }
             foreach (var ch in go.transform.children.ToArray())
                 if (ch.go.activeSelf) Deactivate(ch.go);
         }
@@ -216,11 +208,7 @@ namespace UnityEngine
             Send(mb, "OnDisable");
         }
 
-        static void StopAll(MonoBehaviour mb)
-        {
-            foreach (var c in coroutines.ToArray()) if (c.owner == mb) Stop(c);
-            invokes.RemoveAll(i => i.owner == mb);
-        }
+        static void DropInvokes(MonoBehaviour mb) => invokes.RemoveAll(i => i.owner == mb);
 
         internal static void FlushDestroyed()
         {
@@ -244,7 +232,7 @@ namespace UnityEngine
             }
             else if (o is Component c)
             {
-                if (c is MonoBehaviour mb) { Disable(mb); StopAll(mb); if (mb.awoken) Send(mb, "OnDestroy"); behaviours.Remove(mb); }
+                if (c is MonoBehaviour mb) { Disable(mb); DropInvokes(mb); if (mb.awoken) Send(mb, "OnDestroy"); behaviours.Remove(mb); }
                 c.go.components.Remove(c);
                 c.destroyed = true;
             }
@@ -255,61 +243,12 @@ namespace UnityEngine
         {
             foreach (var c in go.components.ToArray())
             {
-                if (c is MonoBehaviour mb) { StopAll(mb); if (mb.awoken && !mb.destroyed) Send(mb, "OnDestroy"); behaviours.Remove(mb); }
+                if (c is MonoBehaviour mb) { DropInvokes(mb); if (mb.awoken && !mb.destroyed) Send(mb, "OnDestroy"); behaviours.Remove(mb); }
                 c.destroyed = true;
             }
             go.destroyed = true;
             objects.Remove(go);
             foreach (var ch in go.transform.children.ToArray()) DestroyTree(ch.go);
-        }
-
-        // ---- coroutines ----
-
-        static bool Ready(Coroutine c)
-        {
-            if (c.waitCoroutine != null) return c.waitCoroutine.done;
-            if (c.waitOperation != null) return c.waitOperation.isDone;
-            return frameCount >= c.resumeFrame && time >= c.resumeTime - 1e-6;
-        }
-
-        /// <summary>Runs the coroutine to its next yield and records what it waits for.</summary>
-        internal static void Advance(Coroutine c)
-        {
-            c.waitCoroutine = null;
-            c.waitOperation = null;
-            while (!c.done)
-            {
-                var top = c.stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { LogException(e); Stop(c); return; }
-                if (!moved)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count > 0) continue;
-                    Stop(c);
-                    foreach (var w in coroutines.ToArray())
-                        if (w.waitCoroutine == c) Advance(w);   // a coroutine waiting on this one goes on at once
-                    return;
-                }
-                c.resumeFrame = frameCount + 1;
-                c.resumeTime = 0;
-                switch (top.Current)
-                {
-                    case IEnumerator nested: c.stack.Push(nested); continue;
-                    case WaitForSeconds w: c.resumeTime = time + w.seconds; break;
-                    case WaitForEndOfFrame _: c.endOfFrame = true; c.resumeFrame = frameCount; break;
-                    case Coroutine other: c.waitCoroutine = other; break;
-                    case AsyncOperation op: c.waitOperation = op; break;
-                }
-                return;
-            }
-        }
-
-        internal static void Stop(Coroutine c)
-        {
-            c.done = true;
-            coroutines.Remove(c);
         }
 
         // ---- clones of plain assets ----

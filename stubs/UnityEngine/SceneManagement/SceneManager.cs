@@ -7,19 +7,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-
-        internal void Complete()
-        {
-            isDone = true;
-            progress = 1;
-            StandIn.Guard(() => completed?.Invoke(this));
-        }
     }
 }
 
@@ -138,7 +128,7 @@ namespace UnityEngine.SceneManagement
                     if (s != null) Unload(s);
                 }
                 else LoadNow(p.index, p.mode);
-                p.op.Complete();
+                p.op.isDone = true;
             }
         }
 
