@@ -1,16 +1,15 @@
 // Stand-in for Unity's animation components (Animation, AnimationState, AnimationClip, AnimationEvent,
-// Animator, AnimatorStateInfo, RuntimeAnimatorController). Nothing is animated here: they record what
-// was played, and the Animator reports the last played state back.
+// Animator, AnimatorStateInfo, RuntimeAnimatorController). Nothing is animated here: clips are blank,
+// and the Animator reports the last state played back.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class AnimationClip : Object
     {
-        readonly List<AnimationEvent> added = new List<AnimationEvent>();
-        public float length { get; set; }
-        public AnimationEvent[] events => added.ToArray();
-        public void AddEvent(AnimationEvent evt) => added.Add(evt);
+        /// <summary>No clips exist here: a clip is blank, of length 0, and its events never fire.</summary>
+        public float length => 0;
+        public void AddEvent(AnimationEvent evt) { }
     }
 
     public sealed class AnimationEvent
@@ -21,7 +20,6 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
-        public string name;
         public float length;
         public float speed = 1;
         public float time;
@@ -32,33 +30,26 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         /// <summary>No clips exist here: a blank one of length 0 stands in.</summary>
         public AnimationClip clip = new AnimationClip { name = "clip" };
-        public string playing { get; private set; }
-        public bool isPlaying => playing != null;
 
         public AnimationState this[string name]
         {
             get
             {
                 if (!states.TryGetValue(name, out var s))
-                    states[name] = s = new AnimationState { name = name, length = clip != null && clip.name == name ? clip.length : 0 };
+                    states[name] = s = new AnimationState();
                 return s;
             }
         }
 
         public bool Play() => clip != null && Play(clip.name);
-        public bool Play(string animation)
-        {
-            if (!isActiveAndEnabled) return false;
-            playing = animation;
-            return true;
-        }
+        public bool Play(string animation) => isActiveAndEnabled;
         public void Rewind() { foreach (var s in states.Values) s.time = 0; }
-        public void Stop() => playing = null;
+        public void Stop() { }
     }
 
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+        public AnimationClip[] animationClips { get; } = new AnimationClip[0];
     }
 
     public struct AnimatorStateInfo
@@ -68,7 +59,6 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         int state;
         /// <summary>No controllers exist here: a blank one with no clips stands in.</summary>
         public RuntimeAnimatorController runtimeAnimatorController = new RuntimeAnimatorController { name = "controller" };
@@ -86,9 +76,9 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer, float normalizedTime) => state = stateNameHash;
         public void CrossFade(int stateHashName, float normalizedTransitionDuration) => state = stateHashName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { shortNameHash = state };
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetTrigger(string name) => parameters[name] = true;
+        /// <summary>No controller reads parameters here.</summary>
+        public void SetBool(string name, bool value) { }
+        public void SetTrigger(string name) { }
         public void Rebind() => state = 0;
     }
 }

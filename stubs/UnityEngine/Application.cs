@@ -6,7 +6,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
 
     public static class Application
     {
@@ -36,9 +36,8 @@ namespace UnityEngine
     {
         public static float time => (float)StandIn.time;
         public static float deltaTime => StandIn.FrameSeconds;
-        public static float unscaledDeltaTime => StandIn.FrameSeconds;
         public static float smoothDeltaTime => StandIn.FrameSeconds;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime => 0.02f;
         public static int frameCount => StandIn.frameCount;
         public static float timeSinceLevelLoad => (float)(StandIn.time - StandIn.levelLoadTime);
     }
@@ -46,9 +45,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
@@ -58,13 +55,13 @@ namespace UnityEngine
         public static void LogException(Exception exception) => StandIn.LogException(exception);
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, Landscape = 3 }
 
     public static class Screen
     {
-        public static int width => orientation == ScreenOrientation.Portrait || orientation == ScreenOrientation.PortraitUpsideDown ? 1080 : 1920;
-        public static int height => width == 1080 ? 1920 : 1080;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+        public static int width => 1080;
+        public static int height => 1920;
+        public static ScreenOrientation orientation => ScreenOrientation.Portrait;
     }
 
     public struct Touch
@@ -84,7 +81,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => false;
     }
 
-    public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3 }
 
     /// <summary>An immediate-mode GUI event; none exist outside OnGUI, which nothing here calls.</summary>
     public sealed class Event

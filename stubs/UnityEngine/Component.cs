@@ -9,7 +9,6 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject { get => go; internal set => go = value; }
         public Transform transform => go.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);

@@ -11,7 +11,6 @@ namespace UnityEngine
         public float orthographicSize = 5;
         public float fieldOfView = 60;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public float aspect => (float)Screen.width / Screen.height;
@@ -52,7 +51,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material[] sharedMaterials = new Material[0];
         public Material sharedMaterial
         {
@@ -76,11 +74,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
     }
-    public class BoxCollider : Collider
-    {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-    }
+    public class BoxCollider : Collider { }
     public class Collider2D : Behaviour { }
     public class BoxCollider2D : Collider2D
     {
@@ -89,15 +83,14 @@ namespace UnityEngine
 
     public class Collision
     {
-        public GameObject gameObject { get; internal set; }
+        public GameObject gameObject { get; }
     }
 
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public bool useGravity = true;
-        public Vector3 velocity;
-        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Vector3 position => transform.position;
         /// <summary>Nothing simulates bodies here, so a force moves nothing.</summary>
         public void AddForce(Vector3 force) { }
         public void MovePosition(Vector3 position) => transform.position = position;
@@ -105,9 +98,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
+        public Collider collider { get; }
     }
 
     public static class Physics
@@ -124,22 +115,19 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        float a = 1;
-        public float alpha { get => a; set => a = Mathf.Clamp01(value); }
+        public float alpha { get; set; } = 1;
     }
 
-    public enum ParticleSystemScalingMode { Hierarchy = 0, Local = 1, Shape = 2 }
+    public enum ParticleSystemScalingMode { Local = 1 }
 
     public sealed class ParticleSystem : Component
     {
-        internal ParticleSystemScalingMode scaling = ParticleSystemScalingMode.Local;
-        public MainModule main => new MainModule(this);
+        public MainModule main => default;
 
+        /// <summary>No particles are drawn here, so a setting changes nothing.</summary>
         public struct MainModule
         {
-            readonly ParticleSystem ps;
-            internal MainModule(ParticleSystem ps) { this.ps = ps; }
-            public ParticleSystemScalingMode scalingMode { get => ps.scaling; set => ps.scaling = value; }
+            public ParticleSystemScalingMode scalingMode { set { } }
         }
     }
 
@@ -147,11 +135,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 }

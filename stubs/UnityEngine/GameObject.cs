@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject: components, active flags (SetActive runs OnEnable/OnDisable
-// down the hierarchy and wakes components on first activation), layer, Find by name or path.
+// down the hierarchy and wakes components on first activation), layer, Find by name.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -13,9 +13,7 @@ namespace UnityEngine
         internal bool isAssetRoot;      // a loaded prefab: never wakes, not in any scene
         public bool activeSelf { get; internal set; } = true;
         public int layer;
-        public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, null) { }
         public GameObject(string name, params Type[] components) : this(name, Array.Exists(components, NeedsRect), null)
         {
@@ -38,7 +36,6 @@ namespace UnityEngine
             || t == typeof(Canvas) || t == typeof(CanvasGroup);
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
 
         public bool activeInHierarchy => activeSelf && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
 
@@ -63,8 +60,7 @@ namespace UnityEngine
             if (typeof(RectTransform).IsAssignableFrom(type) || NeedsRect(type)) MakeRect();
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             var c = AddRaw(type);
             if (c is MonoBehaviour mb && activeInHierarchy && !IsAsset) StandIn.Wake(mb);
             return c;
@@ -131,25 +127,11 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>
-        /// An active object by name, or by path ("Parent/Child"; a leading "/" anchors it at a root),
-        /// searched in creation order.
-        /// </summary>
+        /// <summary>An active object by name, searched in creation order.</summary>
         public static GameObject Find(string name)
         {
-            var parts = name.Trim('/').Split('/');
-            foreach (var go in StandIn.objects.ToArray())
-            {
-                if (go.destroyed || !go.activeInHierarchy || go.IsAsset || go.objName != parts[parts.Length - 1]) continue;
-                var t = go.transform;
-                int i = parts.Length - 2;
-                for (; i >= 0; i--)
-                {
-                    t = t.parentT;
-                    if (t == null || t.gameObject.objName != parts[i]) break;
-                }
-                if (i < 0 && (!name.StartsWith("/") || t.parentT == null)) return go;
-            }
+            foreach (var go in StandIn.objects)
+                if (!go.destroyed && go.activeInHierarchy && !go.IsAsset && go.objName == name) return go;
             return null;
         }
     }

@@ -67,7 +67,6 @@ namespace UnityEngine
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
 
         /// <summary>
@@ -109,7 +108,6 @@ namespace UnityEngine
             map[st] = go.transform;
             go.activeSelf = src.activeSelf;
             go.layer = src.layer;
-            go.tag = src.tag;
             var t = go.transform;
             t.lp = st.lp; t.lr = st.lr; t.ls = st.ls;
             if (st is RectTransform sr) { var dr = (RectTransform)t; dr.sizeDelta = sr.sizeDelta; dr.pivot = sr.pivot; }

@@ -49,9 +49,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this(new byte[0]) { }
         internal TextAsset(byte[] bytes) { data = bytes; }
-        public byte[] bytes => data;
         /// <summary>The file read as UTF-8 (a byte-order mark is dropped).</summary>
         public string text => new StreamReader(new MemoryStream(data), System.Text.Encoding.UTF8, true).ReadToEnd();
         public override string ToString() => text;
@@ -70,14 +68,12 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public Shader shader;
         public Material() { }
         public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-        public void SetFloat(string name, float value) => values[name] = value;
-        public float GetFloat(string name) => values.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public void SetVector(string name, Vector4 value) => values[name] = value;
-        public Vector4 GetVector(string name) => values.TryGetValue(name, out var v) && v is Vector4 f ? f : default;
+        /// <summary>Nothing is drawn here, so no shader reads a property.</summary>
+        public void SetFloat(string name, float value) { }
+        public void SetVector(string name, Vector4 value) { }
     }
 
     public static class Graphics

@@ -13,8 +13,7 @@ namespace UnityEngine
         internal Quaternion lr = Quaternion.identity;
         internal Vector3 ls = Vector3.one;
 
-        public Transform parent { get => parentT; set => SetParent(value, true); }
-        public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
+        public Transform parent => parentT;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -54,7 +53,6 @@ namespace UnityEngine
             l.Insert(Mathf.Clamp(index, 0, l.Count), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         /// <summary>A descendant by relative path "a/b/c" (inactive ones included), or null.</summary>
         public Transform Find(string n)

@@ -6,7 +6,6 @@ namespace UnityEngine.AI
     {
         public Vector3 position;
         public bool hit;
-        public float distance;
     }
 
     public static class NavMesh
@@ -26,8 +25,7 @@ namespace UnityEngine.AI
         public float stoppingDistance;
         public bool isStopped;
         public bool hasPath { get; private set; }
-        public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0;
+        public Vector3 destination => hasPath ? target : transform.position;
 
         public bool SetDestination(Vector3 target)
         {

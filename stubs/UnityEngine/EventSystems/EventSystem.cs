@@ -1,24 +1,21 @@
 // Stand-in for UnityEngine.EventSystems: the pointer-event interfaces, PointerEventData, RaycastResult,
 // UIBehaviour and an EventSystem that always exists. There is no pointer here: it is never over UI,
-// nothing is selected and a raycast finds nothing.
+// nothing is selected, a raycast finds nothing and no pointer event is sent (the interfaces only mark
+// the scripts that take them).
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IPointerClickHandler { }
+    public interface IPointerDownHandler { }
+    public interface IPointerUpHandler { }
+    public interface IPointerEnterHandler { }
+    public interface IPointerExitHandler { }
+    public interface IBeginDragHandler { }
+    public interface IDragHandler { }
+    public interface IEndDragHandler { }
 
-    public abstract class UIBehaviour : MonoBehaviour
-    {
-        public virtual bool IsActive() => isActiveAndEnabled;
-    }
+    public abstract class UIBehaviour : MonoBehaviour { }
 
     public class BaseEventData
     {
@@ -31,10 +28,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
-    public struct RaycastResult
-    {
-        public GameObject gameObject;
-    }
+    public struct RaycastResult { }
 
     public class EventSystem : UIBehaviour
     {
@@ -53,7 +47,6 @@ namespace UnityEngine.EventSystems
                 }
                 return cur;
             }
-            set => cur = value;
         }
 
         public GameObject currentSelectedGameObject => null;

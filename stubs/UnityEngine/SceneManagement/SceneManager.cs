@@ -20,7 +20,6 @@ namespace UnityEngine.SceneManagement
     internal sealed class SceneData
     {
         public int buildIndex;
-        public string name;
         public bool loaded;
     }
 
@@ -28,9 +27,7 @@ namespace UnityEngine.SceneManagement
     {
         internal SceneData data;
         public int buildIndex => data?.buildIndex ?? -1;
-        public string name => data?.name;
         public bool isLoaded => data != null && data.loaded;
-        public bool IsValid() => data != null;
 
         /// <summary>The scene's root objects, in creation order.</summary>
         public GameObject[] GetRootGameObjects()
@@ -41,10 +38,6 @@ namespace UnityEngine.SceneManagement
                 if (!go.destroyed && go.transform.parentT == null && go.sceneData == data && !go.isAssetRoot) list.Add(go);
             return list.ToArray();
         }
-        public static bool operator ==(Scene a, Scene b) => a.data == b.data;
-        public static bool operator !=(Scene a, Scene b) => a.data != b.data;
-        public override bool Equals(object o) => o is Scene s && s.data == data;
-        public override int GetHashCode() => data?.GetHashCode() ?? 0;
     }
 
     public static class SceneManager
@@ -53,7 +46,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<SceneData> loaded = new List<SceneData>();
         static SceneData active;
         static readonly List<(AsyncOperation op, int index, LoadSceneMode mode, bool unload)> pending = new List<(AsyncOperation, int, LoadSceneMode, bool)>();
-        internal static readonly SceneData DontDestroyScene = new SceneData { buildIndex = -1, name = "DontDestroyOnLoad", loaded = true };
+        internal static readonly SceneData DontDestroyScene = new SceneData { buildIndex = -1, loaded = true };
 
         /// <summary>Fired when a scene has loaded (after its objects' Awake).</summary>
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
@@ -71,7 +64,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCount => loaded.Count;
-        public static Scene GetActiveScene() => new Scene { data = active };
 
         public static Scene GetSceneAt(int index)
         {
@@ -136,7 +128,7 @@ namespace UnityEngine.SceneManagement
         {
             if (mode == LoadSceneMode.Single)
                 foreach (var s in loaded.ToArray()) Unload(s);
-            var scene = new SceneData { buildIndex = index, name = "Scene" + index, loaded = true };
+            var scene = new SceneData { buildIndex = index, loaded = true };
             loaded.Add(scene);
             if (mode == LoadSceneMode.Single || active == null)
             {

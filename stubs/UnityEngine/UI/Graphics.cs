@@ -12,7 +12,6 @@ namespace UnityEngine.UI
         Material mat;
         /// <summary>Without a material of its own a graphic has the default UI material, one for all.</summary>
         public virtual Material material { get => mat ?? (defaultMaterial ??= new Material(Shader.Find("UI/Default"))); set => mat = value; }
-        public RectTransform rectTransform => transform as RectTransform;
         /// <summary>There are no pixel sizes here, so the size is left as it is.</summary>
         public virtual void SetNativeSize() { }
     }
