@@ -13,18 +13,13 @@ namespace DG.Tweening
         public static global::DG.Tweening.Sequence Sequence() => new global::DG.Tweening.Sequence();
 
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration) =>
-            new ActionTweener(null, duration, t =>
-            {
-                float fTo = t.bRelative ? startValue + endValue : endValue;
-                return (e, _) => setter(startValue + (fTo - startValue) * e);
-            });
+            new ActionTweener(null, duration, t => (e, _) => setter(startValue + (endValue - startValue) * e));
 
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) =>
             new ActionTweener(null, duration, t =>
             {
                 int nFrom = getter();
-                int nTo = t.bRelative ? nFrom + endValue : endValue;
-                return (e, _) => setter((int)Math.Round(nFrom + (nTo - nFrom) * (double)e));
+                return (e, _) => setter((int)Math.Round(nFrom + (endValue - nFrom) * (double)e));
             });
 
         public static TweenerCore<T1, T2, TPlugOptions> To<T1, T2, TPlugOptions>(ABSTweenPlugin<T1, T2, TPlugOptions> plugin, DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration)
@@ -53,14 +48,14 @@ namespace DG.Tweening
 
         public static void Add(Tween t) => Ins.listTween.Add(t);
 
-        public static int Kill(object target, bool bComplete)
+        public static int Kill(object target)
         {
             int n = 0;
             foreach (var t in Ins.listTween.ToArray())
             {
                 if (t.bActive && t.sequence == null && ReferenceEquals(t.target, target))
                 {
-                    t.Kill(bComplete);
+                    t.Kill();
                     n++;
                 }
             }

@@ -11,36 +11,32 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         /// <summary>A tween from the value get() has when it starts to fnEnd(start, relative).</summary>
-        static Tweener To3(object target, float duration, Func<Vector3> get, Action<Vector3> set, Func<Vector3, bool, Vector3> fnEnd, bool snapping) =>
+        static Tweener To3(object target, float duration, Func<Vector3> get, Action<Vector3> set, Func<Vector3, bool, Vector3> fnEnd) =>
             new ActionTweener(target, duration, t =>
             {
                 Vector3 from = get();
                 Vector3 to = fnEnd(from, t.bRelative);
-                return (e, _) =>
-                {
-                    Vector3 v = from + (to - from) * e;
-                    set(snapping ? new Vector3(MathF.Round(v.x), MathF.Round(v.y), MathF.Round(v.z)) : v);
-                };
+                return (e, _) => set(from + (to - from) * e);
             });
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            To3(target, duration, () => target.position, v => target.position = v, (f, r) => r ? f + endValue : endValue, snapping);
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
+            To3(target, duration, () => target.position, v => target.position = v, (f, r) => endValue);
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            To3(target, duration, () => target.localPosition, v => target.localPosition = v, (f, r) => r ? f + endValue : endValue, snapping);
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
+            To3(target, duration, () => target.localPosition, v => target.localPosition = v, (f, r) => endValue);
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false) =>
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration) =>
             To3(target, duration, () => target.localPosition,
                 v => target.localPosition = new Vector3(v.x, target.localPosition.y, target.localPosition.z),
-                (f, r) => new Vector3(r ? f.x + endValue : endValue, f.y, f.z), snapping);
+                (f, r) => new Vector3(endValue, f.y, f.z));
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
             To3(target, duration, () => target.localPosition,
                 v => target.localPosition = new Vector3(target.localPosition.x, v.y, target.localPosition.z),
-                (f, r) => new Vector3(f.x, r ? f.y + endValue : endValue, f.z), snapping);
+                (f, r) => new Vector3(f.x, r ? f.y + endValue : endValue, f.z));
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
-            To3(target, duration, () => target.localScale, v => target.localScale = v, (f, r) => r ? f + endValue : endValue, false);
+            To3(target, duration, () => target.localScale, v => target.localScale = v, (f, r) => endValue);
 
         public static Tweener DOScale(this Transform target, float endValue, float duration) =>
             target.DOScale(new Vector3(endValue, endValue, endValue), duration);
@@ -48,7 +44,7 @@ namespace DG.Tweening
         public static Tweener DOScaleX(this Transform target, float endValue, float duration) =>
             To3(target, duration, () => target.localScale,
                 v => target.localScale = new Vector3(v.x, target.localScale.y, target.localScale.z),
-                (f, r) => new Vector3(r ? f.x + endValue : endValue, f.y, f.z), false);
+                (f, r) => new Vector3(endValue, f.y, f.z));
 
         /// <summary>Turns the Euler angles; Fast takes the shorter way round each axis unless relative.</summary>
         static Tweener Rotate(Transform target, Vector3 endValue, float duration, bool bLocal)
@@ -57,11 +53,10 @@ namespace DG.Tweening
             return To3(target, duration,
                 () => bLocal ? target.localEulerAngles : target.eulerAngles,
                 v => { if (bLocal) target.localEulerAngles = v; else target.eulerAngles = v; },
-                (f, r) => r ? f + endValue : f + new Vector3(fnShort(endValue.x - f.x), fnShort(endValue.y - f.y), fnShort(endValue.z - f.z)),
-                false);
+                (f, r) => r ? f + endValue : f + new Vector3(fnShort(endValue.x - f.x), fnShort(endValue.y - f.y), fnShort(endValue.z - f.z)));
         }
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
             Rotate(target, endValue, duration, false);
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
@@ -77,14 +72,13 @@ namespace DG.Tweening
                 return (e, fLoopTime) =>
                 {
                     float fHop = duration > 0 && fLoopTime < duration ? fLoopTime / duration * nJumps % 1 : 0;
-                    Vector3 v = from + (to - from) * e + new Vector3(0, jumpPower * 4 * fHop * (1 - fHop), 0);
-                    target.localPosition = snapping ? new Vector3(MathF.Round(v.x), MathF.Round(v.y), MathF.Round(v.z)) : v;
+                    target.localPosition = from + (to - from) * e + new Vector3(0, jumpPower * 4 * fHop * (1 - fHop), 0);
                 };
             });
 
         /// <summary>Moves along straight lines from the current position through the waypoints; reaching path[i]
         /// calls OnWaypointChange(i). PathLength is known from the start (or ForceInit) on.</summary>
-        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null) =>
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode) =>
             new ActionTweener(target, duration, t =>
             {
                 var arrPt = new Vector3[path.Length + 1];
@@ -121,7 +115,7 @@ namespace DG.Tweening
                 };
             });
 
-        public static int DOKill(this Component target, bool complete = false) => DOTweenLoop.Kill(target, complete);
+        public static int DOKill(this Component target) => DOTweenLoop.Kill(target);
     }
 
     public static class DOTweenModuleUI
@@ -130,11 +124,10 @@ namespace DG.Tweening
             new ActionTweener(target, duration, t =>
             {
                 float fFrom = target.color.a;
-                float fTo = t.bRelative ? fFrom + endValue : endValue;
                 return (e, _) =>
                 {
                     Color c = target.color;
-                    c.a = fFrom + (fTo - fFrom) * e;
+                    c.a = fFrom + (endValue - fFrom) * e;
                     target.color = c;
                 };
             });
@@ -207,14 +200,7 @@ namespace DG.Tweening
 
         public static bool IsPlaying(this Tween t) => t.bActive && t.bPlaying && !t.bComplete;
 
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (!t.bActive)
-                return;
-            if (complete && !t.bComplete)
-                t.Complete();
-            t.bActive = false;
-        }
+        public static void Kill(this Tween t, bool complete = false) => t.bActive = false;
 
         /// <summary>The length of a path tween, -1 before it has started.</summary>
         public static float PathLength(this Tween t) => t.fPathLength;
@@ -232,13 +218,11 @@ namespace DG.Tweening
         }
 
         /// <summary>Puts the target back at the start values and plays again (a killed tween stays killed).</summary>
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
+        public static void Restart(this Tween t)
         {
             if (!t.bActive)
                 return;
-            if (changeDelayTo >= 0)
-                t.fDelay = changeDelayTo;
-            t.Rewind(includeDelay);
+            t.Rewind();
             t.bPlaying = true;
         }
     }

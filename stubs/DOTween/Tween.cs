@@ -79,11 +79,11 @@ namespace DG.Tweening
                 bActive = false;
         }
 
-        internal void Rewind(bool bIncludeDelay)
+        internal void Rewind()
         {
             if (bStarted)
                 Render(0);
-            fTime = bIncludeDelay ? 0 : fDelay;
+            fTime = 0;
             bComplete = false;
         }
     }
@@ -150,7 +150,7 @@ namespace DG.Tweening
             if (fLoopTime < fLastRender)
                 for (int i = listTween.Count - 1; i >= 0; i--)
                     if (listTween[i].bStarted)
-                        listTween[i].Rewind(true);
+                        listTween[i].Rewind();
             fLastRender = fLoopTime;
             for (int i = 0; i < listTween.Count; i++)
                 if (fLoopTime >= listInsert[i])

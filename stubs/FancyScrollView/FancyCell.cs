@@ -1,14 +1,11 @@
 // Stands in for FancyScrollView's cells: FancyCell<TItemData, TContext>, FancyCell<TItemData> and
-// FancyScrollRectCell, which the view fills with its context, an index and an item.
+// FancyScrollRectCell, which the view fills with its context and an item.
 using UnityEngine;
 
 namespace FancyScrollView
 {
     public abstract class FancyCell<TItemData, TContext> : MonoBehaviour where TContext : class, new()
     {
-        /// <summary>The index of the item this cell shows.</summary>
-        public int Index { get; set; } = -1;
-
         /// <summary>The context of the view that made this cell.</summary>
         protected TContext Context { get; private set; }
 

@@ -25,7 +25,7 @@ namespace FancyScrollView
 
         protected TContext Context { get; } = new TContext();
 
-        /// <summary>Shows itemsSource: cell i gets Index i and UpdateContent(itemsSource[i]); spare cells are hidden.</summary>
+        /// <summary>Shows itemsSource: cell i gets UpdateContent(itemsSource[i]); spare cells are hidden.</summary>
         protected virtual void UpdateContents(IList<TItemData> itemsSource)
         {
             ItemsSource = itemsSource;
@@ -50,7 +50,6 @@ namespace FancyScrollView
                 cell.gameObject.SetActive(bShow);
                 if (!bShow)
                     continue;
-                cell.Index = i;
                 cell.UpdateContent(ItemsSource[i]);
                 cell.UpdatePosition(scrollOffset + i * cellInterval);
             }
@@ -88,11 +87,9 @@ namespace FancyScrollView
         }
     }
 
-    /// <summary>The scroller of a view; it is told how many items the view shows.</summary>
+    /// <summary>The scroller of a view; nothing scrolls here, so the count of items it is told changes nothing.</summary>
     public class Scroller : UIBehaviour
     {
-        int totalCount;
-
-        public void SetTotalCount(int totalCount) => this.totalCount = totalCount;
+        public void SetTotalCount(int totalCount) { }
     }
 }

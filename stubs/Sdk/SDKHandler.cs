@@ -7,12 +7,6 @@ using UnityEngine;
 
 public class SDKHandler : ISDKHandler
 {
-    /// <summary>
-    /// Only a test's own call sets this; nothing in the game or the host does, so every purchase
-    /// answers unpaid.
-    /// </summary>
-    public static bool bTestPurchasePaid;
-
     public bool IsRewardVideoReady { get; set; } = true;
 
     public bool IsInterstitialReady { get; set; } = true;
@@ -59,7 +53,7 @@ public class SDKHandler : ISDKHandler
 
     public void Purchase(string strID, Action<eSdkCode, string> OnPurchaseRes)
     {
-        OnPurchaseRes?.Invoke(bTestPurchasePaid ? eSdkCode.SDK_Success : eSdkCode.SDK_Fail, strID);
+        OnPurchaseRes?.Invoke(eSdkCode.SDK_Fail, strID);
     }
 
     public void QueryPurchase(string[] strGoodsJson)

@@ -1,5 +1,6 @@
 // Stands in for UniRx.Triggers: the destroy trigger behind AddTo and the pointer triggers behind
-// OnPointerClick/Down/UpAsObservable.
+// OnPointerClick/Down/UpAsObservable (no pointer events are sent here, so they only complete when
+// their object goes).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,17 +33,13 @@ namespace UniRx.Triggers
         }
     }
 
-    /// <summary>Turns the pointer events the EventSystem sends to its GameObject into observables.</summary>
+    /// <summary>The pointer events of its GameObject as observables.</summary>
     [DisallowMultipleComponent]
-    public class ObservablePointerTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    public class ObservablePointerTrigger : MonoBehaviour
     {
         readonly Subject<PointerEventData> onPointerClick = new Subject<PointerEventData>();
         readonly Subject<PointerEventData> onPointerDown = new Subject<PointerEventData>();
         readonly Subject<PointerEventData> onPointerUp = new Subject<PointerEventData>();
-
-        public void OnPointerClick(PointerEventData eventData) => onPointerClick.OnNext(eventData);
-        public void OnPointerDown(PointerEventData eventData) => onPointerDown.OnNext(eventData);
-        public void OnPointerUp(PointerEventData eventData) => onPointerUp.OnNext(eventData);
 
         public IObservable<PointerEventData> OnPointerClickAsObservable() => onPointerClick;
         public IObservable<PointerEventData> OnPointerDownAsObservable() => onPointerDown;
