@@ -65,7 +65,7 @@ namespace UniRx
 
         /// <summary>Runs the coroutine's first step at once and one step a frame after that (yield return null),
         /// then emits Unit and completes. Disposing cancels the token and stops the steps.</summary>
-        public static IObservable<Unit> FromMicroCoroutine(Func<CancellationToken, IEnumerator> coroutine, FrameCountType frameCountType = FrameCountType.Update) => Create<Unit>(o =>
+        public static IObservable<Unit> FromMicroCoroutine(Func<CancellationToken, IEnumerator> coroutine) => Create<Unit>(o =>
         {
             var cts = new CancellationTokenSource();
             IEnumerator routine = coroutine(cts.Token);

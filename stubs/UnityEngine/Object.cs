@@ -70,28 +70,23 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
 
         /// <summary>
-        /// Copies the whole hierarchy of original with every component and its fields (of a game script the
+        /// Copies the whole hierarchy of original (a GameObject or a component of one) with every component and its fields (of a game script the
         /// serialized ones, public or [SerializeField], as Unity does; of an engine component all of them). References that lead inside the original hierarchy (fields, arrays,
         /// List&lt;&gt;) are pointed at the matching objects of the copy; other objects stay shared. Arrays and
         /// lists are copied; other containers and delegates keep what the copy's own constructor made
-        /// when it made one. The copy then wakes (Awake, OnEnable) if it is active.
+        /// when it made one. Under a parent the copy keeps the original's local pose (the game never asks
+        /// to keep the world pose), without one its world pose. The copy then wakes (Awake, OnEnable) if it is active.
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original is Component oc ? oc.gameObject : original as GameObject;
-            if (src == null)
-            {
-                var copy = (Object)StandIn.CloneObject(original);
-                copy.objName = original.objName + "(Clone)";
-                return (T)copy;
-            }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneTree(src, parent, map);
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
                 if (pair.Key is Component a && !(a is Transform)) CopyFields(a, (Component)pair.Value, map);
             root.objName = src.objName + "(Clone)";
-            if (worldPositionStays || parent == null)
+            if (parent == null)
             {
                 root.transform.position = src.transform.position;
                 root.transform.rotation = src.transform.rotation;

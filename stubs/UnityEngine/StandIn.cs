@@ -250,13 +250,5 @@ namespace UnityEngine
             objects.Remove(go);
             foreach (var ch in go.transform.children.ToArray()) DestroyTree(ch.go);
         }
-
-        // ---- clones of plain assets ----
-
-        internal static object CloneObject(Object o)
-        {
-            var copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
-            return copy;
-        }
     }
 }
