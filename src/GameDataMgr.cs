@@ -67,9 +67,6 @@ public class GameDataMgr : Singleton<GameDataMgr>
     {
         nGameLvl = 0;
         mStarCount = 0;
-        mFreezeCountDown = 0;
-        mListGroundItem.Clear();
-        listGameItem.Clear();
     }
 
     public void SaveGameData()
