@@ -87,8 +87,8 @@ public class FormDevice : Form
         CamFocusDevice();
         MsgMgr.Ins.Publish(GameMsg.HUDLvlupFlag_HideOrShow, false);
         MsgMgr.Ins.Publish(GameMsg.Main_out);
-        // This only runs when nothing is selected, on first show or after a cross-area room
-        // switch. After a grid selection, CurDeviceConfig was already set by OnItemSelect.
+        // This only runs when nothing is selected, on first show or after a room switch. After a
+        // grid selection, CurDeviceConfig was already set by OnItemSelect.
         if (CurItemData == null)
         {
             CurItemData = new DeviceSlotData();
@@ -333,13 +333,14 @@ public class FormDevice : Form
             var config_RoomNext = ConfigDataMgr.Ins.getRoomConfigData(switchRoomID);
             nRoomID = switchRoomID;
             // A room without the selected device (another area's, or a hall room of other
-            // devices) gets its first device, and CurItemData is cleared so OnReset rebuilds it.
+            // devices) gets its first device. CurItemData is cleared so OnReset rebuilds it from
+            // the new room's device.
             if (!config_RoomNext.ownDeviceIDs.Contains(nDeviceID))
             {
                 nDeviceID = config_RoomNext.ownDeviceIDs[0];
                 nAreaID = config_RoomNext.areaID;
-                CurItemData = null;
             }
+            CurItemData = null;
 
             Dirty();
             ShowSwitchBtn();

@@ -78,6 +78,12 @@ public class FormReturnOrPrivate : Form
 
         var rewardType = (eRewardType)this.param[1];
         var reward = (double)this.param[2];
+        // CoinIncome is minutes of the bath's income, paid and shown in gold.
+        if (rewardType == eRewardType.CoinIncome)
+        {
+            rewardType = eRewardType.Coin;
+            reward *= Singleton<GameDataMgr>.Ins.BathIncomeEachMiniute();
+        }
 
         // This check must match bIsReturn. Otherwise a returnSucceed with param[8] == 0 would fill
         // the return widgets instead of the private ones below.
@@ -172,7 +178,7 @@ public class FormReturnOrPrivate : Form
         else if ((eRewardType)this.param[1] == eRewardType.CoinIncome)
         {
             // CoinIncome stores minutes of bath income rather than a flat amount. For example, 5 ×
-            // 200 per minute pays 1000 gold. OnReset displays the raw param[2], not this product.
+            // 200 per minute pays 1000 gold.
             var v = (double)this.param[2] * Singleton<GameDataMgr>.Ins.BathIncomeEachMiniute();
             Singleton<GameDataMgr>.Ins.Gold += v;
             ToolsMgr.ShowGetGoldFlyEff(v);

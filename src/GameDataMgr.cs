@@ -1040,14 +1040,28 @@ public class GameDataMgr : Singleton<GameDataMgr>
 
     public bool IsGameSuc() { return listGameItem.Count == 0; }
 
-    public bool isItemGetPair(int itemID) { return mListGroundItem.Count > 0 && mListGroundItem[0].mItemID == itemID; }
+    /// <summary>
+    /// Only an item waiting alone on the ground can be matched.
+    /// </summary>
+    public bool isItemGetPair(int itemID)
+    {
+        return mListGroundItem.Count == 1 && mListGroundItem[0].mItemID == itemID;
+    }
 
     /// <summary>
-    /// Takes the pair of this item off the board.
+    /// Takes the matched pair of this kind off the board: the items on the ground, or, when none of
+    /// this kind is there, every item of the kind, which the magnet draws all together.
     /// </summary>
     public void removeItem(int itemID)
     {
-        foreach (var item in listGameItem.Where(a => a.mItemID == itemID).ToList())
+        bool bOnGround = mListGroundItem.Count > 0 && mListGroundItem[0].mItemID == itemID;
+        List<ItemBehaviour> listRemove = new List<ItemBehaviour>();
+        foreach (var item in listGameItem)
+        {
+            if (item.mItemID == itemID && (!bOnGround || mListGroundItem.Contains(item)))
+                listRemove.Add(item);
+        }
+        foreach (var item in listRemove)
         {
             listGameItem.Remove(item);
             UnityEngine.Object.Destroy(item.gameObject);

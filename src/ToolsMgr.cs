@@ -24,7 +24,7 @@ public static class ToolsMgr
             nUnit++;
         }
         if (nUnit == 0)
-            return Math.Floor(count).ToString();
+            return Math.Truncate(count).ToString();
         return count.ToString("0.##") + listUnit[nUnit - 1].unit;
     }
 

@@ -44,7 +44,9 @@ public class BathJobTests
     static object Devices(object _)
     {
         Fresh.Boot();
-        Data.Gold += 150;
+        Data.Gold += 350;
+        Tap(CurBath.area_wash.listRooms[1].goBtnClickBuild);
+        Fresh.Tap<FormBuildRoom>("OnClickBuild");
         var formMain = Fresh.Newest<FormMain>();
         // The newest device is the hall's foot bath queue; it needs a star, and the side panels slide out.
         Fresh.Tap<BaseDevice>("OnClick");
@@ -54,19 +56,22 @@ public class BathJobTests
         Fresh.Tap<FormDevice>("OnClickLvlUpCoin");
         Assert.Equal(1, Data.GetDeviceData(5, 502, 5011).nLvl);
 
-        // Back through the hall's first room to the foot bath, whose chair goes up a level.
+        // Back through the hall's first room to the second foot bath room, whose chair goes up a level.
         Fresh.Tap<FormDevice>("OnClickLastRoom");
         Assert.Equal(Localization.Get("str_device_5001"), form.txt_ItemName.text);
         Fresh.Tap<FormDevice>("OnClickLastRoom");
         double dbGold = Data.Gold;
         Fresh.Tap<FormDevice>("OnClickLvlUpCoin");
-        Assert.Equal(new[] { "Foot Bath Room 1", "2/5", "10/80", "1/1" }, new[] { form.txt_Title.text, form.txt_SldValue.text, formMain.txt_SldExp.text, formMain.txt_taskProgress.text });
+        Assert.Equal(new[] { "Foot Bath Room 2", "2/5", "10/80", "1/1" }, new[] { form.txt_Title.text, form.txt_SldValue.text, formMain.txt_SldExp.text, formMain.txt_taskProgress.text });
         Assert.Equal(dbGold - 100, Data.Gold);
 
         // Level 3 needs a star: nothing is paid; closing brings the panels back.
         Data.Gold += 1000;
         Fresh.Tap<FormDevice>("OnClickLvlUpCoin");
-        Assert.Equal(2, Data.GetDeviceData(1, 101, 1002).nLvl);
+        Assert.Equal(2, Data.GetDeviceData(1, 102, 1002).nLvl);
+        // The room before shows its own chair's level.
+        Fresh.Tap<FormDevice>("OnClickLastRoom");
+        Assert.Equal(new[] { "Foot Bath Room 1", "1/5" }, new[] { form.txt_Title.text, form.txt_SldValue.text });
         Fresh.Tap<FormDevice>("OnClick");
         StandIn.Run(1);
         Assert.Equal(-490, formMain.transLeft.localPosition.x);

@@ -52,15 +52,20 @@ public class MiscJobTests
         Assert.False(Open<FormSweepup>());
         var formGame = StartSweepup();
 
-        // A pair of score items lands, scores and raises the combo; the clock is frozen by the
-        // freeze skill's button (as the editor sets it: frozen, no select marker).
-        var items = UnitySingleton<GameMgr>.Ins.mGameMatchScene.transParent.GetComponentsInChildren<ItemBehaviour>();
-        var first = items.First(a => ConfigDataMgr.Ins.getItemConfigData(a.mItemID).addType == 0);
-        first.doHintGround();
-        items.First(a => a != first && a.mItemID == first.mItemID).doHintGround();
+        // A pair of score items lands, scores and raises the combo, and leaves the board without
+        // the other pair of its kind; the clock is frozen by the freeze skill's button (as the
+        // editor sets it: frozen, no select marker).
+        var transParent = UnitySingleton<GameMgr>.Ins.mGameMatchScene.transParent;
+        var items = transParent.GetComponentsInChildren<ItemBehaviour>();
+        int nKind = items.First(a => ConfigDataMgr.Ins.getItemConfigData(a.mItemID).addType == 0).mItemID;
+        foreach (var item in items.Take(4))
+            item.mItemID = nKind;
+        items[0].doHintGround();
+        items[1].doHintGround();
         StandIn.Run(1);
         int nScore = ConfigDataMgr.GlobalData.addBase[0];
         Assert.Equal((nScore.ToString(), "X2"), (formGame.mTxt_CurScoreValue.text, formGame.mTxtComboProp.text));
+        Assert.Equal(items.Length - 2, transParent.GetComponentsInChildren<ItemBehaviour>().Length);
         var btn = formGame.mSkillBtn[0];
         btn.skillType = eGameSkill.frozen;
         btn.mObjSkillSelect = null;

@@ -243,9 +243,10 @@ public class TaskEventLostJobTests
             }
             else
             {
+                string strPenalty = form.txt_PrivatePenaltyValue.text;
                 Fresh.Tap<FormReturnOrPrivate>("OnClickPrivatePenalty");
                 Assert.Equal(dbGold - dbValue, Data.Gold);
-                Assert.Equal(ToolsMgr.CountToKorM(-dbValue), Fresh.Newest<FormPenaltyTip>().txt_Value.text);
+                Assert.Equal(strPenalty, Fresh.Newest<FormPenaltyTip>().txt_Value.text);
                 StandIn.Run(1);
                 Assert.Null(Fresh.Newest<FormPenaltyTip>());
             }
@@ -253,6 +254,19 @@ public class TaskEventLostJobTests
             Assert.Equal(nLeft, lost.Count);
             Assert.Equal(lost.Count, slots().Length);
         }
+
+        // A keep that pays minutes of the bath's income shows the gold it pays.
+        foreach (var config in ConfigDataMgr.Ins.getAllLostMatchingConfigData())
+            config.privateSucceed = new[] { 100, (int)eRewardType.CoinIncome, 2, 3 };
+        StandIn.Run(global.LostAndFoundCD);
+        drop();
+        Fresh.Tap<LostItem>("OnClick");
+        Fresh.Tap<FormFound>("OnClickPrivate");
+        var formGet = Fresh.Newest<FormReturnOrPrivate>();
+        var shown = (formGet.txt_PrivateGetValue.text, formGet.img_PrivateGetValueIcon.sprite.name);
+        double dbBefore = Data.Gold;
+        Fresh.Tap<FormReturnOrPrivate>("OnClickPrivateSucceed");
+        Assert.Equal((string.Format(Localization.Get("str_willget"), ToolsMgr.CountToKorM(Data.Gold - dbBefore)), "icon_money"), shown);
         Assert.Empty(StandIn.Errors);
         return null;
     }
