@@ -21,8 +21,16 @@ public struct Day
     }
 
     // A save writes a Day dictionary key with ToString and reads it back through this cast.
-    public override string ToString() { return Year + "-" + DayOfYear; }
-    public static explicit operator Day(string s) { var a = s.Split('-'); return new Day(int.Parse(a[0]), int.Parse(a[1])); }
+    public override string ToString()
+    {
+        return Year + "-" + DayOfYear;
+    }
+
+    public static explicit operator Day(string s)
+    {
+        string[] arr = s.Split('-');
+        return new Day(int.Parse(arr[0]), int.Parse(arr[1]));
+    }
 }
 
 [Serializable]

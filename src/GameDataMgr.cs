@@ -168,8 +168,24 @@ public class GameDataMgr : Singleton<GameDataMgr>
     }
 
     public bool IsRemoveAd { get { return playerData.bRemoveAd; } }
-    public bool IsGameBGMOpen { get { return playerData.bGameBGMOpen; } set { playerData.bGameBGMOpen = value; SaveGameData(); } }
-    public bool IsGameSoundOpen { get { return playerData.bGameSoundOpen; } set { playerData.bGameSoundOpen = value; SaveGameData(); } }
+    public bool IsGameBGMOpen
+    {
+        get { return playerData.bGameBGMOpen; }
+        set
+        {
+            playerData.bGameBGMOpen = value;
+            SaveGameData();
+        }
+    }
+    public bool IsGameSoundOpen
+    {
+        get { return playerData.bGameSoundOpen; }
+        set
+        {
+            playerData.bGameSoundOpen = value;
+            SaveGameData();
+        }
+    }
 
     public int ServiceCustomerCount
     {
@@ -181,17 +197,49 @@ public class GameDataMgr : Singleton<GameDataMgr>
             Singleton<MsgMgr>.Ins.Publish(GameMsg.Main_Customer);
         }
     }
-    public DateTime LostFound_RefreshTime { get { return CurBathData.dtLostFound_RefreshTime; } set { CurBathData.dtLostFound_RefreshTime = value; } }
+    public DateTime LostFound_RefreshTime
+    {
+        get { return CurBathData.dtLostFound_RefreshTime; }
+        set { CurBathData.dtLostFound_RefreshTime = value; }
+    }
     #endregion
 
     #region 区域 房间 设备
-    public AreaData GetCurAreaData(eAreaType areaType) { return CurBathData.GetAreaData(areaType); }
-    public AreaData GetCurAreaData(int areaID) { return CurBathData.GetAreaData(areaID); }
-    public RoomData GetRoomData(int areaID, int roomID) { return GetCurAreaData(areaID)?.GetRoomData(roomID); }
-    public DeviceData GetDeviceData(int areaID, int roomID, int deviceID) { return GetRoomData(areaID, roomID)?.GetDeviceData(deviceID); }
-    public bool IsAreaUnlock(eAreaType areaType) { return GetCurAreaData(areaType) != null; }
-    public bool IsAreaCanBuild(int areaID) { return CanBuildRoomOrArea(areaID, 0).Item1; }
-    public eResultType IsRoomCanUnlock(int areaID, int roomID) { return CanBuildRoomOrArea(areaID, roomID).Item2; }
+    public AreaData GetCurAreaData(eAreaType areaType)
+    {
+        return CurBathData.GetAreaData(areaType);
+    }
+
+    public AreaData GetCurAreaData(int areaID)
+    {
+        return CurBathData.GetAreaData(areaID);
+    }
+
+    //区域或房间未建时为null
+    public RoomData GetRoomData(int areaID, int roomID)
+    {
+        return GetCurAreaData(areaID)?.GetRoomData(roomID);
+    }
+
+    public DeviceData GetDeviceData(int areaID, int roomID, int deviceID)
+    {
+        return GetRoomData(areaID, roomID)?.GetDeviceData(deviceID);
+    }
+
+    public bool IsAreaUnlock(eAreaType areaType)
+    {
+        return GetCurAreaData(areaType) != null;
+    }
+
+    public bool IsAreaCanBuild(int areaID)
+    {
+        return CanBuildRoomOrArea(areaID, 0).Item1;
+    }
+
+    public eResultType IsRoomCanUnlock(int areaID, int roomID)
+    {
+        return CanBuildRoomOrArea(areaID, roomID).Item2;
+    }
 
     /// <summary>
     /// A room ID of 0 or less asks for the area; an area the config does not have cannot be built. A
@@ -313,7 +361,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         return true;
     }
 
-    public int GetDeviceMaxLvl(int deviceID) { return Config.getDeviceConfigData(deviceID).lvlConfigIDs.Length; }
+    public int GetDeviceMaxLvl(int deviceID)
+    {
+        return Config.getDeviceConfigData(deviceID).lvlConfigIDs.Length;
+    }
 
     DeviceLvlConfigData GetDeviceLvlConfig(int deviceID, int nLvl)
     {
@@ -431,7 +482,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// <summary>
     /// Customers per minute.
     /// </summary>
-    public float Ridership() { return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.Ridership); }
+    public float Ridership()
+    {
+        return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.Ridership);
+    }
 
     /// <summary>
     /// Customers the bath holds: the queues of the built service areas and one for each of their
@@ -446,9 +500,15 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// <summary>
     /// The fraction the office devices add to the workers' move speed.
     /// </summary>
-    public float MaintainerMoveSpeed() { return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.maintainerSpeed); }
+    public float MaintainerMoveSpeed()
+    {
+        return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.maintainerSpeed);
+    }
 
-    public float GetCustomerMoveSpeed(int customerID) { return Config.getCustomerConfigData(customerID).baseMoveSpeed; }
+    public float GetCustomerMoveSpeed(int customerID)
+    {
+        return Config.getCustomerConfigData(customerID).baseMoveSpeed;
+    }
 
     public string GetCustomerDialog(int customerID, eDialogStateType type)
     {
@@ -502,8 +562,18 @@ public class GameDataMgr : Singleton<GameDataMgr>
     public bool bDimissioning { get; set; }
     public int JobRefreshNum { get { return playerData.nJobRefreshNum; } }
     public DateTime JobRefreshTime { get { return playerData.dtJobRefreshTime; } }
-    public Dictionary<int, WorkerData> GetCurWorkerDataFindJob() { return CurBathData.dicWorkerData_FindJob; }
-    public Dictionary<int, WorkerData> GetAllWorkerData() { return CurBathData.dicWorkerData; }
+
+    //招聘中的候选人
+    public Dictionary<int, WorkerData> GetCurWorkerDataFindJob()
+    {
+        return CurBathData.dicWorkerData_FindJob;
+    }
+
+    //已雇佣的员工
+    public Dictionary<int, WorkerData> GetAllWorkerData()
+    {
+        return CurBathData.dicWorkerData;
+    }
 
     /// <summary>
     /// New candidates from the workers the stars unlock. The timed refresh (bFree) starts the next
@@ -545,7 +615,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         Singleton<MsgMgr>.Ins.Publish(GameMsg.Update_FormOwnWorker);
     }
 
-    public int GetWorkerMaxLvl(int workerID) { return Config.getWorkerConfigData(workerID).lvlConfigIDs.Length; }
+    public int GetWorkerMaxLvl(int workerID)
+    {
+        return Config.getWorkerConfigData(workerID).lvlConfigIDs.Length;
+    }
 
     public WorkerLvlConfigData GetWorkerCurLvlConfig(int workerID)
     {
@@ -688,7 +761,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public Dictionary<int, TaskData> DicTaskProgress { get { return CurBathData.dicTask; } }
 
-    public TaskData TaskProgress(int taskID) { return DicTaskProgress[taskID]; }
+    public TaskData TaskProgress(int taskID)
+    {
+        return DicTaskProgress[taskID];
+    }
 
     /// <summary>
     /// The first open task not claimed yet, or the last one when all are claimed.
@@ -800,7 +876,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// Keyed by the lost item's ID, which is its LostAndFoundConfig type (one of each at a time).
     /// A record with a customer is what the owner says they lost; it may not match the item.
     /// </summary>
-    public Dictionary<int, LostData> OwnerLostProperty() { return CurBathData.dicOwnerLostProperty; }
+    public Dictionary<int, LostData> OwnerLostProperty()
+    {
+        return CurBathData.dicOwnerLostProperty;
+    }
 
     /// <summary>
     /// Drops lostAndFoundMin to lostAndFoundMax items in free spots of the bath, at most once every
@@ -893,7 +972,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     #endregion
 
     #region 签到 转盘 引导 功能解锁
-    bool IsToday(DateTime dt) { return dt.Date == TimeHandler.Now.Date; }
+    bool IsToday(DateTime dt)
+    {
+        return dt.Date == TimeHandler.Now.Date;
+    }
 
     /// <summary>
     /// Days taken in the current round; a finished round starts again on a new day.
@@ -908,7 +990,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int SigninDay { get { return IsToday(playerData.dtSignin) ? playerData.nSigninDays : SigninDaysOfRound + 1; } }
 
-    public bool IsSigninRewardGetted(int id) { return id <= SigninDaysOfRound; }
+    public bool IsSigninRewardGetted(int id)
+    {
+        return id <= SigninDaysOfRound;
+    }
 
     /// <summary>
     /// Pays today's reward once a day, twice over with bDouble.
@@ -930,7 +1015,11 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int TurnTableAdFreeRemainTimes
     {
-        get { CheckTurnTableDay(); return playerData.nTurnTableRemainTimes; }
+        get
+        {
+            CheckTurnTableDay();
+            return playerData.nTurnTableRemainTimes;
+        }
         set
         {
             CheckTurnTableDay();
@@ -944,7 +1033,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// <summary>
     /// After the day's first spin the others need an ad.
     /// </summary>
-    public bool bFirstTurnTableBuyed { get { CheckTurnTableDay(); return playerData.bFirstTurnTableBuyed; } }
+    public bool bFirstTurnTableBuyed
+    {
+        get
+        {
+            CheckTurnTableDay();
+            return playerData.bFirstTurnTableBuyed;
+        }
+    }
 
     void CheckTurnTableDay()
     {
@@ -955,7 +1051,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         playerData.bFirstTurnTableBuyed = false;
     }
 
-    public bool IsGuideShowed(int guideID) { return playerData.listGuideShowed.Contains(guideID); }
+    public bool IsGuideShowed(int guideID)
+    {
+        return playerData.listGuideShowed.Contains(guideID);
+    }
 
     public void SetGuideDataShowed(int guideID)
     {
@@ -968,9 +1067,15 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// <summary>
     /// No table sets a condition on a function, so every one is open.
     /// </summary>
-    public bool IsFuncUnlock(eFuncUnlock func) { return true; }
+    public bool IsFuncUnlock(eFuncUnlock func)
+    {
+        return true;
+    }
 
-    public void RegistFuncUnlockBtn(FuncUnlockAttachBtn btn) { btn.Refresh(); }
+    public void RegistFuncUnlockBtn(FuncUnlockAttachBtn btn)
+    {
+        btn.Refresh();
+    }
     #endregion
 
     #region 消消乐
@@ -1038,7 +1143,11 @@ public class GameDataMgr : Singleton<GameDataMgr>
         Singleton<MsgMgr>.Ins.Publish(GameMsg.UPDATE_GAME_RESTART);
     }
 
-    public bool IsGameSuc() { return listGameItem.Count == 0; }
+    //场上的道具都消除了
+    public bool IsGameSuc()
+    {
+        return listGameItem.Count == 0;
+    }
 
     public bool isItemGetPair(int itemID) { return mListGroundItem.Count > 0 && mListGroundItem[0].mItemID == itemID; }
 
@@ -1054,7 +1163,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         }
     }
 
-    public int getSkillCount(eGameSkill skill) { return CurBathData.mDicSkill.TryGetValue(skill, out int nCount) ? nCount : 0; }
+    public int getSkillCount(eGameSkill skill)
+    {
+        return CurBathData.mDicSkill.TryGetValue(skill, out int nCount) ? nCount : 0;
+    }
 
     /// <summary>
     /// frozen stops the clock for frozenTimes[1] seconds; gameTip draws the pair of the waiting

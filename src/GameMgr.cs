@@ -55,8 +55,18 @@ public class GameMgr : UnitySingleton<GameMgr>
     {
         dtLostAndFoundCD = TimeHandler.Now;
     }
-    void OnApplicationPause(bool pause) { if (pause) Singleton<GameDataMgr>.Ins.SaveGameData(); }
-    void OnApplicationQuit() { Singleton<GameDataMgr>.Ins.SaveGameData(); }
+
+    //切到后台或退出时存档
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+            Singleton<GameDataMgr>.Ins.SaveGameData();
+    }
+
+    void OnApplicationQuit()
+    {
+        Singleton<GameDataMgr>.Ins.SaveGameData();
+    }
     /// <summary>
     /// param is the build index for Enter and Game. Logo loads index 0 non-additively, which
     /// replaces every loaded scene.
