@@ -302,7 +302,12 @@ public class GameDataMgr : Singleton<GameDataMgr>
         var areaData = new AreaData(areaID, (eAreaType)areaConfig.areaType);
         CurBathData.dicAreaData[areaID] = areaData;
         // In area order, as Bath.LostsParent takes areas 1 to 4 from it in turn.
-        CurBathData.dicAreaData = CurBathData.dicAreaData.OrderBy(a => a.Key).ToDictionary(a => a.Key, a => a.Value);
+        var listAreaID = new List<int>(CurBathData.dicAreaData.Keys);
+        listAreaID.Sort();
+        var dicAreaData = new Dictionary<int, AreaData>();
+        foreach (var nID in listAreaID)
+            dicAreaData[nID] = CurBathData.dicAreaData[nID];
+        CurBathData.dicAreaData = dicAreaData;
         foreach (var roomID in areaConfig.initRoomIDs)
             AddRoom(areaData, roomID);
     }
@@ -389,8 +394,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public (int, int) RoomProgress(int areaID, int roomID)
     {
-        var devices = GetRoomData(areaID, roomID).dictDeviceData.Values;
-        return (devices.Sum(a => a.nLvl), devices.Sum(a => GetDeviceMaxLvl(a.nID)));
+        int nLvl = 0;
+        int nMaxLvl = 0;
+        foreach (var deviceData in GetRoomData(areaID, roomID).dictDeviceData.Values)
+        {
+            nLvl += deviceData.nLvl;
+            nMaxLvl += GetDeviceMaxLvl(deviceData.nID);
+        }
+        return (nLvl, nMaxLvl);
     }
 
     /// <summary>
@@ -406,16 +417,40 @@ public class GameDataMgr : Singleton<GameDataMgr>
     #endregion
 
     #region 经营
-    IEnumerable<RoomData> AllRooms() { return CurBathData.dicAreaData.Values.SelectMany(a => a.dicRoomData.Values); }
-
-    IEnumerable<DeviceLvlConfigData> BuiltDevices(IEnumerable<RoomData> rooms)
+    List<RoomData> AllRooms()
     {
-        return rooms.SelectMany(a => a.dictDeviceData.Values).Where(a => a.nLvl > 0).Select(a => GetDeviceLvlConfig(a.nID, a.nLvl));
+        var listRoom = new List<RoomData>();
+        foreach (var areaData in CurBathData.dicAreaData.Values)
+            listRoom.AddRange(areaData.dicRoomData.Values);
+        return listRoom;
     }
 
-    static double SumProperty(IEnumerable<DeviceLvlConfigData> devices, ePropertyType type)
+    /// <summary>
+    /// The level configs of the rooms' built devices.
+    /// </summary>
+    List<DeviceLvlConfigData> BuiltDevices(IEnumerable<RoomData> rooms)
     {
-        return devices.Where(a => a.propertyType == (int)type).Sum(a => a.propertyIncome);
+        var listConfig = new List<DeviceLvlConfigData>();
+        foreach (var roomData in rooms)
+        {
+            foreach (var deviceData in roomData.dictDeviceData.Values)
+            {
+                if (deviceData.nLvl > 0)
+                    listConfig.Add(GetDeviceLvlConfig(deviceData.nID, deviceData.nLvl));
+            }
+        }
+        return listConfig;
+    }
+
+    static double SumProperty(List<DeviceLvlConfigData> devices, ePropertyType type)
+    {
+        double dbValue = 0;
+        foreach (var config in devices)
+        {
+            if (config.propertyType == (int)type)
+                dbValue += config.propertyIncome;
+        }
+        return dbValue;
     }
 
     public double RoomIncomeEachPerson(int areaID, int roomID)
@@ -432,8 +467,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
         if (deviceID == 0)
             return RoomIncomeEachPerson(areaID, roomID);
         int nTaskType = Config.getDeviceConfigData(deviceID).taskType;
-        return SumProperty(BuiltDevices(new[] { GetRoomData(areaID, roomID) })
-            .Where(a => a.deviceID == deviceID || Config.getDeviceConfigData(a.deviceID).taskType != nTaskType), ePropertyType.addIncome);
+        var listConfig = new List<DeviceLvlConfigData>();
+        foreach (var config in BuiltDevices(new[] { GetRoomData(areaID, roomID) }))
+        {
+            //同类设备只算这一台
+            if (config.deviceID == deviceID || Config.getDeviceConfigData(config.deviceID).taskType != nTaskType)
+                listConfig.Add(config);
+        }
+        return SumProperty(listConfig, ePropertyType.addIncome);
     }
 
     public double RoomIncomeEachMiniute(int areaID, int roomID)
@@ -459,7 +500,7 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public float ServiceTime(int areaID, int roomID)
     {
-        var devices = BuiltDevices(new[] { GetRoomData(areaID, roomID) }).ToList();
+        var devices = BuiltDevices(new[] { GetRoomData(areaID, roomID) });
         var bath = UnitySingleton<GameMgr>.Ins.CurBath;
         double dbTime = (Config.getRoomConfigData(roomID).initServiceTime - SumProperty(devices, ePropertyType.minusTime)) * (1 - SumProperty(devices, ePropertyType.timeAdd));
         return (float)dbTime * (bath != null ? bath.Event_ServiceSpeedUpRate : 1);
@@ -476,7 +517,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int Capacity(eRoomPropertyType type)
     {
-        return (int)SumProperty(BuiltDevices(AllRooms()).Where(a => Config.getDeviceConfigData(a.deviceID).propertyType.Contains((int)type)), ePropertyType.addPerson);
+        var listConfig = new List<DeviceLvlConfigData>();
+        foreach (var config in BuiltDevices(AllRooms()))
+        {
+            if (Config.getDeviceConfigData(config.deviceID).propertyType.Contains((int)type))
+                listConfig.Add(config);
+        }
+        return (int)SumProperty(listConfig, ePropertyType.addPerson);
     }
 
     /// <summary>
@@ -493,8 +540,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int GetBathMaxCustomerCount()
     {
-        return CurBathData.dicAreaData.Values.Where(a => a.areaType < eAreaType.Hall)
-            .Sum(a => Capacity((eRoomPropertyType)(int)a.areaType) + BuiltDevices(a.dicRoomData.Values).Count());
+        int nCount = 0;
+        foreach (var areaData in CurBathData.dicAreaData.Values)
+        {
+            //服务区
+            if (areaData.areaType < eAreaType.Hall)
+                nCount += Capacity((eRoomPropertyType)(int)areaData.areaType) + BuiltDevices(areaData.dicRoomData.Values).Count;
+        }
+        return nCount;
     }
 
     /// <summary>
@@ -590,9 +643,32 @@ public class GameDataMgr : Singleton<GameDataMgr>
         {
             playerData.nJobRefreshNum++;
         }
-        var candidates = Config.getAllWorkerConfigData().Where(a => a.unlockStar <= OwnStar && !GetAllWorkerData().ContainsKey(a.ID))
-            .OrderBy(a => Random.value).Take(nMaxWorkerCount);
-        CurBathData.dicWorkerData_FindJob = candidates.ToDictionary(a => a.ID, a => new WorkerData(a.ID));
+        // Each worker unlocked and not hired draws a random number; the lowest ones are taken, the
+        // earlier one first on a tie.
+        var listConfig = new List<WorkerConfigData>();
+        var listRandom = new List<float>();
+        foreach (var config in Config.getAllWorkerConfigData())
+        {
+            if (config.unlockStar <= OwnStar && !GetAllWorkerData().ContainsKey(config.ID))
+            {
+                listConfig.Add(config);
+                listRandom.Add(Random.value);
+            }
+        }
+        var dicFindJob = new Dictionary<int, WorkerData>();
+        for (int n = 0; n < nMaxWorkerCount && listConfig.Count > 0; n++)
+        {
+            int nIndex = 0;
+            for (int i = 1; i < listConfig.Count; i++)
+            {
+                if (listRandom[i] < listRandom[nIndex])
+                    nIndex = i;
+            }
+            dicFindJob.Add(listConfig[nIndex].ID, new WorkerData(listConfig[nIndex].ID));
+            listConfig.RemoveAt(nIndex);
+            listRandom.RemoveAt(nIndex);
+        }
+        CurBathData.dicWorkerData_FindJob = dicFindJob;
         SaveGameData();
     }
 
@@ -640,7 +716,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
 
     public List<(WorkerPropertyConfigData, int)> GetWorkerProperty(int workerID, int lvl)
     {
-        return Config.getWorkerConfigData(workerID).propertyIDs.Select(a => (Config.getWorkerPropertyConfigData(a), lvl)).ToList();
+        var listProperty = new List<(WorkerPropertyConfigData, int)>();
+        foreach (var nPropertyID in Config.getWorkerConfigData(workerID).propertyIDs)
+            listProperty.Add((Config.getWorkerPropertyConfigData(nPropertyID), lvl));
+        return listProperty;
     }
 
     /// <summary>
@@ -649,7 +728,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
     float WorkerProperty(int workerID, params eWorkerPropertyType[] types)
     {
         int nLvl = GetAllWorkerData().TryGetValue(workerID, out var workerData) ? workerData.nLvl : 1;
-        return GetWorkerProperty(workerID, nLvl).Where(a => types.Contains((eWorkerPropertyType)a.Item1.type)).Sum(a => a.Item1.param.GetOrLast(nLvl - 1));
+        double dbValue = 0;
+        foreach (var property in GetWorkerProperty(workerID, nLvl))
+        {
+            if (types.Contains((eWorkerPropertyType)property.Item1.type))
+                dbValue += property.Item1.param.GetOrLast(nLvl - 1);
+        }
+        return (float)dbValue;
     }
 
     public float GetWorkerMoveSpeed(int workerID, eWorkerMoveType type)
@@ -719,7 +804,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public void EventWorkerMood(eWorkerNatureType type, bool bAdd)
     {
-        foreach (var workerID in GetAllWorkerData().Keys.Where(a => Config.getWorkerConfigData(a).natureType == (int)type).ToList())
+        var listWorkerID = new List<int>();
+        foreach (var pair in GetAllWorkerData())
+        {
+            if (Config.getWorkerConfigData(pair.Key).natureType == (int)type)
+                listWorkerID.Add(pair.Key);
+        }
+        foreach (var workerID in listWorkerID)
         {
             var worker = UnitySingleton<GameMgr>.Ins.CurBath?.GetWorkerByID(workerID);
             ChangeMood(workerID, bAdd, worker != null ? worker.transform : null);
@@ -771,12 +862,25 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public TaskData CurTaskProgress()
     {
-        return DicTaskProgress.Values.FirstOrDefault(a => a.getRewardsCount == 0) ?? DicTaskProgress.Values.LastOrDefault();
+        TaskData lastTask = null;
+        foreach (var taskData in DicTaskProgress.Values)
+        {
+            if (taskData.getRewardsCount == 0)
+                return taskData;
+            lastTask = taskData;
+        }
+        return lastTask;
     }
 
     void OpenNextTask()
     {
-        var config = Config.getAllTaskConfigData().OrderBy(a => a.sort).FirstOrDefault(a => !DicTaskProgress.ContainsKey(a.ID));
+        //未开启的任务中排序最前的, the earlier one on a tie
+        TaskConfigData config = null;
+        foreach (var temp in Config.getAllTaskConfigData())
+        {
+            if (!DicTaskProgress.ContainsKey(temp.ID) && (config == null || temp.sort < config.sort))
+                config = temp;
+        }
         if (config == null)
             return;
         // The task forms show the target for the types up to GetIncome, the count for the others.
@@ -811,7 +915,7 @@ public class GameDataMgr : Singleton<GameDataMgr>
         foreach (var taskData in DicTaskProgress.Values.Where(a => a.getRewardsCount == 0))
         {
             var config = Config.getTaskConfigData(taskData.nID);
-            var rooms = CurBathData.dicAreaData.Values.SelectMany(a => a.dicRoomData.Keys);
+            int nCount = 0;
             switch (taskData.taskType)
             {
                 case eTaskType.ServeCustomer:
@@ -822,11 +926,26 @@ public class GameDataMgr : Singleton<GameDataMgr>
                     break;
                 case eTaskType.BuildRoom_Foot:
                 case eTaskType.BuildRoom_SPA:
-                    taskData.dbProgress = rooms.Count(a => Config.getRoomConfigData(a).taskType == (int)taskData.taskType);
+                    foreach (var areaData in CurBathData.dicAreaData.Values)
+                    {
+                        foreach (var nRoomID in areaData.dicRoomData.Keys)
+                        {
+                            if (Config.getRoomConfigData(nRoomID).taskType == (int)taskData.taskType)
+                                nCount++;
+                        }
+                    }
+                    taskData.dbProgress = nCount;
                     break;
                 default:
-                    taskData.dbProgress = AllRooms().SelectMany(a => a.dictDeviceData.Values)
-                        .Count(a => a.nLvl >= config.target && Config.getDeviceConfigData(a.nID).taskType == (int)taskData.taskType);
+                    foreach (var roomData in AllRooms())
+                    {
+                        foreach (var deviceData in roomData.dictDeviceData.Values)
+                        {
+                            if (deviceData.nLvl >= config.target && Config.getDeviceConfigData(deviceData.nID).taskType == (int)taskData.taskType)
+                                nCount++;
+                        }
+                    }
+                    taskData.dbProgress = nCount;
                     break;
             }
             taskData.dbProgress = Math.Min(taskData.dbTarget, taskData.dbProgress);
@@ -896,7 +1015,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
         int nCount = Random.Range(global.lostAndFoundMin, global.lostAndFoundMax + 1);
         for (int i = 0; i < nCount; i++)
         {
-            var listFree = Config.getAllLostAndFoundConfigData().Where(a => !OwnerLostProperty().ContainsKey(a.type)).ToList();
+            //场上没有的失物
+            var listFree = new List<LostAndFoundConfigData>();
+            foreach (var temp in Config.getAllLostAndFoundConfigData())
+            {
+                if (!OwnerLostProperty().ContainsKey(temp.type))
+                    listFree.Add(temp);
+            }
             var (transParent, areaID) = bath.LostsParent();
             if (listFree.Count == 0 || transParent == null)
                 break;
@@ -908,7 +1033,16 @@ public class GameDataMgr : Singleton<GameDataMgr>
             LostData lostData;
             if (customer.lostfoundIDs.Contains(config.type))
             {
-                int nOtherAreaID = CurBathData.dicAreaData.Values.Where(a => a.areaType < eAreaType.Hall && a.nID != areaID).Select(a => a.nID).DefaultIfEmpty().ToArray().GetRandomChild();
+                // The owner may name another service area instead; 0 when there is none.
+                var listOtherAreaID = new List<int>();
+                foreach (var areaData in CurBathData.dicAreaData.Values)
+                {
+                    if (areaData.areaType < eAreaType.Hall && areaData.nID != areaID)
+                        listOtherAreaID.Add(areaData.nID);
+                }
+                if (listOtherAreaID.Count == 0)
+                    listOtherAreaID.Add(0);
+                int nOtherAreaID = listOtherAreaID.GetRandomChild();
                 lostData = new LostData(config.type, areaID, config.color.GetRandomChild(), config.trait.GetRandomChild(), nOtherAreaID, type);
                 lostData.nCustomerID = customer.ID;
                 lostData.nInfoID = customer.infoDesc.GetRandomChild();

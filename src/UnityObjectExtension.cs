@@ -1,4 +1,4 @@
-using System.Linq;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -29,6 +29,12 @@ public static class UnityObjectExtension
     /// </summary>
     public static void GetChildrenTransformWithOutSelf(this Transform trans, out Transform[] children)
     {
-        children = trans.GetComponentsInChildren<Transform>().Where(t => t != trans).ToArray();
+        var listChild = new List<Transform>();
+        foreach (var t in trans.GetComponentsInChildren<Transform>())
+        {
+            if (t != trans)
+                listChild.Add(t);
+        }
+        children = listChild.ToArray();
     }
 }
