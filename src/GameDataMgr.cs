@@ -168,8 +168,24 @@ public class GameDataMgr : Singleton<GameDataMgr>
     }
 
     public bool IsRemoveAd { get { return playerData.bRemoveAd; } }
-    public bool IsGameBGMOpen { get { return playerData.bGameBGMOpen; } set { playerData.bGameBGMOpen = value; SaveGameData(); } }
-    public bool IsGameSoundOpen { get { return playerData.bGameSoundOpen; } set { playerData.bGameSoundOpen = value; SaveGameData(); } }
+    public bool IsGameBGMOpen
+    {
+        get { return playerData.bGameBGMOpen; }
+        set
+        {
+            playerData.bGameBGMOpen = value;
+            SaveGameData();
+        }
+    }
+    public bool IsGameSoundOpen
+    {
+        get { return playerData.bGameSoundOpen; }
+        set
+        {
+            playerData.bGameSoundOpen = value;
+            SaveGameData();
+        }
+    }
 
     public int ServiceCustomerCount
     {
@@ -181,17 +197,49 @@ public class GameDataMgr : Singleton<GameDataMgr>
             Singleton<MsgMgr>.Ins.Publish(GameMsg.Main_Customer);
         }
     }
-    public DateTime LostFound_RefreshTime { get { return CurBathData.dtLostFound_RefreshTime; } set { CurBathData.dtLostFound_RefreshTime = value; } }
+    public DateTime LostFound_RefreshTime
+    {
+        get { return CurBathData.dtLostFound_RefreshTime; }
+        set { CurBathData.dtLostFound_RefreshTime = value; }
+    }
     #endregion
 
     #region 区域 房间 设备
-    public AreaData GetCurAreaData(eAreaType areaType) { return CurBathData.GetAreaData(areaType); }
-    public AreaData GetCurAreaData(int areaID) { return CurBathData.GetAreaData(areaID); }
-    public RoomData GetRoomData(int areaID, int roomID) { return GetCurAreaData(areaID)?.GetRoomData(roomID); }
-    public DeviceData GetDeviceData(int areaID, int roomID, int deviceID) { return GetRoomData(areaID, roomID)?.GetDeviceData(deviceID); }
-    public bool IsAreaUnlock(eAreaType areaType) { return GetCurAreaData(areaType) != null; }
-    public bool IsAreaCanBuild(int areaID) { return CanBuildRoomOrArea(areaID, 0).Item1; }
-    public eResultType IsRoomCanUnlock(int areaID, int roomID) { return CanBuildRoomOrArea(areaID, roomID).Item2; }
+    public AreaData GetCurAreaData(eAreaType areaType)
+    {
+        return CurBathData.GetAreaData(areaType);
+    }
+
+    public AreaData GetCurAreaData(int areaID)
+    {
+        return CurBathData.GetAreaData(areaID);
+    }
+
+    //区域或房间未建时为null
+    public RoomData GetRoomData(int areaID, int roomID)
+    {
+        return GetCurAreaData(areaID)?.GetRoomData(roomID);
+    }
+
+    public DeviceData GetDeviceData(int areaID, int roomID, int deviceID)
+    {
+        return GetRoomData(areaID, roomID)?.GetDeviceData(deviceID);
+    }
+
+    public bool IsAreaUnlock(eAreaType areaType)
+    {
+        return GetCurAreaData(areaType) != null;
+    }
+
+    public bool IsAreaCanBuild(int areaID)
+    {
+        return CanBuildRoomOrArea(areaID, 0).Item1;
+    }
+
+    public eResultType IsRoomCanUnlock(int areaID, int roomID)
+    {
+        return CanBuildRoomOrArea(areaID, roomID).Item2;
+    }
 
     /// <summary>
     /// A room ID of 0 or less asks for the area; an area the config does not have cannot be built. A
@@ -254,7 +302,12 @@ public class GameDataMgr : Singleton<GameDataMgr>
         var areaData = new AreaData(areaID, (eAreaType)areaConfig.areaType);
         CurBathData.dicAreaData[areaID] = areaData;
         // In area order, as Bath.LostsParent takes areas 1 to 4 from it in turn.
-        CurBathData.dicAreaData = CurBathData.dicAreaData.OrderBy(a => a.Key).ToDictionary(a => a.Key, a => a.Value);
+        var listAreaID = new List<int>(CurBathData.dicAreaData.Keys);
+        listAreaID.Sort();
+        var dicAreaData = new Dictionary<int, AreaData>();
+        foreach (var nID in listAreaID)
+            dicAreaData[nID] = CurBathData.dicAreaData[nID];
+        CurBathData.dicAreaData = dicAreaData;
         foreach (var roomID in areaConfig.initRoomIDs)
             AddRoom(areaData, roomID);
     }
@@ -313,7 +366,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         return true;
     }
 
-    public int GetDeviceMaxLvl(int deviceID) { return Config.getDeviceConfigData(deviceID).lvlConfigIDs.Length; }
+    public int GetDeviceMaxLvl(int deviceID)
+    {
+        return Config.getDeviceConfigData(deviceID).lvlConfigIDs.Length;
+    }
 
     DeviceLvlConfigData GetDeviceLvlConfig(int deviceID, int nLvl)
     {
@@ -338,8 +394,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public (int, int) RoomProgress(int areaID, int roomID)
     {
-        var devices = GetRoomData(areaID, roomID).dictDeviceData.Values;
-        return (devices.Sum(a => a.nLvl), devices.Sum(a => GetDeviceMaxLvl(a.nID)));
+        int nLvl = 0;
+        int nMaxLvl = 0;
+        foreach (var deviceData in GetRoomData(areaID, roomID).dictDeviceData.Values)
+        {
+            nLvl += deviceData.nLvl;
+            nMaxLvl += GetDeviceMaxLvl(deviceData.nID);
+        }
+        return (nLvl, nMaxLvl);
     }
 
     /// <summary>
@@ -355,16 +417,40 @@ public class GameDataMgr : Singleton<GameDataMgr>
     #endregion
 
     #region 经营
-    IEnumerable<RoomData> AllRooms() { return CurBathData.dicAreaData.Values.SelectMany(a => a.dicRoomData.Values); }
-
-    IEnumerable<DeviceLvlConfigData> BuiltDevices(IEnumerable<RoomData> rooms)
+    List<RoomData> AllRooms()
     {
-        return rooms.SelectMany(a => a.dictDeviceData.Values).Where(a => a.nLvl > 0).Select(a => GetDeviceLvlConfig(a.nID, a.nLvl));
+        var listRoom = new List<RoomData>();
+        foreach (var areaData in CurBathData.dicAreaData.Values)
+            listRoom.AddRange(areaData.dicRoomData.Values);
+        return listRoom;
     }
 
-    static double SumProperty(IEnumerable<DeviceLvlConfigData> devices, ePropertyType type)
+    /// <summary>
+    /// The level configs of the rooms' built devices.
+    /// </summary>
+    List<DeviceLvlConfigData> BuiltDevices(IEnumerable<RoomData> rooms)
     {
-        return devices.Where(a => a.propertyType == (int)type).Sum(a => a.propertyIncome);
+        var listConfig = new List<DeviceLvlConfigData>();
+        foreach (var roomData in rooms)
+        {
+            foreach (var deviceData in roomData.dictDeviceData.Values)
+            {
+                if (deviceData.nLvl > 0)
+                    listConfig.Add(GetDeviceLvlConfig(deviceData.nID, deviceData.nLvl));
+            }
+        }
+        return listConfig;
+    }
+
+    static double SumProperty(List<DeviceLvlConfigData> devices, ePropertyType type)
+    {
+        double dbValue = 0;
+        foreach (var config in devices)
+        {
+            if (config.propertyType == (int)type)
+                dbValue += config.propertyIncome;
+        }
+        return dbValue;
     }
 
     public double RoomIncomeEachPerson(int areaID, int roomID)
@@ -381,8 +467,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
         if (deviceID == 0)
             return RoomIncomeEachPerson(areaID, roomID);
         int nTaskType = Config.getDeviceConfigData(deviceID).taskType;
-        return SumProperty(BuiltDevices(new[] { GetRoomData(areaID, roomID) })
-            .Where(a => a.deviceID == deviceID || Config.getDeviceConfigData(a.deviceID).taskType != nTaskType), ePropertyType.addIncome);
+        var listConfig = new List<DeviceLvlConfigData>();
+        foreach (var config in BuiltDevices(new[] { GetRoomData(areaID, roomID) }))
+        {
+            //同类设备只算这一台
+            if (config.deviceID == deviceID || Config.getDeviceConfigData(config.deviceID).taskType != nTaskType)
+                listConfig.Add(config);
+        }
+        return SumProperty(listConfig, ePropertyType.addIncome);
     }
 
     public double RoomIncomeEachMiniute(int areaID, int roomID)
@@ -408,7 +500,7 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public float ServiceTime(int areaID, int roomID)
     {
-        var devices = BuiltDevices(new[] { GetRoomData(areaID, roomID) }).ToList();
+        var devices = BuiltDevices(new[] { GetRoomData(areaID, roomID) });
         var bath = UnitySingleton<GameMgr>.Ins.CurBath;
         double dbTime = (Config.getRoomConfigData(roomID).initServiceTime - SumProperty(devices, ePropertyType.minusTime)) * (1 - SumProperty(devices, ePropertyType.timeAdd));
         return (float)dbTime * (bath != null ? bath.Event_ServiceSpeedUpRate : 1);
@@ -425,13 +517,22 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int Capacity(eRoomPropertyType type)
     {
-        return (int)SumProperty(BuiltDevices(AllRooms()).Where(a => Config.getDeviceConfigData(a.deviceID).propertyType.Contains((int)type)), ePropertyType.addPerson);
+        var listConfig = new List<DeviceLvlConfigData>();
+        foreach (var config in BuiltDevices(AllRooms()))
+        {
+            if (Config.getDeviceConfigData(config.deviceID).propertyType.Contains((int)type))
+                listConfig.Add(config);
+        }
+        return (int)SumProperty(listConfig, ePropertyType.addPerson);
     }
 
     /// <summary>
     /// Customers per minute.
     /// </summary>
-    public float Ridership() { return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.Ridership); }
+    public float Ridership()
+    {
+        return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.Ridership);
+    }
 
     /// <summary>
     /// Customers the bath holds: the queues of the built service areas and one for each of their
@@ -439,16 +540,28 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int GetBathMaxCustomerCount()
     {
-        return CurBathData.dicAreaData.Values.Where(a => a.areaType < eAreaType.Hall)
-            .Sum(a => Capacity((eRoomPropertyType)(int)a.areaType) + BuiltDevices(a.dicRoomData.Values).Count());
+        int nCount = 0;
+        foreach (var areaData in CurBathData.dicAreaData.Values)
+        {
+            //服务区
+            if (areaData.areaType < eAreaType.Hall)
+                nCount += Capacity((eRoomPropertyType)(int)areaData.areaType) + BuiltDevices(areaData.dicRoomData.Values).Count;
+        }
+        return nCount;
     }
 
     /// <summary>
     /// The fraction the office devices add to the workers' move speed.
     /// </summary>
-    public float MaintainerMoveSpeed() { return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.maintainerSpeed); }
+    public float MaintainerMoveSpeed()
+    {
+        return (float)SumProperty(BuiltDevices(AllRooms()), ePropertyType.maintainerSpeed);
+    }
 
-    public float GetCustomerMoveSpeed(int customerID) { return Config.getCustomerConfigData(customerID).baseMoveSpeed; }
+    public float GetCustomerMoveSpeed(int customerID)
+    {
+        return Config.getCustomerConfigData(customerID).baseMoveSpeed;
+    }
 
     public string GetCustomerDialog(int customerID, eDialogStateType type)
     {
@@ -502,8 +615,18 @@ public class GameDataMgr : Singleton<GameDataMgr>
     public bool bDimissioning { get; set; }
     public int JobRefreshNum { get { return playerData.nJobRefreshNum; } }
     public DateTime JobRefreshTime { get { return playerData.dtJobRefreshTime; } }
-    public Dictionary<int, WorkerData> GetCurWorkerDataFindJob() { return CurBathData.dicWorkerData_FindJob; }
-    public Dictionary<int, WorkerData> GetAllWorkerData() { return CurBathData.dicWorkerData; }
+
+    //招聘中的候选人
+    public Dictionary<int, WorkerData> GetCurWorkerDataFindJob()
+    {
+        return CurBathData.dicWorkerData_FindJob;
+    }
+
+    //已雇佣的员工
+    public Dictionary<int, WorkerData> GetAllWorkerData()
+    {
+        return CurBathData.dicWorkerData;
+    }
 
     /// <summary>
     /// New candidates from the workers the stars unlock. The timed refresh (bFree) starts the next
@@ -520,9 +643,32 @@ public class GameDataMgr : Singleton<GameDataMgr>
         {
             playerData.nJobRefreshNum++;
         }
-        var candidates = Config.getAllWorkerConfigData().Where(a => a.unlockStar <= OwnStar && !GetAllWorkerData().ContainsKey(a.ID))
-            .OrderBy(a => Random.value).Take(nMaxWorkerCount);
-        CurBathData.dicWorkerData_FindJob = candidates.ToDictionary(a => a.ID, a => new WorkerData(a.ID));
+        // Each worker unlocked and not hired draws a random number; the lowest ones are taken, the
+        // earlier one first on a tie.
+        var listConfig = new List<WorkerConfigData>();
+        var listRandom = new List<float>();
+        foreach (var config in Config.getAllWorkerConfigData())
+        {
+            if (config.unlockStar <= OwnStar && !GetAllWorkerData().ContainsKey(config.ID))
+            {
+                listConfig.Add(config);
+                listRandom.Add(Random.value);
+            }
+        }
+        var dicFindJob = new Dictionary<int, WorkerData>();
+        for (int n = 0; n < nMaxWorkerCount && listConfig.Count > 0; n++)
+        {
+            int nIndex = 0;
+            for (int i = 1; i < listConfig.Count; i++)
+            {
+                if (listRandom[i] < listRandom[nIndex])
+                    nIndex = i;
+            }
+            dicFindJob.Add(listConfig[nIndex].ID, new WorkerData(listConfig[nIndex].ID));
+            listConfig.RemoveAt(nIndex);
+            listRandom.RemoveAt(nIndex);
+        }
+        CurBathData.dicWorkerData_FindJob = dicFindJob;
         SaveGameData();
     }
 
@@ -545,7 +691,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         Singleton<MsgMgr>.Ins.Publish(GameMsg.Update_FormOwnWorker);
     }
 
-    public int GetWorkerMaxLvl(int workerID) { return Config.getWorkerConfigData(workerID).lvlConfigIDs.Length; }
+    public int GetWorkerMaxLvl(int workerID)
+    {
+        return Config.getWorkerConfigData(workerID).lvlConfigIDs.Length;
+    }
 
     public WorkerLvlConfigData GetWorkerCurLvlConfig(int workerID)
     {
@@ -567,7 +716,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
 
     public List<(WorkerPropertyConfigData, int)> GetWorkerProperty(int workerID, int lvl)
     {
-        return Config.getWorkerConfigData(workerID).propertyIDs.Select(a => (Config.getWorkerPropertyConfigData(a), lvl)).ToList();
+        var listProperty = new List<(WorkerPropertyConfigData, int)>();
+        foreach (var nPropertyID in Config.getWorkerConfigData(workerID).propertyIDs)
+            listProperty.Add((Config.getWorkerPropertyConfigData(nPropertyID), lvl));
+        return listProperty;
     }
 
     /// <summary>
@@ -576,7 +728,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
     float WorkerProperty(int workerID, params eWorkerPropertyType[] types)
     {
         int nLvl = GetAllWorkerData().TryGetValue(workerID, out var workerData) ? workerData.nLvl : 1;
-        return GetWorkerProperty(workerID, nLvl).Where(a => types.Contains((eWorkerPropertyType)a.Item1.type)).Sum(a => a.Item1.param.GetOrLast(nLvl - 1));
+        double dbValue = 0;
+        foreach (var property in GetWorkerProperty(workerID, nLvl))
+        {
+            if (types.Contains((eWorkerPropertyType)property.Item1.type))
+                dbValue += property.Item1.param.GetOrLast(nLvl - 1);
+        }
+        return (float)dbValue;
     }
 
     public float GetWorkerMoveSpeed(int workerID, eWorkerMoveType type)
@@ -646,7 +804,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public void EventWorkerMood(eWorkerNatureType type, bool bAdd)
     {
-        foreach (var workerID in GetAllWorkerData().Keys.Where(a => Config.getWorkerConfigData(a).natureType == (int)type).ToList())
+        var listWorkerID = new List<int>();
+        foreach (var pair in GetAllWorkerData())
+        {
+            if (Config.getWorkerConfigData(pair.Key).natureType == (int)type)
+                listWorkerID.Add(pair.Key);
+        }
+        foreach (var workerID in listWorkerID)
         {
             var worker = UnitySingleton<GameMgr>.Ins.CurBath?.GetWorkerByID(workerID);
             ChangeMood(workerID, bAdd, worker != null ? worker.transform : null);
@@ -688,19 +852,35 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public Dictionary<int, TaskData> DicTaskProgress { get { return CurBathData.dicTask; } }
 
-    public TaskData TaskProgress(int taskID) { return DicTaskProgress[taskID]; }
+    public TaskData TaskProgress(int taskID)
+    {
+        return DicTaskProgress[taskID];
+    }
 
     /// <summary>
     /// The first open task not claimed yet, or the last one when all are claimed.
     /// </summary>
     public TaskData CurTaskProgress()
     {
-        return DicTaskProgress.Values.FirstOrDefault(a => a.getRewardsCount == 0) ?? DicTaskProgress.Values.LastOrDefault();
+        TaskData lastTask = null;
+        foreach (var taskData in DicTaskProgress.Values)
+        {
+            if (taskData.getRewardsCount == 0)
+                return taskData;
+            lastTask = taskData;
+        }
+        return lastTask;
     }
 
     void OpenNextTask()
     {
-        var config = Config.getAllTaskConfigData().OrderBy(a => a.sort).FirstOrDefault(a => !DicTaskProgress.ContainsKey(a.ID));
+        //未开启的任务中排序最前的, the earlier one on a tie
+        TaskConfigData config = null;
+        foreach (var temp in Config.getAllTaskConfigData())
+        {
+            if (!DicTaskProgress.ContainsKey(temp.ID) && (config == null || temp.sort < config.sort))
+                config = temp;
+        }
         if (config == null)
             return;
         // The task forms show the target for the types up to GetIncome, the count for the others.
@@ -735,7 +915,7 @@ public class GameDataMgr : Singleton<GameDataMgr>
         foreach (var taskData in DicTaskProgress.Values.Where(a => a.getRewardsCount == 0))
         {
             var config = Config.getTaskConfigData(taskData.nID);
-            var rooms = CurBathData.dicAreaData.Values.SelectMany(a => a.dicRoomData.Keys);
+            int nCount = 0;
             switch (taskData.taskType)
             {
                 case eTaskType.ServeCustomer:
@@ -746,11 +926,26 @@ public class GameDataMgr : Singleton<GameDataMgr>
                     break;
                 case eTaskType.BuildRoom_Foot:
                 case eTaskType.BuildRoom_SPA:
-                    taskData.dbProgress = rooms.Count(a => Config.getRoomConfigData(a).taskType == (int)taskData.taskType);
+                    foreach (var areaData in CurBathData.dicAreaData.Values)
+                    {
+                        foreach (var nRoomID in areaData.dicRoomData.Keys)
+                        {
+                            if (Config.getRoomConfigData(nRoomID).taskType == (int)taskData.taskType)
+                                nCount++;
+                        }
+                    }
+                    taskData.dbProgress = nCount;
                     break;
                 default:
-                    taskData.dbProgress = AllRooms().SelectMany(a => a.dictDeviceData.Values)
-                        .Count(a => a.nLvl >= config.target && Config.getDeviceConfigData(a.nID).taskType == (int)taskData.taskType);
+                    foreach (var roomData in AllRooms())
+                    {
+                        foreach (var deviceData in roomData.dictDeviceData.Values)
+                        {
+                            if (deviceData.nLvl >= config.target && Config.getDeviceConfigData(deviceData.nID).taskType == (int)taskData.taskType)
+                                nCount++;
+                        }
+                    }
+                    taskData.dbProgress = nCount;
                     break;
             }
             taskData.dbProgress = Math.Min(taskData.dbTarget, taskData.dbProgress);
@@ -800,7 +995,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// Keyed by the lost item's ID, which is its LostAndFoundConfig type (one of each at a time).
     /// A record with a customer is what the owner says they lost; it may not match the item.
     /// </summary>
-    public Dictionary<int, LostData> OwnerLostProperty() { return CurBathData.dicOwnerLostProperty; }
+    public Dictionary<int, LostData> OwnerLostProperty()
+    {
+        return CurBathData.dicOwnerLostProperty;
+    }
 
     /// <summary>
     /// Drops lostAndFoundMin to lostAndFoundMax items in free spots of the bath, at most once every
@@ -817,7 +1015,13 @@ public class GameDataMgr : Singleton<GameDataMgr>
         int nCount = Random.Range(global.lostAndFoundMin, global.lostAndFoundMax + 1);
         for (int i = 0; i < nCount; i++)
         {
-            var listFree = Config.getAllLostAndFoundConfigData().Where(a => !OwnerLostProperty().ContainsKey(a.type)).ToList();
+            //场上没有的失物
+            var listFree = new List<LostAndFoundConfigData>();
+            foreach (var temp in Config.getAllLostAndFoundConfigData())
+            {
+                if (!OwnerLostProperty().ContainsKey(temp.type))
+                    listFree.Add(temp);
+            }
             var (transParent, areaID) = bath.LostsParent();
             if (listFree.Count == 0 || transParent == null)
                 break;
@@ -829,7 +1033,16 @@ public class GameDataMgr : Singleton<GameDataMgr>
             LostData lostData;
             if (customer.lostfoundIDs.Contains(config.type))
             {
-                int nOtherAreaID = CurBathData.dicAreaData.Values.Where(a => a.areaType < eAreaType.Hall && a.nID != areaID).Select(a => a.nID).DefaultIfEmpty().ToArray().GetRandomChild();
+                // The owner may name another service area instead; 0 when there is none.
+                var listOtherAreaID = new List<int>();
+                foreach (var areaData in CurBathData.dicAreaData.Values)
+                {
+                    if (areaData.areaType < eAreaType.Hall && areaData.nID != areaID)
+                        listOtherAreaID.Add(areaData.nID);
+                }
+                if (listOtherAreaID.Count == 0)
+                    listOtherAreaID.Add(0);
+                int nOtherAreaID = listOtherAreaID.GetRandomChild();
                 lostData = new LostData(config.type, areaID, config.color.GetRandomChild(), config.trait.GetRandomChild(), nOtherAreaID, type);
                 lostData.nCustomerID = customer.ID;
                 lostData.nInfoID = customer.infoDesc.GetRandomChild();
@@ -893,7 +1106,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     #endregion
 
     #region 签到 转盘 引导 功能解锁
-    bool IsToday(DateTime dt) { return dt.Date == TimeHandler.Now.Date; }
+    bool IsToday(DateTime dt)
+    {
+        return dt.Date == TimeHandler.Now.Date;
+    }
 
     /// <summary>
     /// Days taken in the current round; a finished round starts again on a new day.
@@ -908,7 +1124,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int SigninDay { get { return IsToday(playerData.dtSignin) ? playerData.nSigninDays : SigninDaysOfRound + 1; } }
 
-    public bool IsSigninRewardGetted(int id) { return id <= SigninDaysOfRound; }
+    public bool IsSigninRewardGetted(int id)
+    {
+        return id <= SigninDaysOfRound;
+    }
 
     /// <summary>
     /// Pays today's reward once a day, twice over with bDouble.
@@ -930,7 +1149,11 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// </summary>
     public int TurnTableAdFreeRemainTimes
     {
-        get { CheckTurnTableDay(); return playerData.nTurnTableRemainTimes; }
+        get
+        {
+            CheckTurnTableDay();
+            return playerData.nTurnTableRemainTimes;
+        }
         set
         {
             CheckTurnTableDay();
@@ -944,7 +1167,14 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// <summary>
     /// After the day's first spin the others need an ad.
     /// </summary>
-    public bool bFirstTurnTableBuyed { get { CheckTurnTableDay(); return playerData.bFirstTurnTableBuyed; } }
+    public bool bFirstTurnTableBuyed
+    {
+        get
+        {
+            CheckTurnTableDay();
+            return playerData.bFirstTurnTableBuyed;
+        }
+    }
 
     void CheckTurnTableDay()
     {
@@ -955,7 +1185,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         playerData.bFirstTurnTableBuyed = false;
     }
 
-    public bool IsGuideShowed(int guideID) { return playerData.listGuideShowed.Contains(guideID); }
+    public bool IsGuideShowed(int guideID)
+    {
+        return playerData.listGuideShowed.Contains(guideID);
+    }
 
     public void SetGuideDataShowed(int guideID)
     {
@@ -968,9 +1201,15 @@ public class GameDataMgr : Singleton<GameDataMgr>
     /// <summary>
     /// No table sets a condition on a function, so every one is open.
     /// </summary>
-    public bool IsFuncUnlock(eFuncUnlock func) { return true; }
+    public bool IsFuncUnlock(eFuncUnlock func)
+    {
+        return true;
+    }
 
-    public void RegistFuncUnlockBtn(FuncUnlockAttachBtn btn) { btn.Refresh(); }
+    public void RegistFuncUnlockBtn(FuncUnlockAttachBtn btn)
+    {
+        btn.Refresh();
+    }
     #endregion
 
     #region 消消乐
@@ -1038,7 +1277,11 @@ public class GameDataMgr : Singleton<GameDataMgr>
         Singleton<MsgMgr>.Ins.Publish(GameMsg.UPDATE_GAME_RESTART);
     }
 
-    public bool IsGameSuc() { return listGameItem.Count == 0; }
+    //场上的道具都消除了
+    public bool IsGameSuc()
+    {
+        return listGameItem.Count == 0;
+    }
 
     /// <summary>
     /// Only an item waiting alone on the ground can be matched.
@@ -1068,7 +1311,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         }
     }
 
-    public int getSkillCount(eGameSkill skill) { return CurBathData.mDicSkill.TryGetValue(skill, out int nCount) ? nCount : 0; }
+    public int getSkillCount(eGameSkill skill)
+    {
+        return CurBathData.mDicSkill.TryGetValue(skill, out int nCount) ? nCount : 0;
+    }
 
     /// <summary>
     /// frozen stops the clock for frozenTimes[1] seconds; gameTip draws the pair of the waiting
