@@ -1336,8 +1336,11 @@ public class GameDataMgr : Singleton<GameDataMgr>
         float fTime = global.gameTipTimes.GetOrLast(1);
         int nItemID = mListGroundItem.Count > 0 ? mListGroundItem[0].mItemID : listGameItem.GetRandomChild().mItemID;
         scene.mSkillMag.SetActive(true);
-        foreach (var item in listGameItem.Where(a => a.mItemID == nItemID).ToList())
-            scene.doSkillMag(item, fTime);
+        foreach (var item in listGameItem)
+        {
+            if (item.mItemID == nItemID)
+                scene.doSkillMag(item, fTime);
+        }
         ToolsMgr.Timer(fTime * 2 + 0.1f, () =>
         {
             scene.mSkillMag.SetActive(false);
