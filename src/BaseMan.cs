@@ -151,6 +151,7 @@ public class BaseMan : MonoBehaviour
 
         //导航修改高度
         vecTarget = new Vector3(vecTarget.x, fHeight, vecTarget.z);
+        agent.isStopped = false;
         agent.SetDestination(vecTarget);
 
         // IsMoving is cleared only by SetIdle, SetServicePos or OnLeaveScene.

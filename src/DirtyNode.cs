@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DirtyNode : MonoBehaviour
 {
-    protected bool mDirty = false;    //设置脏数据标记
+    protected bool mDirty = true;    //设置脏数据标记
 
     public virtual void Dirty(bool isRightNow = false)
     {

@@ -8,8 +8,10 @@
 // those in an array (carrying the component it takes from them), and in a field whose class has
 // subclasses the subclass paired with the data the code feeds it (XxxData -> Xxx, or the subclass
 // that keeps an XxxData). Whole-number fields, counts and sizes the editor would set, hold 1; an
-// array holds seven entries (a UI row as wide as the widest the scripts index), a List three; an
-// enum field holds the member the object's name names; an agent stops short of its destination.
+// array holds seven entries (a UI row as wide as the widest the scripts index), a List three, and
+// either none where no code of its assembly reads the field; an object the script's code copies
+// (Instantiate: a grid's row template) is inactive, as the code shows what it feeds; an enum field
+// holds the member the object's name names; an agent stops short of its destination.
 // Fields the script's own assembly assigns, and collections a script makes itself, are left as the
 // script has them: the game fills those at run time, the editor the others. The prefab is an asset:
 // it wakes only in its copies.
@@ -127,11 +129,12 @@ namespace UnityEngine
                         else if (child is Component held)
                             foreach (var e in Fetched(type, f))
                                 if (held.GetComponent(e) == null) Add(held.gameObject, e);
+                        if (Copied(type, f)) (child as GameObject ?? ((Component)child).gameObject).SetActive(false);
                         f.SetValue(comp, child);
                         continue;
                     }
                     if (f.GetValue(comp) != null) continue;
-                    int nCount = ft.IsArray ? ArrayCount : ListCount;
+                    int nCount = !Read().Contains(f) ? 0 : ft.IsArray ? ArrayCount : ListCount;
                     var items = Array.CreateInstance(elem, nCount);
                     for (int i = 0; i < nCount; i++) items.SetValue(Child(go, f.Name + i, make, elem, path, depth, data), i);
                     if (ft.IsArray && ChildrenRead(type, f, out var itemKind))
@@ -234,6 +237,27 @@ namespace UnityEngine
                 .Where(t => typeof(Component).IsAssignableFrom(t) && !typeof(Transform).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly && !t.IsAbstract)
                 .Distinct();
 
+        /// <summary>Whether script s's code copies the object in field f (Instantiate), as a grid its row template.</summary>
+        static bool Copied(Type s, FieldInfo f) =>
+            Methods(s).Any(m =>
+            {
+                var code = Instructions(m).ToList();
+                for (int i = 0; i < code.Count; i++)
+                {
+                    if (code[i].op != OpCodes.Ldfld || Resolve(m, code[i].token, (mod, t) => mod.ResolveField(t)) != f) continue;
+                    // the first call after the load that is no getter, before the value is stored
+                    for (int j = i + 1; j < code.Count && code[j].op != OpCodes.Pop && !code[j].op.Name.StartsWith("st"); j++)
+                    {
+                        if (code[j].op != OpCodes.Call && code[j].op != OpCodes.Callvirt) continue;
+                        var callee = Resolve(m, code[j].token, (mod, t) => mod.ResolveMethod(t));
+                        if (callee != null && callee.Name.StartsWith("get_")) continue;
+                        if (callee?.Name == "Instantiate") return true;
+                        break;
+                    }
+                }
+                return false;
+            });
+
         static readonly string[] childNames = { "GetChild", "get_childCount", "GetComponentsInChildren", "GetComponentInChildren", "GetChildrenTransformWithOutSelf", "GetEnumerator" };
 
         /// <summary>Whether script s's code reads the children of transform field f (null: of its own transform), and
@@ -282,7 +306,14 @@ namespace UnityEngine
                     yield return m;
         }
 
-        static HashSet<FieldInfo> assigned;
+        static HashSet<FieldInfo> assigned, read;
+
+        /// <summary>The fields that the methods of their own assembly read (found with Assigned's).</summary>
+        static HashSet<FieldInfo> Read()
+        {
+            Assigned();
+            return read;
+        }
 
         /// <summary>The fields that the methods (not the constructors) of their own assembly assign.</summary>
         static HashSet<FieldInfo> Assigned()
@@ -290,11 +321,12 @@ namespace UnityEngine
             var all = AllTypes();
             if (assigned != null) return assigned;
             assigned = new HashSet<FieldInfo>();
+            read = new HashSet<FieldInfo>();
             foreach (var t in all.Where(a => a.Assembly != typeof(Object).Assembly && !a.IsGenericTypeDefinition))
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     foreach (var (op, token) in Instructions(m))
-                        if (op == OpCodes.Stfld && Resolve(m, token, (mod, a) => mod.ResolveField(a)) is FieldInfo f && f.Module == m.Module)
-                            assigned.Add(f);
+                        if ((op == OpCodes.Stfld || op == OpCodes.Ldfld || op == OpCodes.Ldflda) && Resolve(m, token, (mod, a) => mod.ResolveField(a)) is FieldInfo f && f.Module == m.Module)
+                            (op == OpCodes.Stfld ? assigned : read).Add(f);
             return assigned;
         }
 

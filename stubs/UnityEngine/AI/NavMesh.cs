@@ -31,7 +31,6 @@ namespace UnityEngine.AI
         {
             this.target = target;
             hasPath = true;
-            isStopped = false;
             return true;
         }
         public void ResetPath() => hasPath = false;
