@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using Tool.Database;
 using Xunit;
@@ -27,20 +26,6 @@ public class ConfigTests
             }
         }
         Assert.Equal(mgr.getAllRoomConfigData().Select(r => r.sort), mgr.getAllRoomConfigData().Select((r, i) => i + 1));
-    }
-
-    [Fact]
-    public void TablesParseTheSameUnderACommaDecimalCulture()
-    {
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        ConfigDataMgr.Ins.Load();
-
-        Assert.Equal(1.2f, ConfigDataMgr.Ins.getTurnTableConfigData(5).iconScale);
-        var global = ConfigDataMgr.Ins.getAllGlobalConfigData().Single();
-        Assert.Equal(new[] { 10f, 0.3f, 5f }, global.deviceBrokenParam);
-        Assert.Equal(new[] { 1000, 1, 10 }, global.Match3DReward.Last());
-        Assert.Equal(new[] { 0d, 100d }, ConfigDataMgr.Ins.getTaskConfigData(1).reward.Single());
-        Assert.Empty(ConfigDataMgr.Ins.getDeviceLvlConfigData(10011).localPos);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 namespace Tool.Database
 {
@@ -57,7 +56,6 @@ namespace Tool.Database
         //进程启动时调用，所以表加载必须放在该函数中
         public void Load()
         {
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             // Load order follows dictionary enumeration and is not guaranteed to match
             // registration order, so no table may depend on another being loaded first.
             foreach (var pair in m_Databases)
