@@ -70,6 +70,18 @@ public class BathJobTests
         Fresh.Tap<FormDevice>("OnClick");
         StandIn.Run(1);
         Assert.Equal(-490, formMain.transLeft.localPosition.x);
+
+        // Exp up to the first star's cap (the front desk's level gives the last 10) raises the star,
+        // which the queue's level 2 needs; the room counts the levels its devices reached.
+        Data.CurBathData.dbExp = 70;
+        Fresh.Tap<BaseDevice>("OnClick");
+        Fresh.Tap<FormDevice>("OnClickLastRoom");
+        Fresh.Tap<FormDevice>("OnClickLvlUpCoin");
+        Assert.Equal(new[] { "0/300", "18%" }, new[] { formMain.txt_SldExp.text, form.txt_SldCountRoom.text });
+        Fresh.Tap<FormDevice>("OnClickNextRoom");
+        StandIn.Run(1);
+        Fresh.Tap<FormDevice>("OnClickLvlUpCoin");
+        Assert.Equal(2, Data.GetDeviceData(5, 502, 5011).nLvl);
         Assert.Empty(StandIn.Errors);
         return null;
     }

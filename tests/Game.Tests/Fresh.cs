@@ -6,6 +6,10 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine stand-in and the save folder are process-wide.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// Plays a test as the game is played: each step as a new process would run it, in a fresh load

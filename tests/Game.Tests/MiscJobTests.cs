@@ -202,6 +202,8 @@ public class MiscJobTests
         Assert.True(Open<FormSignIn>());
         Assert.Equal(ConfigDataMgr.Ins.getAllSignInConfigData().Count, slots.Count);
         Assert.DoesNotContain(slots, a => a.go_GettedNormal.activeSelf);
+        // Taken once: a second tap pays nothing.
+        Fresh.Tap<FormSignIn>("OnClickGetReward");
         Fresh.Tap<FormSignIn>("OnClickGetReward");
         StandIn.Step();
         var day = ConfigDataMgr.Ins.getSignInConfigData(1);
@@ -216,6 +218,14 @@ public class MiscJobTests
     {
         Fresh.Boot();
         Assert.False(Open<FormSignIn>());
+        // The next day the bath's entry opens it for the second day's reward.
+        StandIn.FrameSeconds = 24 * 3600;
+        StandIn.Step();
+        StandIn.FrameSeconds = 1f / 30;
+        double dbGold = Data.Gold;
+        UnitySingleton<FormMgr>.Ins.pushPopForm<FormSignIn>();
+        Fresh.Tap<FormSignIn>("OnClickGetReward");
+        Assert.Equal(dbGold + ConfigDataMgr.Ins.getSignInConfigData(2).rewardValue, Data.Gold);
         return null;
     }
 

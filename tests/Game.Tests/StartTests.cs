@@ -18,9 +18,11 @@ public class StartTests
         return first[3];
     }
 
+    /// <summary>The gold comes back, and so does the day's income it counted.</summary>
     static object Second(object goldShown)
     {
         Assert.Equal(goldShown, Start(0d)[0]);
+        Assert.Equal(1500d, Singleton<GameDataMgr>.Ins.GetStatisticsOfDay(TimeHandler.Now.GetDay(), eStatisticsType.Income));
         return null;
     }
 

@@ -50,6 +50,11 @@ public class TaskEventLostJobTests
         Assert.Equal(dbGold + 200, Data.Gold);
         Assert.Equal(new[] { ToolsMgr.CountToKorM(Data.Gold), "Serve 10 customers" }, new[] { formMain.txtGold.text, formMain.txt_taskDesc.text });
         Assert.Equal(3, Fresh.Newest<FormTask>().GetComponentsInChildren<TaskSlot>().Length);
+
+        // The next task counts the customers served.
+        int nServed = Data.ServiceCustomerCount;
+        StandIn.Run(60);
+        Assert.Equal((Data.ServiceCustomerCount - nServed) + "/10", formMain.txt_taskProgress.text);
         Assert.Empty(StandIn.Errors);
         return null;
     }
@@ -253,6 +258,17 @@ public class TaskEventLostJobTests
             Assert.Equal(nLeft, lost.Count);
             Assert.Equal(lost.Count, slots().Length);
         }
+
+        // Found against the owner's word, the matching row is 1 plus the area, colour and trait
+        // that differ: here the colour.
+        StandIn.Run(global.LostAndFoundCD);
+        drop();
+        Fresh.Tap<LostItem>("OnClick");
+        var found = Fresh.Newest<FormFound>().param;
+        var record = lost[(int)found[1]];
+        (record.nAreaID, record.nColor, record.nTrait) = ((int)found[0], (int)found[2] + 1, (int)found[3]);
+        Fresh.Tap<FormFound>("OnClickPrivate");
+        Assert.Equal(2, (int)Fresh.Newest<FormReturnOrPrivate>().param[8]);
         Assert.Empty(StandIn.Errors);
         return null;
     }
