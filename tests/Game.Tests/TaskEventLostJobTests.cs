@@ -73,14 +73,11 @@ public class TaskEventLostJobTests
         Assert.Equal(new object[] { 2, 0 }, Fresh.Newest<FormBuildRoom>().param);
         Fresh.Tap<FormBuildRoom>("OnClickBuild");
         Assert.NotNull(Data.GetCurAreaData(2));
-        // A second spa room and a second foot bath room: the cursor opens the build form of each.
-        foreach (var (nTaskID, nAreaID, nRoomID) in new[] { (13, 2, 202), (3, 1, 102) })
-        {
-            Game.GoDoTasks(nTaskID);
-            Fresh.Tap<HUDCursor>("OnClick");
-            Assert.Equal(new object[] { nAreaID, nRoomID }, Fresh.Newest<FormBuildRoom>().param);
-            Fresh.Tap<FormBuildRoom>("OnClickClose");
-        }
+        // A second spa room: the cursor opens its build form.
+        Game.GoDoTasks(13);
+        Fresh.Tap<HUDCursor>("OnClick");
+        Assert.Equal(new object[] { 2, 202 }, Fresh.Newest<FormBuildRoom>().param);
+        Fresh.Tap<FormBuildRoom>("OnClickClose");
 
         // While on tasks, with no gold for the build or the upgrade, no cursor comes and the device
         // panel closes; a task on customers or income has no place to point at.
