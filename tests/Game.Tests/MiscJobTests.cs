@@ -218,7 +218,7 @@ public class MiscJobTests
     {
         Fresh.Boot();
         Assert.False(Open<FormSignIn>());
-        // The next day the bath's entry opens it for the second day's reward.
+        // The next day, opened as the bath's entry opens it, it pays the second day's reward.
         StandIn.FrameSeconds = 24 * 3600;
         StandIn.Step();
         StandIn.FrameSeconds = 1f / 30;

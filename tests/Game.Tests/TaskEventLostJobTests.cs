@@ -54,7 +54,7 @@ public class TaskEventLostJobTests
         // The next task counts the customers served.
         int nServed = Data.ServiceCustomerCount;
         StandIn.Run(60);
-        Assert.Equal((Data.ServiceCustomerCount - nServed) + "/10", formMain.txt_taskProgress.text);
+        Assert.Equal(Math.Min(10, Data.ServiceCustomerCount - nServed) + "/10", formMain.txt_taskProgress.text);
         Assert.Empty(StandIn.Errors);
         return null;
     }
