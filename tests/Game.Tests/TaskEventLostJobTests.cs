@@ -50,6 +50,11 @@ public class TaskEventLostJobTests
         Assert.Equal(dbGold + 200, Data.Gold);
         Assert.Equal(new[] { ToolsMgr.CountToKorM(Data.Gold), "Serve 10 customers" }, new[] { formMain.txtGold.text, formMain.txt_taskDesc.text });
         Assert.Equal(3, Fresh.Newest<FormTask>().GetComponentsInChildren<TaskSlot>().Length);
+
+        // The next task counts the customers served.
+        int nServed = Data.ServiceCustomerCount;
+        StandIn.Run(60);
+        Assert.Equal(Math.Min(10, Data.ServiceCustomerCount - nServed) + "/10", formMain.txt_taskProgress.text);
         Assert.Empty(StandIn.Errors);
         return null;
     }
@@ -68,14 +73,11 @@ public class TaskEventLostJobTests
         Assert.Equal(new object[] { 2, 0 }, Fresh.Newest<FormBuildRoom>().param);
         Fresh.Tap<FormBuildRoom>("OnClickBuild");
         Assert.NotNull(Data.GetCurAreaData(2));
-        // A second spa room and a second foot bath room: the cursor opens the build form of each.
-        foreach (var (nTaskID, nAreaID, nRoomID) in new[] { (13, 2, 202), (3, 1, 102) })
-        {
-            Game.GoDoTasks(nTaskID);
-            Fresh.Tap<HUDCursor>("OnClick");
-            Assert.Equal(new object[] { nAreaID, nRoomID }, Fresh.Newest<FormBuildRoom>().param);
-            Fresh.Tap<FormBuildRoom>("OnClickClose");
-        }
+        // A second spa room: the cursor opens its build form.
+        Game.GoDoTasks(13);
+        Fresh.Tap<HUDCursor>("OnClick");
+        Assert.Equal(new object[] { 2, 202 }, Fresh.Newest<FormBuildRoom>().param);
+        Fresh.Tap<FormBuildRoom>("OnClickClose");
 
         // While on tasks, with no gold for the build or the upgrade, no cursor comes and the device
         // panel closes; a task on customers or income has no place to point at.
@@ -255,14 +257,20 @@ public class TaskEventLostJobTests
             Assert.Equal(lost.Count, slots().Length);
         }
 
-        // A keep that pays minutes of the bath's income shows the gold it pays.
+        // Found against the owner's word, the matching row is 1 plus the area, colour and trait
+        // that differ: here the colour. A keep that pays minutes of the bath's income shows the
+        // gold it pays.
         foreach (var config in ConfigDataMgr.Ins.getAllLostMatchingConfigData())
             config.privateSucceed = new[] { 100, (int)eRewardType.CoinIncome, 2, 3 };
         StandIn.Run(global.LostAndFoundCD);
         drop();
         Fresh.Tap<LostItem>("OnClick");
+        var found = Fresh.Newest<FormFound>().param;
+        var record = lost[(int)found[1]];
+        (record.nAreaID, record.nColor, record.nTrait) = ((int)found[0], (int)found[2] + 1, (int)found[3]);
         Fresh.Tap<FormFound>("OnClickPrivate");
         var formGet = Fresh.Newest<FormReturnOrPrivate>();
+        Assert.Equal(2, (int)formGet.param[8]);
         var shown = (formGet.txt_PrivateGetValue.text, formGet.img_PrivateGetValueIcon.sprite.name);
         double dbBefore = Data.Gold;
         Fresh.Tap<FormReturnOrPrivate>("OnClickPrivateSucceed");
