@@ -926,13 +926,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
                     break;
                 case eTaskType.BuildRoom_Foot:
                 case eTaskType.BuildRoom_SPA:
-                    foreach (var areaData in CurBathData.dicAreaData.Values)
+                    foreach (var roomData in AllRooms())
                     {
-                        foreach (var nRoomID in areaData.dicRoomData.Keys)
-                        {
-                            if (Config.getRoomConfigData(nRoomID).taskType == (int)taskData.taskType)
-                                nCount++;
-                        }
+                        if (Config.getRoomConfigData(roomData.nID).taskType == (int)taskData.taskType)
+                            nCount++;
                     }
                     taskData.dbProgress = nCount;
                     break;
