@@ -16,7 +16,9 @@ public class AnimationEventHandler : MonoBehaviour
         AnimationEvent animEvent = new AnimationEvent();
         animEvent.functionName = "OnEvent";
         animEvent.time = fTime;
-        clip.AddEvent(animEvent);
+        // The clip is shared by every animator of its controller, so the event is added once.
+        if (!clip.events.Any(e => e.functionName == animEvent.functionName && e.time == animEvent.time))
+            clip.AddEvent(animEvent);
 
         animator.Rebind();
     }

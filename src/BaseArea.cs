@@ -529,7 +529,7 @@ public class BaseAreaRoom : DirtyNode
                 goEff_Washing = UnitySingleton<ResMgr>.Ins.GetInstantiateFromPool(ConstHandler.ResName_Eff_Washing, transEffRoot, ResouceType.PrefabItem);
 
                 //设置位置                
-                var pos = deviceTechnician.transform.TransformPoint(deviceTechnician.transform.localPosition + new Vector3(0, 0.2f, 0.6f));
+                var pos = deviceTechnician.transform.TransformPoint(new Vector3(0, 0.2f, 0.6f));
 
                 goEff_Washing.transform.position = pos;
             }

@@ -79,8 +79,8 @@ public class BaseDevice : DirtyNode
             return;
         }
 
-        // Keeps the device active while its old model and spots are recycled before the new
-        // level's model is placed.
+        // Keeps the device active while its old model is recycled and its spots dropped before the
+        // new level's model is placed.
         ClearDevice(false);
         
         //显示
@@ -204,8 +204,8 @@ public class BaseDevice : DirtyNode
             UnitySingleton<ResMgr>.Ins.RecycleObj(t.gameObject);            
         }
 
-        foreach (var t in listPts)
-            UnitySingleton<ResMgr>.Ins.RecycleObj(t.gameObject);
+        // Spots are the room's (office) or go back to the pool with their model, so they are only
+        // forgotten here.
         listPts.Clear();
     
         gameObject.SetActive(!bHideSelf);

@@ -91,7 +91,7 @@ public class Customer : BaseMan
 
             // The model swap waits for the 0.4s delay plus the 0.4s spin, so the outfit changes
             // only after the turn has finished.
-            transModelRoot.DOLocalRotate(new Vector3(0, 360, 0), effTime, RotateMode.Fast).SetRelative(true).SetDelay(0.4f).OnComplete(() =>
+            transModelRoot.DOLocalRotate(new Vector3(0, 360, 0), effTime, RotateMode.FastBeyond360).SetRelative(true).SetDelay(0.4f).OnComplete(() =>
             {
                 if (bIsBathrobe)
                 {

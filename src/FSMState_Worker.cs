@@ -146,6 +146,13 @@ public class FSMState_Worker_Patrol : FSMState_WorkerBase
         worker.MoveRandomPtInBath(eAreaType.Office);
     }
 
+    public override void DoBeforeLeaving()
+    {
+        // Cancel the pending wander step so it cannot move the worker after patrol ends.
+        dispPatrolTimer?.Dispose();
+        dispPatrolTimer = null;
+    }
+
     public override void OnUpdate()
     {
     }

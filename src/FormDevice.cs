@@ -161,6 +161,8 @@ public class FormDevice : Form
 
         bool bReachLimit = CurItemData.deviceData.nLvl >= nMaxLvl;
         go_ItemFinish.SetActive(bReachLimit);
+        go_locked.SetActive(false);
+        txt_Limit.gameObject.SetActive(false);
         if (bReachLimit)
         {
             // At max level there is no next level. The current config stands in so later reads of

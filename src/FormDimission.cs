@@ -52,9 +52,9 @@ public class FormDimission : Form
         GameDataMgr.Ins.bDimissioning = false;
         GameDataMgr.Ins.LeaveAWorker(nWorkerID);
         GameMgr.Ins.CurBath.LeaveAWorkerFromScene(nWorkerID);
-        // After the worker leaves, the device is marked broken on the HUD. param[1] is
-        // dereferenced here without the null check used in OnClickStay.
-        HUDCanvas.SetHUDBroken((BaseDevice)param[1], ((BaseDevice)param[1]).transform);
+        // After the worker leaves, the triggering device, if any, is marked broken on the HUD.
+        if ((BaseDevice)param[1] != null)
+            HUDCanvas.SetHUDBroken((BaseDevice)param[1], ((BaseDevice)param[1]).transform);
         CloseSelf();
     }
 

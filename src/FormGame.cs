@@ -26,6 +26,7 @@ public class FormGame : Form
     private GameObjectPool mFlyStarPool;
     public Text txt_AddValue;
     int mAddValue;
+    IDisposable dispAddValue;
     
     
     void Awake()
@@ -165,7 +166,8 @@ public class FormGame : Form
         mAddValue = (bScore ? ConfigDataMgr.GlobalData.addBase[0] : ConfigDataMgr.GlobalData.addBase[1]) *
                                 Singleton<GameDataMgr>.Ins.mComboRate;
         txt_AddValue.text = "+"+mAddValue + (bScore ? "" : "s");
-        Observable.Timer(TimeSpan.FromSeconds(1))
+        dispAddValue?.Dispose();
+        dispAddValue = Observable.Timer(TimeSpan.FromSeconds(1))
             .Subscribe(_ =>
             {
                 txt_AddValue.gameObject.SetActive(false);

@@ -38,8 +38,7 @@ public class FormGetItem : Form
                 break;
         }
 
-        // With triple shown the text reads three times the amount, while GetItem grants only
-        // dbCount.
+        // With triple shown the text reads three times the amount, as GetItem grants.
         txtDesc.text = txt + string.Format(ConstHandler.FmtMultiply, ToolsMgr.CountToKorM(bShowx3Get ? dbCount * 3 : dbCount));
 
         goGetNormal.SetActive(!bShowx3Get);
@@ -76,16 +75,17 @@ public class FormGetItem : Form
         {
             return;
         }
+        double dbGetCount = bShowx3Get ? dbCount * 3 : dbCount;
 
         switch (itemType)
         {
             case eItemType.Gold:
-                Singleton<GameDataMgr>.Ins.Gold += dbCount;
-                ToolsMgr.ShowGetGoldFlyEff(dbCount);
+                Singleton<GameDataMgr>.Ins.Gold += dbGetCount;
+                ToolsMgr.ShowGetGoldFlyEff(dbGetCount);
                 break;
             case eItemType.Diamond:
-                Singleton<GameDataMgr>.Ins.Diamond += dbCount;
-                ToolsMgr.ShowGetDiamondFlyEff(dbCount);
+                Singleton<GameDataMgr>.Ins.Diamond += dbGetCount;
+                ToolsMgr.ShowGetDiamondFlyEff(dbGetCount);
                 break;
         }
 

@@ -209,6 +209,7 @@ public class FormGuide : Form
             {
                 ResetFingerPos();
                 transFinger.gameObject.SetActive(true);
+                OnUpdate?.Dispose();
                 OnUpdate = Observable.EveryUpdate().Subscribe(_ =>
                 {
                     if (srcTran == null || !transFinger.gameObject.activeSelf)
@@ -229,6 +230,7 @@ public class FormGuide : Form
 
         if (bShowMoveFinger)
         {
+            transMoveFinger.DOKill();
             transMoveFinger.localPosition =
                 new Vector3(mGuideConfig.moveFingerPos[0], mGuideConfig.moveFingerPos[1], 0);
             transMoveFinger.DOLocalMove(new Vector3(mGuideConfig.moveFingerPos[2], mGuideConfig.moveFingerPos[3], 0),

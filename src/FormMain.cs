@@ -194,7 +194,7 @@ public class FormMain : Form
         sld_Sweepup.value = Singleton<GameDataMgr>.Ins.ServiceCustomerCount;
 
         // When the count reaches the cap, the meter shrinks to zero width and then hides; it comes
-        // back only once the count is reset to 0.
+        // back, growing to full width, only once the count is reset to 0.
         if (sld_Sweepup.value == sld_Sweepup.maxValue && sld_Sweepup.gameObject.activeSelf)
         {
             sld_Sweepup.transform.DOScaleX(0, 0.2f).OnComplete(delegate
@@ -208,6 +208,7 @@ public class FormMain : Form
         else if (sld_Sweepup.value == 0 && !sld_Sweepup.gameObject.activeSelf)
         {
             sld_Sweepup.gameObject.SetActive(true);
+            sld_Sweepup.transform.DOScaleX(1, 0.2f);
         }
 
         txt_Sweepup.text = sld_Sweepup.value + "/" + sld_Sweepup.maxValue;

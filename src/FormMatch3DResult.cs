@@ -55,7 +55,7 @@ public class FormMatch3DResult : Form
             // Entries are checked in order: the first threshold at or above the score wins, and
             // the last entry catches any score beyond every threshold. Entry layout is threshold,
             // type, amount.
-            if (item[0] >= score || item == rewardInfo.GetOrLast(0) && item[0] < score)
+            if (item[0] >= score || item == rewardInfo[rewardInfo.Length - 1] && item[0] < score)
             {
                 rewardValue = item[2];
                 rewardType = item[1];

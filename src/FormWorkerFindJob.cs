@@ -136,8 +136,7 @@ public class FormWorkerFindJob : Form {
 		go_BtnDiamondNoWorker.SetActive(!bRefreshAds);//（钻石界面）
 		//从配置中获取刷新消耗数
 		nRefreshCost = ConfigDataMgr.GlobalData.jobRefreshCost;
-		// Only the normal diamond label is filled; txt_DiamondsNoWorker is not written here.
-		txt_Diamonds.text = nRefreshCost.CountToKorM();
+		txt_DiamondsNoWorker.text = txt_Diamonds.text = nRefreshCost.CountToKorM();
 	}
 
 	void Update() {

@@ -192,10 +192,11 @@ public class GameMgr : UnitySingleton<GameMgr>
             if (!bOwn && (nextSort <= Singleton<ConfigDataMgr>.Ins.getAllRoomConfigData().FirstOrDefault().sort ||
                 nextSort >= Singleton<ConfigDataMgr>.Ins.getAllRoomConfigData().LastOrDefault().sort))
             {
+                roomCfg = null;
                 break;
             }
             //房间有设备的损坏
-            if (CurBath.IsRoomDeviceBroken(nAreaID, roomCfg.ID))
+            if (CurBath.IsRoomDeviceBroken(roomCfg.areaID, roomCfg.ID))
             {
                 bOwn = false;
                 roomCfg = null;
@@ -447,7 +448,7 @@ public class GameMgr : UnitySingleton<GameMgr>
             areaID = room.areaID;
             roomID = room.ID;
             if (CurBath.IsRoomDeviceBroken(areaID, roomID)) continue;
-            if (Singleton<GameDataMgr>.Ins.CurBathData.dicAreaData[areaID].dicRoomData.ContainsKey(roomID))
+            if (Singleton<GameDataMgr>.Ins.CurBathData.dicAreaData.ContainsKey(areaID) && Singleton<GameDataMgr>.Ins.CurBathData.dicAreaData[areaID].dicRoomData.ContainsKey(roomID))
             {
                 foreach (var v in room.ownDeviceIDs)
                 {

@@ -15,6 +15,7 @@ public class GuideTargetBtn : MonoBehaviour, IPointerClickHandler, IPointerEnter
     
     private LongPressDrag btnDragSrc;
     private System.Action OnDragEnd;
+    private System.IDisposable dispFollow;
 
     public void SetDragEnd(System.Action _OnDragEnd)
     {
@@ -23,7 +24,8 @@ public class GuideTargetBtn : MonoBehaviour, IPointerClickHandler, IPointerEnter
     
     public void SetAsTarget(Button _btnSrc)
     {
-        // Hidden when there is no button to forward to.
+        // The previous target is no longer followed. Hidden when there is no button to forward to.
+        dispFollow?.Dispose();
         gameObject.SetActive(_btnSrc != null);
         if (_btnSrc == null)
             return;
@@ -32,13 +34,13 @@ public class GuideTargetBtn : MonoBehaviour, IPointerClickHandler, IPointerEnter
         RectTransform srcTrans = btnSrc.GetComponent<RectTransform>();
         
         // Copies pivot, size and position every frame so the proxy tracks a moving target. AddTo
-        // ends this when the target is destroyed.
-        Observable.EveryUpdate().Subscribe(_ =>
+        // ends this when the target or the proxy is destroyed.
+        dispFollow = Observable.EveryUpdate().Subscribe(_ =>
         {
             rectTransform.pivot = srcTrans.pivot;
             rectTransform.sizeDelta = srcTrans.sizeDelta;
             transform.position = srcTrans.position;
-        }).AddTo(srcTrans);
+        }).AddTo(srcTrans).AddTo(this);
     }
 
     public void SetEnable(bool bEnable)

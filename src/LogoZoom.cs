@@ -21,7 +21,7 @@ public class LogoZoom : MonoBehaviour
             bg.color = new Color((float)18 / 255, (float)18 / 255, (float)18 / 255, 1);
         }
 
-        if (orientation == ScreenOrientation.Landscape)
+        if (orientation == ScreenOrientation.Landscape || orientation == ScreenOrientation.LandscapeRight)
         {
             width = Screen.height;
         }

@@ -132,9 +132,9 @@ public class ManQueue : MonoBehaviour
     /// </summary>
     public Vector3 Enqueue(BaseMan man)
     {
-        // A full queue returns Vector3.zero and neither adds the man nor sets OwnQueue, so check
-        // IsQueueFull first to tell this from a real slot.
-        if (IsQueueFull) return default;
+        // A full queue returns Vector3.zero to a newcomer and neither adds him nor sets OwnQueue,
+        // so check IsQueueFull first to tell this from a real slot.
+        if (IsQueueFull && !listMans.Contains(man)) return default;
 
         int nIndex = listMans.Count;
         // A man already queued keeps his slot instead of being added a second time.

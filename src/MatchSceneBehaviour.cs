@@ -93,7 +93,7 @@ public class MatchSceneBehaviour : MonoBehaviour
         if (mCatchItem != null)
         {
             //按压：接近，按住
-            moveForce = new Vector3(mItemTargetPos.x - mCatchItem.transform.position.x, 0, mItemTargetPos.z - mCatchItem.transform.localPosition.z) * Tool.Database.ConfigDataMgr.GlobalData.releaseForceProp;//相差距离*拖拽系数
+            moveForce = new Vector3(mItemTargetPos.x - mCatchItem.transform.localPosition.x, 0, mItemTargetPos.z - mCatchItem.transform.localPosition.z) * Tool.Database.ConfigDataMgr.GlobalData.releaseForceProp;//相差距离*拖拽系数
             // Closes 40% of the remaining gap each frame.
             mCatchItem.transform.localPosition = Vector3.Lerp(mCatchItem.transform.localPosition, mItemTargetPos, 0.4f);
         }
@@ -173,7 +173,7 @@ public class MatchSceneBehaviour : MonoBehaviour
         {
             tp = new Vector3(-4f, tp.y, tp.z);
         }
-        else if (tp.z > 6)
+        if (tp.z > 6)
         {
             tp = new Vector3(tp.x, tp.y, 6);
         }
@@ -191,7 +191,8 @@ public class MatchSceneBehaviour : MonoBehaviour
     public void doSkillHelp(ItemBehaviour inItem,float deltaTime)
     {
         // Takes over mCatchItem and holds the item at height 6. After deltaTime it moves over the
-        // ground, and 0.2 s later it lands. Both timers end with this object.
+        // ground, and 0.2 s later it lands unless the player has dropped it by then. Both timers
+        // end with this object.
         mCatchItem = inItem;
         mCatchItem.setOnDrug(true);
         mItemTargetPos = getMagnetPos(mCatchItem.transform.position);
@@ -206,7 +207,8 @@ public class MatchSceneBehaviour : MonoBehaviour
                 {
                     var tmpItem = mCatchItem;
                     mCatchItem = null;
-                    tmpItem.doHintGround();
+                    if (tmpItem != null)
+                        tmpItem.doHintGround();
                 }).AddTo(this);
             }).AddTo(this);
     }
@@ -226,7 +228,7 @@ public class MatchSceneBehaviour : MonoBehaviour
         {
             tp = new Vector3(-4f, tp.y, tp.z);
         }
-        else if (tp.z > 6)
+        if (tp.z > 6)
         {
             tp = new Vector3(tp.x, tp.y, 6);
         }

@@ -48,6 +48,9 @@ public class PathMover : MonoBehaviour
             tweenPath.Kill();
             tweenPath = null;
         }
+        // Without a path only temporary moves run.
+        if (path == null)
+            return;
 
         Vector3[] poss = path.arrWayptInfo.Select(a => a.pos).ToArray();
         // This first tween only measures the path; ForceInit makes DOTween build it so PathLength
@@ -127,7 +130,7 @@ public class PathMover : MonoBehaviour
 
         if (bMoveTmp)
         {
-            transform.position = Vector3.MoveTowards(transform.position, curTargetPtInfo.pos, owner.Speed * curTargetPtInfo.fSpeedRate * Time.fixedDeltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, curTargetPtInfo.pos, owner.Speed * curTargetPtInfo.fSpeedRate * Time.deltaTime);
             float br = 0.1f;
             // Above speed 40 the arrival radius widens from 0.1 to 3.
             if (owner.Speed > 40) br = 3;

@@ -88,7 +88,6 @@ public class RedDotMgr : UnitySingleton<RedDotMgr>
             if (_items.Contains(item))
             {
                 _items.Remove(item);
-                break;
             }
         }
     }

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Tool.Database;
 using UnityEngine;
@@ -576,9 +577,9 @@ public static class SDKMgr
                     string[] strs = strInfo2.Split(';');
                     if (strs.Length == 2)
                     {
-                        double id = System.Convert.ToDouble(strs[0]);
-                        double count = System.Convert.ToDouble(strs[1]);
-                        double price = System.Convert.ToDouble(strNum);
+                        double id = System.Convert.ToDouble(strs[0], CultureInfo.InvariantCulture);
+                        double count = System.Convert.ToDouble(strs[1], CultureInfo.InvariantCulture);
+                        double price = System.Convert.ToDouble(strNum, CultureInfo.InvariantCulture);
                         listReward.Add(new double[] { id, count, price });
                     }
                 }
@@ -591,8 +592,8 @@ public static class SDKMgr
                     rewards = rewards,
                     dtStart = dtStart,
                     dtEnd = dtEnd,
-                    fPrice = Convert.ToSingle(strPrice),
-                    fOriginalPrice = Convert.ToSingle(strOriginalprice),
+                    fPrice = Convert.ToSingle(strPrice, CultureInfo.InvariantCulture),
+                    fOriginalPrice = Convert.ToSingle(strOriginalprice, CultureInfo.InvariantCulture),
                     strGoodsID = strGoodsID
                 };
                 modles.Add(modle);

@@ -31,6 +31,7 @@ public class TaskSlot : UIItemSlot
         go_Go.SetActive(false);
         go_GetReward.SetActive(false);
         go_Ads.SetActive(false);
+        go_Getted.SetActive(false);
 
         if(data.nID == 0)
             return;

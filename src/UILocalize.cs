@@ -12,6 +12,7 @@ public class UILocalize : MonoBehaviour
 	public string key;
 
 	private bool mStarted;
+	private OnReLoad reload;
 
 	public string value
 {
@@ -49,8 +50,13 @@ public class UILocalize : MonoBehaviour
             OnLocalize();
         }
 
-        onReLoad += OnReload();
+        onReLoad += reload ??= OnReload();
     }
+
+	private void OnDisable ()
+	{
+		onReLoad -= reload;
+	}
 
 	private void Start ()
 	{

@@ -68,7 +68,8 @@ internal sealed class UnityDispatcher : MonoBehaviour
     void OnDestroy()
     {
         // Tasks still pending when the dispatcher is destroyed are dropped.
-        postTasks.Clear();
+        lock (postTasks)
+            postTasks.Clear();
         executing.Clear();
         instance = null;
     }

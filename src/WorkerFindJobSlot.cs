@@ -47,7 +47,7 @@ public class WorkerFindJobSlot : UISlotFancy
             // Candidates are always shown at full mood.
             sliderMood.value = 100f;
 
-            if(GameDataMgr.Ins.Gold >= data.workerConfig.hireCost[1])
+            if((data.workerConfig.hireCost[0] == 1 ? GameDataMgr.Ins.Diamond : GameDataMgr.Ins.Gold) >= data.workerConfig.hireCost[1])
                 img_Btn.sprite = ResMgr.Ins.GetSpriteResource("icon_button2", ResouceType.UI);
             else
                 img_Btn.sprite = ResMgr.Ins.GetSpriteResource("icon_button0", ResouceType.UI);            

@@ -15,7 +15,7 @@ namespace DG.Tweening
     public enum Ease { Linear, InQuad, OutQuad, InOutCirc, OutBack, OutElastic }
     public enum PathMode { Full3D }
     public enum PathType { Linear }
-    public enum RotateMode { Fast }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public abstract class Tween
     {

@@ -7,9 +7,11 @@ namespace UnityEngine
 {
     public sealed class AnimationClip : Object
     {
-        /// <summary>No clips exist here: a clip is blank, of length 0, and its events never fire.</summary>
+        readonly List<AnimationEvent> listEvents = new List<AnimationEvent>();
+        /// <summary>No clips exist here: a clip is blank, of length 0, and its events are kept but never fire.</summary>
         public float length => 0;
-        public void AddEvent(AnimationEvent evt) { }
+        public AnimationEvent[] events => listEvents.ToArray();
+        public void AddEvent(AnimationEvent evt) => listEvents.Add(evt);
     }
 
     public sealed class AnimationEvent

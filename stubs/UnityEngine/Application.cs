@@ -37,7 +37,6 @@ namespace UnityEngine
         public static float time => (float)StandIn.time;
         public static float deltaTime => StandIn.FrameSeconds;
         public static float smoothDeltaTime => StandIn.FrameSeconds;
-        public static float fixedDeltaTime => 0.02f;
         public static int frameCount => StandIn.frameCount;
         public static float timeSinceLevelLoad => (float)(StandIn.time - StandIn.levelLoadTime);
     }
@@ -55,7 +54,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) => StandIn.LogException(exception);
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, Landscape = 3 }
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, Landscape = 3, LandscapeRight = 4 }
 
     public static class Screen
     {

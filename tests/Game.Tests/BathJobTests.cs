@@ -87,6 +87,14 @@ public class BathJobTests
         StandIn.Run(1);
         Fresh.Tap<FormDevice>("OnClickLvlUpCoin");
         Assert.Equal(2, Data.GetDeviceData(5, 502, 5011).nLvl);
+
+        // A room with a broken device is passed over, from another area too; past the last owned
+        // room there is none.
+        CurBath.GetDeviceByID(1, 102, 1002).SetBrokenOrDirty(true, eDeviceBrokenType.Broken);
+        Fresh.Tap<FormDevice>("OnClickLastRoom");
+        Fresh.Tap<FormDevice>("OnClickLastRoom");
+        Assert.Equal("Foot Bath Room 1", form.txt_Title.text);
+        Assert.Equal(0, UnitySingleton<GameMgr>.Ins.SwitchRoom(true, 601, 6));
         Assert.Empty(StandIn.Errors);
         return null;
     }

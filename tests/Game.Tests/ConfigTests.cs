@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Tool.Database;
 using Xunit;
@@ -26,6 +27,25 @@ public class ConfigTests
             }
         }
         Assert.Equal(mgr.getAllRoomConfigData().Select(r => r.sort), mgr.getAllRoomConfigData().Select((r, i) => i + 1));
+    }
+
+    [Fact]
+    public void NumbersParseTheSameUnderACommaDecimalCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            ConfigDataMgr.Ins.Load();
+            Assert.Equal(0.2f, ConfigDataMgr.Ins.getGuideConfigData(2).timerToNext);
+            Assert.Equal(0.5f, ConfigDataMgr.GlobalData.releaseForceProp);
+            var activity = SDKMgr.GetActivitiesFromJson("{\"data\":[{\"price\":\"0.99\",\"originalprice\":\"1.99\",\"gameitems\":[{\"iteminfo\":\"0;1.5\",\"num\":\"2\"}]}]}").Single();
+            Assert.Equal((0.99f, 1.5), (activity.fPrice, activity.rewards[0][1]));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -101,16 +101,22 @@ public class MiscJobTests
         Assert.Equal(dbGold + reward[2], Data.Gold);
         Assert.True(formMain.gameObject.activeInHierarchy && !Open<FormGame>() && !SceneManager.GetSceneByBuildIndex(2).isLoaded);
         Assert.Equal("0/" + formMain.sld_Sweepup.maxValue, formMain.txt_Sweepup.text);
+        StandIn.Run(0.5f);
+        Assert.Equal(1, formMain.sld_Sweepup.transform.localScale.x);
 
-        // The arrow stopped on a slot, the video pays that many times, with the fly effect.
-        var formResult = MultiplyByArrow(StartSweepup(), 1);
+        // The arrow stopped on a slot, the video pays that many times, with the fly effect; a score
+        // past the first row's threshold earns the next row.
+        var formGame = StartSweepup();
+        reward = ConfigDataMgr.GlobalData.Match3DReward[1];
+        Data.dbCurScore = reward[0];
+        var formResult = MultiplyByArrow(formGame, 1);
         Fresh.Tap<FormMatch3DResult>("OnClickPause");
         Assert.True(formResult.go_BtnAds.activeSelf);
         dbGold = Data.Gold;
         Fresh.Tap<FormMatch3DResult>("OnClickAds");
         int nMultiple = ConfigDataMgr.GlobalData.Match3DMultiply[1][0];
         Assert.Equal(dbGold + reward[2] * nMultiple, Data.Gold);
-        Assert.Equal(string.Format(ConstHandler.FmtPlus, reward[2] * nMultiple), Fresh.Newest<Eff_GetFlyItem>().txtCount.text);
+        Assert.Equal(string.Format(ConstHandler.FmtPlus, ToolsMgr.CountToKorM(reward[2] * nMultiple)), Fresh.Newest<Eff_GetFlyItem>().txtCount.text);
         Assert.Equal(2, Data.GetStatisticsAll(eStatisticsType.MicroGameTimes));
         Assert.Empty(StandIn.Errors);
         return null;

@@ -121,6 +121,8 @@ public class WorkerJobTests
         Fresh.Boot();
         Assert.Equal(new[] { (int)workerID }, CurBath.listWorkers.Select(a => a.ID));
         Assert.Equal(eFSMStateID.Worker_IdleInOffice, CurBath.listWorkers[0].CurFsmState);
+        // The office's spots are the room's: the desk's refreshes leave them in place.
+        Assert.All(((Room_Office)CurBath.area_offce.listRooms[0]).listOfficeIdlePt, a => Assert.True(a.gameObject.activeSelf));
         return null;
     }
 

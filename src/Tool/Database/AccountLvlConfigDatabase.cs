@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -45,7 +46,7 @@ namespace Tool.Database
 				// a bad ID is only reachable with key 0.
 				if (!Int32.TryParse(m_datas[i][(int)EAccountLvlConfig.ID].Trim(), out data.ID)) data.ID = 0;
 				if (!Int32.TryParse(m_datas[i][(int)EAccountLvlConfig.lvl].Trim(), out data.lvl)) data.lvl = 0;
-				if (!Double.TryParse(m_datas[i][(int)EAccountLvlConfig.lvlup_cost_exp].Trim(), out data.lvlupCostExp)) data.lvlupCostExp = 0;
+				if (!Double.TryParse(m_datas[i][(int)EAccountLvlConfig.lvlup_cost_exp].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out data.lvlupCostExp)) data.lvlupCostExp = 0;
 				allConfigData.Add(data);
 			}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -71,9 +72,9 @@ namespace Tool.Database
 				data.name = m_datas[i][(int)ECustomerConfig.name];
 				data.prefabName = m_datas[i][(int)ECustomerConfig.prefabName];
 				data.iconName = m_datas[i][(int)ECustomerConfig.iconName];
-                // Float parsing depends on the current culture; a value that does not parse sets
+                // Parsed in the invariant culture, as the table writes it; a value that does not parse sets
                 // speed 0, which would leave the customer standing still.
-                if (!float.TryParse(m_datas[i][(int)ECustomerConfig.baseMoveSpeed].Trim(), out data.baseMoveSpeed)) data.baseMoveSpeed = 0;
+                if (!float.TryParse(m_datas[i][(int)ECustomerConfig.baseMoveSpeed].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out data.baseMoveSpeed)) data.baseMoveSpeed = 0;
 				// Each list column is trimmed and then split by CSVConverter; what an empty cell
 				// yields depends on that converter.
 				data.lostfoundIDs = CSVConverter.ConvertToArray<int>(m_datas[i][(int)ECustomerConfig.lostfoundIDs].Trim());

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -83,7 +84,7 @@ namespace Tool.Database
 				{
 					deviceLvlConfigData.costType = (0);
 				}
-				if (!double.TryParse(m_datas[i][9].Trim(), out deviceLvlConfigData.lvlupCosts))
+				if (!double.TryParse(m_datas[i][9].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out deviceLvlConfigData.lvlupCosts))
 				{
 					deviceLvlConfigData.lvlupCosts = (0.0);
 				}
@@ -91,7 +92,7 @@ namespace Tool.Database
 				{
 					deviceLvlConfigData.propertyType = (0);
 				}
-				if (!double.TryParse(m_datas[i][11].Trim(), out deviceLvlConfigData.propertyIncome))
+				if (!double.TryParse(m_datas[i][11].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out deviceLvlConfigData.propertyIncome))
 				{
 					deviceLvlConfigData.propertyIncome = (0.0);
 				}

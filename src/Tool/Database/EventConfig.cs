@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -72,7 +73,7 @@ namespace Tool.Database
 				}
 				// A triggerProb that fails to parse becomes 0f, as do the integer timers and
 				// cooldowns below.
-				if (!float.TryParse(m_datas[i][8].Trim(), out eventConfigData.triggerProb))
+				if (!float.TryParse(m_datas[i][8].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out eventConfigData.triggerProb))
 				{
 					eventConfigData.triggerProb = (0f);
 				}

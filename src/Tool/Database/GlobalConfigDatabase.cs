@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -114,19 +115,19 @@ namespace Tool.Database
 				    tmpData.gameTime = 0;
 			    }
 
-			    if (!float.TryParse(m_datas[i][24].Trim(), out tmpData.comboLastTime)){
+			    if (!float.TryParse(m_datas[i][24].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.comboLastTime)){
 				    tmpData.comboLastTime = 0;
 			    }
 
-			    if (!float.TryParse(m_datas[i][25].Trim(), out tmpData.releaseForceProp)){
+			    if (!float.TryParse(m_datas[i][25].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.releaseForceProp)){
 				    tmpData.releaseForceProp = 0;
 			    }
 
-			    if (!float.TryParse(m_datas[i][26].Trim(), out tmpData.followMovePropXZ)){
+			    if (!float.TryParse(m_datas[i][26].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.followMovePropXZ)){
 				    tmpData.followMovePropXZ = 0;
 			    }
 
-			    if (!float.TryParse(m_datas[i][27].Trim(), out tmpData.followMovePropY)){
+			    if (!float.TryParse(m_datas[i][27].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.followMovePropY)){
 				    tmpData.followMovePropY = 0;
 			    }
 
@@ -146,15 +147,15 @@ namespace Tool.Database
 				    tmpData.ItemRowCount = 0;
 			    }
 
-			    if (!float.TryParse(m_datas[i][34].Trim(), out tmpData.ItemDeltaX)){
+			    if (!float.TryParse(m_datas[i][34].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.ItemDeltaX)){
 				    tmpData.ItemDeltaX = 0;
 			    }
 
-			    if (!float.TryParse(m_datas[i][35].Trim(), out tmpData.ItemDeltaZ)){
+			    if (!float.TryParse(m_datas[i][35].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.ItemDeltaZ)){
 				    tmpData.ItemDeltaZ = 0;
 			    }
 
-			    if (!float.TryParse(m_datas[i][36].Trim(), out tmpData.posRandom)){
+			    if (!float.TryParse(m_datas[i][36].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.posRandom)){
 				    tmpData.posRandom = 0;
 			    }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -71,7 +72,7 @@ namespace Tool.Database
 
 			    tmpData.moveFingerPos=CSVConverter.ConvertToArray<float>(m_datas[i][10].Trim());
 
-			    if (!float.TryParse(m_datas[i][11].Trim(), out tmpData.timerToNext)){
+			    if (!float.TryParse(m_datas[i][11].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.timerToNext)){
 				    tmpData.timerToNext = 0;
 			    }
 

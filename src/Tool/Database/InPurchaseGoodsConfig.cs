@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -51,11 +52,11 @@ namespace Tool.Database
 				inPurchaseGoodsConfigData.goodsID = (m_datas[i][1]);
 				inPurchaseGoodsConfigData.name = (m_datas[i][2]);
 				// A price that fails to parse becomes 0f rather than stopping the load.
-				if (!float.TryParse(m_datas[i][3].Trim(), out inPurchaseGoodsConfigData.priceUSD))
+				if (!float.TryParse(m_datas[i][3].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out inPurchaseGoodsConfigData.priceUSD))
 				{
 					inPurchaseGoodsConfigData.priceUSD = (0f);
 				}
-				if (!float.TryParse(m_datas[i][4].Trim(), out inPurchaseGoodsConfigData.priceCNY))
+				if (!float.TryParse(m_datas[i][4].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out inPurchaseGoodsConfigData.priceCNY))
 				{
 					inPurchaseGoodsConfigData.priceCNY = (0f);
 				}

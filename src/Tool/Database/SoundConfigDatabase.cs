@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -43,7 +44,7 @@ namespace Tool.Database
 			
 			    tmpData.SoundName=m_datas[i][1];
 			
-			    if (!float.TryParse(m_datas[i][2].Trim(), out tmpData.volume)){
+			    if (!float.TryParse(m_datas[i][2].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.volume)){
 				    tmpData.volume = 0;
 			    }
 			

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -67,9 +68,9 @@ namespace Tool.Database
 				    tmpData.targetCount = 0;
 			    }
 			
-			    // target is a double parsed with the current culture's number format. A failed
+			    // target is a double parsed in the invariant culture, as the table writes it. A failed
 			    // parse leaves 0.
-			    if (!double.TryParse(m_datas[i][4].Trim(), out tmpData.target)){
+			    if (!double.TryParse(m_datas[i][4].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.target)){
 				    tmpData.target = 0;
 			    }
 			

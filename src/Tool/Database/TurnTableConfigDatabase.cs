@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -61,9 +62,9 @@ namespace Tool.Database
 			    // iconName is stored untrimmed.
 			    tmpData.iconName=m_datas[i][3];
 			
-			    // An empty or non-numeric cell gives iconScale 0. The value is parsed with the
-			    // current culture's number format.
-			    if (!float.TryParse(m_datas[i][4].Trim(), out tmpData.iconScale)){
+			    // An empty or non-numeric cell gives iconScale 0. The value is parsed in the
+			    // invariant culture, as the table writes it.
+			    if (!float.TryParse(m_datas[i][4].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.iconScale)){
 				    tmpData.iconScale = 0;
 			    }
 

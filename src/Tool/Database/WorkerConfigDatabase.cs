@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -88,9 +89,9 @@ namespace Tool.Database
 			
 			    tmpData.hireCost=CSVConverter.ConvertToArray<double>(m_datas[i][9].Trim());
 			
-			    // baseMoveSpeed is parsed with the current culture's number format and falls back
+			    // baseMoveSpeed is parsed in the invariant culture, as the table writes it, and falls back
 			    // to 0.
-			    if (!float.TryParse(m_datas[i][10].Trim(), out tmpData.baseMoveSpeed)){
+			    if (!float.TryParse(m_datas[i][10].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.baseMoveSpeed)){
 				    tmpData.baseMoveSpeed = 0;
 			    }
 			

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -58,7 +59,7 @@ namespace Tool.Database
 			    }
 			
 			    // lvlupCosts holds one double per row. A failed parse gives 0.
-			    if (!double.TryParse(m_datas[i][3].Trim(), out tmpData.lvlupCosts)){
+			    if (!double.TryParse(m_datas[i][3].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.lvlupCosts)){
 				    tmpData.lvlupCosts = 0;
 			    }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Tool.Database
@@ -63,7 +64,7 @@ namespace Tool.Database
 			    tmpData.param=CSVConverter.ConvertToArray<float>(m_datas[i][4].Trim());
 			
 			    // An empty or non-numeric paramEx cell yields 0.
-			    if (!float.TryParse(m_datas[i][5].Trim(), out tmpData.paramEx)){
+			    if (!float.TryParse(m_datas[i][5].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out tmpData.paramEx)){
 				    tmpData.paramEx = 0;
 			    }
 
