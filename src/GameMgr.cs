@@ -448,7 +448,7 @@ public class GameMgr : UnitySingleton<GameMgr>
             areaID = room.areaID;
             roomID = room.ID;
             if (CurBath.IsRoomDeviceBroken(areaID, roomID)) continue;
-            if (Singleton<GameDataMgr>.Ins.CurBathData.dicAreaData.ContainsKey(areaID) && Singleton<GameDataMgr>.Ins.CurBathData.dicAreaData[areaID].dicRoomData.ContainsKey(roomID))
+            if (Singleton<GameDataMgr>.Ins.GetRoomData(areaID, roomID) != null)
             {
                 foreach (var v in room.ownDeviceIDs)
                 {
