@@ -61,7 +61,7 @@ public class BasePath : MonoBehaviour
                 curIndex = lastPoint.Index + 1;
                 for (int j = 0; j < count - 1; j++)
                 {
-                    float t = (j + 1f) / (float)count;
+                    float t = (j + 1f) / count;
                     WayPointInfo newPoint = new WayPointInfo();
                     newPoint.wayPointType = eWayPointType.BezierPoint;
                     // A near-zero-length rotation cannot be interpolated, so identity is used

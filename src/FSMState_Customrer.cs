@@ -12,7 +12,7 @@ public class FSMState_Idle : FSMState_CustomerBase
     /// <summary>
     /// Each customer state sets its own eFSMStateID; ChangeState calls name states by that ID.
     /// </summary>
-    public FSMState_Idle(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_Idle(FSMSystem fsm) : base(fsm)
     {
         fsmStateID = eFSMStateID.Customer_Idle;
     }
@@ -32,7 +32,7 @@ public class FSMState_InQueue : FSMState_CustomerBase
     /// </summary>
     public float TimerInQueue { get; private set; }
 
-    public FSMState_InQueue(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_InQueue(FSMSystem fsm) : base(fsm)
     {
         fsmStateID = eFSMStateID.Customer_InQueue;
     }
@@ -94,7 +94,7 @@ public class FSMState_InQueue : FSMState_CustomerBase
 [FSMState(eFSMStateAttributeType.Customer)]
 public class FSMState_InService : FSMState_CustomerBase
 {
-    public FSMState_InService(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_InService(FSMSystem fsm) : base(fsm)
     {
         fsmStateID = eFSMStateID.Customer_InService;
     }
@@ -172,7 +172,7 @@ public class FSMState_InService : FSMState_CustomerBase
 [FSMState(eFSMStateAttributeType.Customer)]
 public class FSMState_LeaveScene : FSMState_CustomerBase
 {
-    public FSMState_LeaveScene(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_LeaveScene(FSMSystem fsm) : base(fsm)
     {
         fsmStateID = eFSMStateID.Customer_LeaveScene;
     }
@@ -196,7 +196,7 @@ public class FSMState_Patrol : FSMState_CustomerBase
 {
     private IDisposable dispPatrolTimer;
 
-    public FSMState_Patrol(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_Patrol(FSMSystem fsm) : base(fsm)
     {
         fsmStateID = eFSMStateID.Customer_Patrol;
     }

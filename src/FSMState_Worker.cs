@@ -8,7 +8,7 @@ public class FSMState_WorkerBase : FSMState
 {
     protected Worker worker = null;
 
-    public FSMState_WorkerBase(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_WorkerBase(FSMSystem fsm) : base(fsm)
     {
         // worker is null if this state is built by an FSM that is not an FSMSystem_Worker.
         this.worker = (fsm as FSMSystem_Worker)?.worker;
@@ -33,7 +33,7 @@ public class FSMState_WorkerBase : FSMState
 [FSMState(eFSMStateAttributeType.Worker)]
 public class FSMState_Worker_FindBrokenDevice : FSMState_WorkerBase
 {
-    public FSMState_Worker_FindBrokenDevice(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_Worker_FindBrokenDevice(FSMSystem fsm) : base(fsm)
     {
         this.fsmStateID = eFSMStateID.Worker_FindBrokenDirtyDevice;
     }
@@ -72,7 +72,7 @@ public class FSMState_Worker_FindBrokenDevice : FSMState_WorkerBase
 [FSMState(eFSMStateAttributeType.Worker)]
 public class FSMState_Worker_FindIdleOfficePt : FSMState_WorkerBase
 {
-    public FSMState_Worker_FindIdleOfficePt(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_Worker_FindIdleOfficePt(FSMSystem fsm) : base(fsm)
     {
         this.fsmStateID = eFSMStateID.Worker_FindIdleOfficePt;
     }
@@ -106,7 +106,7 @@ public class FSMState_Worker_IdleInOffice : FSMState_WorkerBase
     /// </summary>
     public float TimerInIdle { get; private set; }
 
-    public FSMState_Worker_IdleInOffice(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_Worker_IdleInOffice(FSMSystem fsm) : base(fsm)
     {
         this.fsmStateID = eFSMStateID.Worker_IdleInOffice;
     }
@@ -136,7 +136,7 @@ public class FSMState_Worker_Patrol : FSMState_WorkerBase
 {
     private IDisposable dispPatrolTimer;
 
-    public FSMState_Worker_Patrol(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_Worker_Patrol(FSMSystem fsm) : base(fsm)
     {
         fsmStateID = eFSMStateID.Worker_Patrol;
     }
@@ -176,7 +176,7 @@ public class FSMState_Worker_Patrol : FSMState_WorkerBase
 [FSMState(eFSMStateAttributeType.Worker)]
 public class FSMState_Worker_RepairClean : FSMState_WorkerBase
 {
-    public FSMState_Worker_RepairClean(FSMSystem fsm) : base((FSMSystem)fsm)
+    public FSMState_Worker_RepairClean(FSMSystem fsm) : base(fsm)
     {
         fsmStateID = eFSMStateID.Worker_RepairClean;
     }

@@ -57,7 +57,7 @@ public class PathMover : MonoBehaviour
         // is available.
         tweenPath = transform.DOPath(poss, fOrigSpeed, PathType.Linear, PathMode.Full3D);
         tweenPath.ForceInit();
-        float lenth = (tweenPath as Tween).PathLength();
+        float lenth = tweenPath.PathLength();
         fOrigSpeed = owner.Speed;
         // Turns speed into a duration, e.g. a 120-unit path at speed 40 takes 3 seconds.
         float fTime = lenth / fOrigSpeed;

@@ -95,7 +95,7 @@ public class WorkerEventSlot : UISlotFancy
 
                 sld_Mood.maxValue = 100f;
                 // Mood is shown on a fixed 0 to 100 scale.
-                sld_Mood.value = (float)data.workerData.nMood;
+                sld_Mood.value = data.workerData.nMood;
                 
                 if(bMove)
                 {
