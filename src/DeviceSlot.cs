@@ -30,7 +30,7 @@ public class DeviceSlot : UIItemSlot
         // The first level's costType sets the coin or other colouring; lvlConfigIDs must not be
         // empty.
         var cfg = Singleton<ConfigDataMgr>.Ins.getDeviceLvlConfigData(slotData.deviceConfig.lvlConfigIDs[0], true);
-        bCoin = cfg.costType == 0;
+        bCoin = cfg.costType == (int)eCostType.Coin;
         // Level 0 counts as not yet owned.
         bOwn = slotData.deviceData.nLvl > 0;
         bFinish = slotData.deviceData.nLvl >= Singleton<GameDataMgr>.Ins.GetDeviceMaxLvl(slotData.nDeviceID);

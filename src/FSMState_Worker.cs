@@ -183,15 +183,14 @@ public class FSMState_Worker_RepairClean : FSMState_WorkerBase
 
     public override void DoBeforeEntering(params object[] objs)
     {
-        // IsDirty chooses both the animation and the speed type passed below: 1 for cleaning, 2
-        // for repair.
+        // IsDirty chooses both the animation and the speed type passed below.
         worker.PlayAnim(worker.deviceRepairOrCleaning.IsDirty ? ConstHandler.Anim_Clean : ConstHandler.Anim_Repair, 0.2f);
 
         // The device's wait marker is recycled and cleared as soon as work starts.
         HUDCanvas.Recycle(worker.deviceRepairOrCleaning.hudWait);
         worker.deviceRepairOrCleaning.hudWait = null;
         //服务时间
-        float fTime = Singleton<GameDataMgr>.Ins.GetWorkerRepairCleanSpeed(worker.ID, (eWorkerMoveType)(worker.deviceRepairOrCleaning.IsDirty ? 1 : 2));
+        float fTime = Singleton<GameDataMgr>.Ins.GetWorkerRepairCleanSpeed(worker.ID, worker.deviceRepairOrCleaning.IsDirty ? eWorkerMoveType.Clean : eWorkerMoveType.Repair);
 
         HUDCanvas.SetHUDProgress(worker.transform, fTime, () =>
         {

@@ -193,7 +193,7 @@ public class FormDevice : Form
             {
                 // costType 0 means the upgrade costs gold. Any other value means it costs
                 // diamonds, so only one of the two buttons is visible.
-                bool bCost_Coin = nextLvlConfig.costType == 0;
+                bool bCost_Coin = nextLvlConfig.costType == (int)eCostType.Coin;
                 bCanLvlUp_Coin = bCost_Coin && GameDataMgr.Ins.Gold >= nextLvlConfig.lvlupCosts &&
                                  GameDataMgr.Ins.IsDeviceCanLvlUp(nAreaID, nRoomID, nDeviceID) == eResultType.Success;
                 img_BtnLvlUpCoin.gameObject.SetActive(bCost_Coin && !bReachLimit);
@@ -239,7 +239,7 @@ public class FormDevice : Form
         // level's config.
         txt_ItemName.text = Localization.Get(curLvlConfig == null ? nextLvlConfig.deviceName : curLvlConfig.deviceName);
         txt_ItemDesc.text = Localization.Get(curLvlConfig == null ? nextLvlConfig.deviceDesc : curLvlConfig.deviceDesc);
-        img_ItemIcon.color = ToolsMgr.ParseHtmlColor(nextLvlConfig.costType == 0 ? "#5742FF" : "#F59A16");
+        img_ItemIcon.color = ToolsMgr.ParseHtmlColor(nextLvlConfig.costType == (int)eCostType.Coin ? "#5742FF" : "#F59A16");
     }
     public void OnItemSelect(UIItemSlot selected)
     {

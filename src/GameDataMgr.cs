@@ -341,8 +341,8 @@ public class GameDataMgr : Singleton<GameDataMgr>
             return eResultType.Fail_LvlMax;
         if (nextConfig.starLimit > OwnStar)
             return eResultType.Fail_Lack_Star;
-        if (nextConfig.costType == 0 ? Gold < nextConfig.lvlupCosts : Diamond < nextConfig.lvlupCosts)
-            return nextConfig.costType == 0 ? eResultType.Fail_Lack_Gold : eResultType.Fail_Lack_Diamond;
+        if (nextConfig.costType == (int)eCostType.Coin ? Gold < nextConfig.lvlupCosts : Diamond < nextConfig.lvlupCosts)
+            return nextConfig.costType == (int)eCostType.Coin ? eResultType.Fail_Lack_Gold : eResultType.Fail_Lack_Diamond;
         return eResultType.Success;
     }
 

@@ -43,24 +43,24 @@ public class TaskSlot : UIItemSlot
         TaskData taskData = GameDataMgr.Ins.TaskProgress(data.nID);
         double target = taskData.dbTarget;
         
-        // Title arguments depend on task type. Type 1 passes a localized area name keyed
-        // "str_area_" plus the target. Types 2 to 4 pass the raw target. Other types pass the
-        // config count and target.
-        if(config.taskType == 1)
+        // Title arguments depend on task type. UnlockArea passes a localized area name keyed
+        // "str_area_" plus the target. BuildRoom_Foot to GetIncome pass the raw target. Other
+        // types pass the config count and target.
+        if(config.taskType == (int)eTaskType.UnlockArea)
         {
             txt_Title.text = string.Format(
                     Localization.Get(config.taskDesc),
                     Localization.Get("str_area_" + target)
                 );
         }
-        else if(config.taskType == 2)
+        else if(config.taskType == (int)eTaskType.BuildRoom_Foot)
         {
             txt_Title.text = string.Format(
                     Localization.Get(config.taskDesc),
                     target
                 );
         }
-        else if(config.taskType == 3 || config.taskType == 4)
+        else if(config.taskType == (int)eTaskType.ServeCustomer || config.taskType == (int)eTaskType.GetIncome)
         {
             txt_Title.text = string.Format(
                     Localization.Get(config.taskDesc),
