@@ -226,7 +226,7 @@ public class BaseArea : MonoBehaviour
     {
         get
         {
-            return GetIdleRoomServicePt() == null ? true : false;
+            return GetIdleRoomServicePt() == null;
         }
     }
 }
@@ -313,7 +313,7 @@ public class BaseAreaRoom : DirtyNode
         }
         
         var roomData = Singleton<GameDataMgr>.Ins.GetRoomData(OwnArea.ID, ID);
-        var bUnlock = roomData == null ? false : true;
+        var bUnlock = roomData != null;
 
         transLock.gameObject.SetActive(!bUnlock);
         transUnlock.gameObject.SetActive(bUnlock);
@@ -366,12 +366,12 @@ public class BaseAreaRoom : DirtyNode
         List<BaseDevice> canUnlockList= new List<BaseDevice>();
         foreach(var t in config.ownDeviceIDs)
         {
-            var device = Singleton<GameDataMgr>.Ins.GetDeviceData(OwnArea.ID, ID, t);
-            if (device != null)
+            var deviceData = Singleton<GameDataMgr>.Ins.GetDeviceData(OwnArea.ID, ID, t);
+            if (deviceData != null)
             {
                 // Level 0 means the device exists in data but is not built yet, so it counts as
                 // unlockable rather than upgradable.
-                if (device.nLvl == 0 && Singleton<GameDataMgr>.Ins.IsDeviceCanLvlUp(OwnArea.ID, ID, t) == eResultType.Success)
+                if (deviceData.nLvl == 0 && Singleton<GameDataMgr>.Ins.IsDeviceCanLvlUp(OwnArea.ID, ID, t) == eResultType.Success)
                 {
                     var d = GetDeviceByID(t);
                     // Queue devices are excluded from hints in both lists.

@@ -129,12 +129,12 @@ public class BaseDevice : DirtyNode
 
             // Service state is read from the old technician before it is replaced, so a rebuild
             // during service carries on serving.
-            var rcBeginService = deviceTechnician != null && deviceTechnician.IsInService;
+            var bWasInService = deviceTechnician != null && deviceTechnician.IsInService;
             deviceTechnician = goEquip.GetComponent<Device_Technician>();
             if (deviceTechnician != null)
             {
                 deviceTechnician.Init(this);
-                deviceTechnician.BeginService(rcBeginService);
+                deviceTechnician.BeginService(bWasInService);
             }
         }
         gameObject.SetActive(true);
@@ -318,14 +318,14 @@ public class BaseDevice : DirtyNode
             {
                 dicOwnMan.Remove(key);
 
-                // Office devices never break. Every nParam[0]-th use rolls against nParam[1]; on
+                // Office devices never break. Every arrBrokenParam[0]-th use rolls against arrBrokenParam[1]; on
                 // success it is dirty or broken with equal odds.
                 if(ownRoom.OwnArea.areaType != eAreaType.Office)
                 {
-                    var nParam = Tool.Database.ConfigDataMgr.GlobalData.deviceBrokenParam;
+                    var arrBrokenParam = Tool.Database.ConfigDataMgr.GlobalData.deviceBrokenParam;
                     //设备使用一定时长 && 一定概率会故障
                     nUsedTime++;
-                    if (nUsedTime % nParam[0] == 0 && Random.value < nParam[1])
+                    if (nUsedTime % arrBrokenParam[0] == 0 && Random.value < arrBrokenParam[1])
                     {
                         SetBrokenOrDirty(true, Random.value < 0.5f ? eDeviceBrokenType.Dirty : eDeviceBrokenType.Broken);
                     }

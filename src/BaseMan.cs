@@ -137,8 +137,8 @@ public class BaseMan : MonoBehaviour
     { 
         if(bChangeAnim)//如果需要修改待机动作
         { 
-            int nAnimRun = IsWoman ? ConstHandler.Anim_Walk_Woman : ConstHandler.Anim_Walk;
-            PlayAnim(MoveSpeed > 5f ? ConstHandler.Anim_Run : nAnimRun, 0.01f);
+            int nAnimWalk = IsWoman ? ConstHandler.Anim_Walk_Woman : ConstHandler.Anim_Walk;
+            PlayAnim(MoveSpeed > 5f ? ConstHandler.Anim_Run : nAnimWalk, 0.01f);
         }
 
         //强制修改高度

@@ -126,11 +126,11 @@ public class Bath : MonoBehaviour
 
         // Takes the four corners of the camera area's bounds at the minimum Y, in the order
         // (minX,minZ), (minX,maxZ), (maxX,maxZ), (maxX,minZ).
-        var spriteSize = (area_Camera).bounds;
-        rectWorldPos[0] = new Vector3(spriteSize.min.x, spriteSize.min.y, spriteSize.min.z);
-        rectWorldPos[1] = new Vector3(spriteSize.min.x, spriteSize.min.y, spriteSize.max.z);
-        rectWorldPos[2] = new Vector3(spriteSize.max.x, spriteSize.min.y, spriteSize.max.z);
-        rectWorldPos[3] = new Vector3(spriteSize.max.x, spriteSize.min.y, spriteSize.min.z);
+        var bounds = area_Camera.bounds;
+        rectWorldPos[0] = new Vector3(bounds.min.x, bounds.min.y, bounds.min.z);
+        rectWorldPos[1] = new Vector3(bounds.min.x, bounds.min.y, bounds.max.z);
+        rectWorldPos[2] = new Vector3(bounds.max.x, bounds.min.y, bounds.max.z);
+        rectWorldPos[3] = new Vector3(bounds.max.x, bounds.min.y, bounds.min.z);
 
         GameDataMgr.Ins.LostFound_RefreshTime = TimeHandler.Now.AddMinutes(ConfigDataMgr.GlobalData.lostAndFoundInterval);
 
@@ -577,7 +577,7 @@ public class Bath : MonoBehaviour
     //根据区域类型获取服务区
     public BaseArea GetAreaFromType(eAreaType areaType)
     {
-        BaseArea area = areaType switch
+        return areaType switch
         {
             eAreaType.Wash => area_wash,
             eAreaType.SPA => area_spa,
@@ -587,7 +587,6 @@ public class Bath : MonoBehaviour
             eAreaType.Hall => area_hall,
             _ => area_hall,
         };
-        return area;
     }
 
     /// <summary>

@@ -279,7 +279,7 @@ public class Customer : BaseMan
     /// </summary>
     public bool IsCanLeaveBath()
     {
-        bool result1 = true;
+        bool bAllServiced = true;
         {
             foreach (var item in ConstHandler.ArrServiceAreaType)
             {
@@ -287,13 +287,13 @@ public class Customer : BaseMan
                 {
                     if (!hashServicedArea.Contains(item))
                     {
-                        result1 = false;
+                        bAllServiced = false;
                     }
                 }
             }
         }
 
-        bool result2 = true;
+        bool bAllQueueChecked = true;
         {
             foreach (var item in ConstHandler.ArrServiceAreaType)
             {
@@ -301,7 +301,7 @@ public class Customer : BaseMan
                 {
                     if (!dicAreaQueueCheckTimes.ContainsKey((int)item))
                     {
-                        result2 = false;
+                        bAllQueueChecked = false;
                     }
                     else
                     {
@@ -309,7 +309,7 @@ public class Customer : BaseMan
                         {
                             if (times < 2)
                             {
-                                result2 = false;
+                                bAllQueueChecked = false;
                             }
                         }
                     }
@@ -317,6 +317,6 @@ public class Customer : BaseMan
             }
         }
 
-        return result1 || result2;
+        return bAllServiced || bAllQueueChecked;
     }
 }

@@ -11,13 +11,13 @@ public class Customer_Pass : PathMover_Customer, IPathMoverOwner
     public void Init(Tool.Database.CustomerConfigData config, BasePath defaultPath)
     {
         this.config = config;
-        var temp = transform.GetChild(0);
+        var transModelRoot = transform.GetChild(0);
         // Forces the first outfit child on and the second off, because pooled instances may arrive
         // in either state.
-        temp.GetChild(0).gameObject.SetActive(true);
-        if (temp.childCount > 1)
+        transModelRoot.GetChild(0).gameObject.SetActive(true);
+        if (transModelRoot.childCount > 1)
         {
-            temp.GetChild(1).gameObject.SetActive(false);
+            transModelRoot.GetChild(1).gameObject.SetActive(false);
         }
         anim = GetComponentInChildren<Animator>();
         anim.Play(ConstHandler.Anim_Walk);

@@ -210,8 +210,8 @@ public static class PlayerDataExtention
 
     public static RoomData GetRoomData(this AreaData areaData, int nRoomID)
     {
-        areaData.dicRoomData.TryGetValue(nRoomID, out var RoomData);
-        return RoomData;
+        areaData.dicRoomData.TryGetValue(nRoomID, out var roomData);
+        return roomData;
     }
 
     public static DeviceData GetDeviceData(this RoomData roomData, int nDeviceID)

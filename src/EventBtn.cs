@@ -20,7 +20,7 @@ public class EventBtn : DirtyNode
         // AddTo(this) ends both subscriptions when this object is destroyed.
         Singleton<MsgMgr>.Ins.Subscribe<(eEventType, int)>(GameMsg.Event_Trigger, (a) =>
         {
-            if ((int)(a.Item1) == config.type)
+            if ((int)a.Item1 == config.type)
             {
                 nExParam = a.Item2;
                 Dirty(true);
@@ -29,7 +29,7 @@ public class EventBtn : DirtyNode
 
         Singleton<MsgMgr>.Ins.Subscribe<eEventType>(GameMsg.Event_Close, (a) =>
         {
-            if ((int)(a) == config.type)
+            if ((int)a == config.type)
             {
                 gameObject.SetActive(false);
             }
@@ -80,9 +80,9 @@ public class EventBtn : DirtyNode
     {
         if (config != null)
         {
-            float f = UnitySingleton<GameMgr>.Ins.CurBath.GetEventBtnRemainExistTime((eEventType)config.type);
+            float fRemainTime = UnitySingleton<GameMgr>.Ins.CurBath.GetEventBtnRemainExistTime((eEventType)config.type);
             // Remaining share of the event time, e.g. 30 of 120 seconds gives 0.25.
-            imgIcon.fillAmount = f / config.existTime;
+            imgIcon.fillAmount = fRemainTime / config.existTime;
         }
     }
 

@@ -52,11 +52,11 @@ public class FormFound : Form
         {
             // Ownerless items always use matching config 0 for the private reward.
             LostMatchingConfigData lostMatchingConfigData = Singleton<ConfigDataMgr>.Ins.getLostMatchingConfigData(0);
-            img_valueIcon2.sprite = UnitySingleton<ResMgr>.Ins.GetSpriteResource(lostMatchingConfigData.privateSucceed[1]==0?"icon_money":"icon_Diamond", ResouceType.Icon);
+            img_valueIcon2.sprite = UnitySingleton<ResMgr>.Ins.GetSpriteResource(lostMatchingConfigData.privateSucceed[1]==(int)eRewardType.Coin?"icon_money":"icon_Diamond", ResouceType.Icon);
             
             // privateSucceed[1] picks the currency: 0 means gold, scaled by per-second income, so
             // a roll of 120 with 600 per minute gives 1200; otherwise diamonds, taken as rolled.
-            privateReward = UnityEngine.Random.Range(lostMatchingConfigData.privateSucceed[2], lostMatchingConfigData.privateSucceed[3]) * (lostMatchingConfigData.privateSucceed[1] == 0 ? Singleton<GameDataMgr>.Ins.BathIncomeEachMiniute() / 60d:1d) ;
+            privateReward = UnityEngine.Random.Range(lostMatchingConfigData.privateSucceed[2], lostMatchingConfigData.privateSucceed[3]) * (lostMatchingConfigData.privateSucceed[1] == (int)eRewardType.Coin ? Singleton<GameDataMgr>.Ins.BathIncomeEachMiniute() / 60d:1d) ;
             txt_LostAdsValue.text = string.Format(Localization.Get("str_willget"), ToolsMgr.CountToKorM(privateReward));
         }
 
@@ -65,15 +65,15 @@ public class FormFound : Form
 
     public void OnClickPrivate()
     {
-        (eLostAndFoundResult result, int getID, double value, int index) returnThing = Singleton<GameDataMgr>.Ins.PrivateThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
-        UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.getID, returnThing.value, OwnerID,(int)param[4],(int)param[0], (int)param[2], (int)param[3],returnThing.index, (int)param[1]);
+        (eLostAndFoundResult result, int rewardType, double value, int matchID) returnThing = Singleton<GameDataMgr>.Ins.PrivateThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
+        UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.rewardType, returnThing.value, OwnerID,(int)param[4],(int)param[0], (int)param[2], (int)param[3],returnThing.matchID, (int)param[1]);
         OnClickClose();
     }
 
     public void OnClickReturn()
     {
-        (eLostAndFoundResult result, int getID, double value, int index) returnThing = Singleton<GameDataMgr>.Ins.ReturnThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
-        UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.getID, returnThing.value, OwnerID, (int)param[4], (int)param[0], (int)param[2], (int)param[3], returnThing.index, (int)param[1]);
+        (eLostAndFoundResult result, int rewardType, double value, int matchID) returnThing = Singleton<GameDataMgr>.Ins.ReturnThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
+        UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.rewardType, returnThing.value, OwnerID, (int)param[4], (int)param[0], (int)param[2], (int)param[3], returnThing.matchID, (int)param[1]);
         OnClickClose();
     }
 
@@ -82,11 +82,11 @@ public class FormFound : Form
 
         ToolsMgr.ShowRewardVideo(() =>
         {
-            (eLostAndFoundResult result, int getID, double value, int index) returnThing = Singleton<GameDataMgr>.Ins.PrivateThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
+            (eLostAndFoundResult result, int rewardType, double value, int matchID) returnThing = Singleton<GameDataMgr>.Ins.PrivateThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
 
             // The ad path shows the privateReward rolled in OnReset, not the value PrivateThing
             // returns.
-            UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.getID, privateReward, OwnerID, (int)param[4], (int)param[0], (int)param[2], (int)param[3], returnThing.index, (int)param[1]);
+            UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.rewardType, privateReward, OwnerID, (int)param[4], (int)param[0], (int)param[2], (int)param[3], returnThing.matchID, (int)param[1]);
             OnClickClose();
         }, SubEventId_AD.privateLost);
     }
@@ -94,8 +94,8 @@ public class FormFound : Form
     public void OnClickLostAndFound()
     {
 
-        (eLostAndFoundResult result, int getID, double value, int index) returnThing = Singleton<GameDataMgr>.Ins.ReturnThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
-        UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.getID, returnThing.value, OwnerID, (int)param[4], (int)param[0], (int)param[2], (int)param[3], returnThing.index, (int)param[1]);
+        (eLostAndFoundResult result, int rewardType, double value, int matchID) returnThing = Singleton<GameDataMgr>.Ins.ReturnThing((int)param[0], (int)param[4], (int)param[2], (int)param[3], (int)param[1]);
+        UnitySingleton<FormMgr>.Ins.pushPopForm<FormReturnOrPrivate>(returnThing.result, returnThing.rewardType, returnThing.value, OwnerID, (int)param[4], (int)param[0], (int)param[2], (int)param[3], returnThing.matchID, (int)param[1]);
         OnClickClose();
     }
 

@@ -157,24 +157,24 @@ public class FormMain : Form
     void UpdateTask()
     {
         var task = Singleton<GameDataMgr>.Ins.CurTaskProgress();
-        var taskData = ConfigDataMgr.Ins.getTaskConfigData(task.nID);
-        // Type 1 formats an area name from the target number, types 2 to 4 insert the raw target,
-        // and any other type uses the config's count and target.
-        if (taskData.taskType == 1)
+        var taskConfig = ConfigDataMgr.Ins.getTaskConfigData(task.nID);
+        // UnlockArea formats an area name from the target number, BuildRoom_Foot to GetIncome insert
+        // the raw target, and any other type uses the config's count and target.
+        if (taskConfig.taskType == (int)eTaskType.UnlockArea)
         {
-            txt_taskDesc.text = string.Format(Localization.Get(taskData.taskDesc), Localization.Get("str_area_" + task.dbTarget));
+            txt_taskDesc.text = string.Format(Localization.Get(taskConfig.taskDesc), Localization.Get("str_area_" + task.dbTarget));
         }
-        else if (taskData.taskType == 2)
+        else if (taskConfig.taskType == (int)eTaskType.BuildRoom_Foot)
         {
-            txt_taskDesc.text = string.Format(Localization.Get(taskData.taskDesc), task.dbTarget);
+            txt_taskDesc.text = string.Format(Localization.Get(taskConfig.taskDesc), task.dbTarget);
         }
-        else if (taskData.taskType == 3 || taskData.taskType == 4)
+        else if (taskConfig.taskType == (int)eTaskType.ServeCustomer || taskConfig.taskType == (int)eTaskType.GetIncome)
         {
-            txt_taskDesc.text = string.Format(Localization.Get(taskData.taskDesc), task.dbTarget);
+            txt_taskDesc.text = string.Format(Localization.Get(taskConfig.taskDesc), task.dbTarget);
         }
         else
         {
-            txt_taskDesc.text = string.Format(Localization.Get(taskData.taskDesc), taskData.targetCount, taskData.target);
+            txt_taskDesc.text = string.Format(Localization.Get(taskConfig.taskDesc), taskConfig.targetCount, taskConfig.target);
         }
 
 
