@@ -356,9 +356,7 @@ public class FormDevice : Form
     }
     void ShowSwitchBtn()
     {
-        (bool lastRoomExist, bool nextRoomExist) = GameMgr.Ins.ShowSwitchBtn(nRoomID);
-        bool bLast = lastRoomExist;
-        bool bNext = nextRoomExist;
+        (bool bLast, bool bNext) = GameMgr.Ins.ShowSwitchBtn(nRoomID);
         go_BtnNext.SetActive(bNext);
         go_BtnLast.SetActive(bLast);
     }

@@ -36,12 +36,12 @@ public class FormGetWorker : Form
 
         img_NatureIcon.sprite = UnitySingleton<ResMgr>.Ins.GetSpriteResource("icon_characterNature" + workerConfigData.natureType, ResouceType.Icon);
         // Picks a random interview line from the worker's config list each time the form resets.
-        txt_Dialog.text = Localization.Get(Singleton<ConfigDataMgr>.Ins.getDialogConfigData(MyEmumarableExtension.GetRandomChild<int>(workerConfigData.dialogIDs_interview)).dialog);
+        txt_Dialog.text = Localization.Get(Singleton<ConfigDataMgr>.Ins.getDialogConfigData(workerConfigData.dialogIDs_interview.GetRandomChild()).dialog);
 
         // Each entry pairs a property config with its level at the worker's current level.
-        List<System.ValueTuple<WorkerPropertyConfigData, int>> listProp = Singleton<GameDataMgr>.Ins.GetWorkerProperty(workerData.nID, workerData.nLvl);
+        List<(WorkerPropertyConfigData, int)> listProp = Singleton<GameDataMgr>.Ins.GetWorkerProperty(workerData.nID, workerData.nLvl);
         List<UIItemData> listPropData = new List<UIItemData>();
-        foreach (System.ValueTuple<WorkerPropertyConfigData, int> prop in listProp)
+        foreach ((WorkerPropertyConfigData, int) prop in listProp)
         {
             WorkerPropertyItemData workerPropertyItemData = new WorkerPropertyItemData();
             workerPropertyItemData.configData = prop.Item1;

@@ -40,7 +40,7 @@ public class FormGuide : Form
     Material matTargetMask;
     RectTransform srcTran;
     Camera uiCamera;
-    IDisposable OnUpdate;
+    IDisposable dispFingerFollow;
 
     protected void Awake()
     {
@@ -134,7 +134,6 @@ public class FormGuide : Form
 
         if (bNeedCreateTarget)
         {
-            var savePath = mGuideConfig.guideObjPath[0];
             Form src = FormMgr.Ins.GetFormFromStackByName(mGuideConfig.guideObjPath[0]);
             if (src == null)
             {
@@ -148,7 +147,6 @@ public class FormGuide : Form
             }
 
             srcTran = src.GetComponent<RectTransform>();
-            var totalPos = Vector3.zero;
             // Each later entry is found under the previous one, so the path runs down the
             // hierarchy.
             for (var i = 1; i < mGuideConfig.guideObjPath.Length; i++)
@@ -166,8 +164,6 @@ public class FormGuide : Form
                 }
 
                 srcTran = t.GetComponent<RectTransform>();
-                totalPos += srcTran.localPosition;
-                savePath += "_" + mGuideConfig.guideObjPath[i];
             }
 
             if (srcTran == null)
@@ -209,8 +205,8 @@ public class FormGuide : Form
             {
                 ResetFingerPos();
                 transFinger.gameObject.SetActive(true);
-                OnUpdate?.Dispose();
-                OnUpdate = Observable.EveryUpdate().Subscribe(_ =>
+                dispFingerFollow?.Dispose();
+                dispFingerFollow = Observable.EveryUpdate().Subscribe(_ =>
                 {
                     if (srcTran == null || !transFinger.gameObject.activeSelf)
                         return;
@@ -261,8 +257,8 @@ public class FormGuide : Form
             gameObject.SetActive(false);
             OnClose();
             mIsInGuide = false;
-            OnUpdate?.Dispose();
-            OnUpdate = null;
+            dispFingerFollow?.Dispose();
+            dispFingerFollow = null;
             return;
         }
 

@@ -22,9 +22,9 @@ public class FormLostAndFound : Form
 
     protected override void OnReset()
     {
-        List<UIItemDataFancy> listFra = new List<UIItemDataFancy>();
+        List<UIItemDataFancy> listGridData = new List<UIItemDataFancy>();
         // Items with customer ID 0 are excluded, since ownerless items are handled in FormFound.
-        foreach (System.Collections.Generic.KeyValuePair<int, LostData> item in Singleton<GameDataMgr>.Ins.OwnerLostProperty().Where(a => a.Value.nCustomerID > 0))
+        foreach (KeyValuePair<int, LostData> item in Singleton<GameDataMgr>.Ins.OwnerLostProperty().Where(a => a.Value.nCustomerID > 0))
         {
             LostAndFoundSlotData itemData = new LostAndFoundSlotData();
             itemData.nID = item.Value.nID;
@@ -35,10 +35,10 @@ public class FormLostAndFound : Form
             itemData.nOtherAreaID = item.Value.nOtherAreaID;
             itemData.type=item.Value.type;
 
-            listFra.Add(itemData);
+            listGridData.Add(itemData);
         }
-        grid.UpdateData(listFra);
-        go_No.SetActive(listFra.Count<=0);
+        grid.UpdateData(listGridData);
+        go_No.SetActive(listGridData.Count<=0);
     }
 
 

@@ -19,15 +19,15 @@ public class FormOwnWorker : Form
         for (int i = 0; i < 3; i++)
         {
             var allWorker = Singleton<GameDataMgr>.Ins.GetAllWorkerData();
-            OwnWorkerSlotData mapSlotData = new();
+            OwnWorkerSlotData slotData = new();
             if(i <= allWorker.Count - 1) 
             {
                 var work = allWorker.GetAtIndex(i).Value;
                 var workerConfig = ConfigDataMgr.Ins.getWorkerConfigData(work.nID);
-                mapSlotData.workerData = work;
-                mapSlotData.workerConfig = workerConfig;
+                slotData.workerData = work;
+                slotData.workerConfig = workerConfig;
             }
-            listGridData.Add(mapSlotData);
+            listGridData.Add(slotData);
         }
 
         grid.UpdateData(listGridData);

@@ -27,10 +27,10 @@ public class FormSetting : Form
     /// </summary>
     protected override void OnShow()
     {
-        string text = Localization.language;
+        string strLanguage = Localization.language;
         for (int i = 0; i < Localization.knownLanguages.Length; i++)
         {
-            if (Localization.knownLanguages[i] == text)
+            if (Localization.knownLanguages[i] == strLanguage)
             {
                 this.curLanguageIndex = i;
             }
@@ -39,10 +39,10 @@ public class FormSetting : Form
 
     protected override void OnReset()
     {
-        string text = Localization.language;
+        string strLanguage = Localization.language;
         for (int i = 0; i < Localization.knownLanguages.Length; i++)
         {
-            if (Localization.knownLanguages[i] == text)
+            if (Localization.knownLanguages[i] == strLanguage)
             {
                 this.curLanguageIndex = i;
             }

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Tool.Database;
 using UnityEngine;
-using TextView = TMPro.TMP_Text;
+using TMPro;
 public class FormStatistics : Form
 {
-    public TextView txtTitle, txtSurpass;
+    public TMP_Text txtTitle, txtSurpass;
 
     public GameObject[] goStars;
 
@@ -15,7 +15,7 @@ public class FormStatistics : Form
 
     public RectTransform[] rectDailyBars;
 
-    public TextView[] txtDailyVals;
+    public TMP_Text[] txtDailyVals;
 
     public UIItemGrid gridAchive;
 
@@ -80,11 +80,11 @@ public class FormStatistics : Form
                     nRateIndex = this.GetRate(this.config.rate_worker, curValue);
                     break;
                 case eStatisticsRateType.MicroGame://小游戏收益
-                    var v1 = Singleton<GameDataMgr>.Ins.GetStatisticsOfDay(day, eStatisticsType.MicroGameScore);
-                    var v2 = (int)Singleton<GameDataMgr>.Ins.GetStatisticsOfDay(day, eStatisticsType.MicroGameTimes);
+                    var dbMicroGameScore = Singleton<GameDataMgr>.Ins.GetStatisticsOfDay(day, eStatisticsType.MicroGameScore);
+                    var nMicroGameTimes = (int)Singleton<GameDataMgr>.Ins.GetStatisticsOfDay(day, eStatisticsType.MicroGameTimes);
                     // Average score per play. The quotient is a double, so with zero plays it
                     // gives Infinity or NaN instead of throwing.
-                    curValue = v1 / v2;
+                    curValue = dbMicroGameScore / nMicroGameTimes;
                     nRateIndex = this.GetRate(this.config.rate_microGame, curValue);
                     break;
                 case eStatisticsRateType.Star://酒店星级

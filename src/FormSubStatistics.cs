@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Tool.Database;
 using UnityEngine;
-using TextView = TMPro.TMP_Text;
+using TMPro;
 
 
 /// <summary>
@@ -12,10 +12,10 @@ using TextView = TMPro.TMP_Text;
 /// </summary>
 public class FormSubStatistics : Form
 {
-    public TextView txtTitle, txtSurpass;
-    public TextView txtTotalIncomePerMin;
-    public TextView txtRidership;
-    public TextView txtIncomePerCustomer;
+    public TMP_Text txtTitle, txtSurpass;
+    public TMP_Text txtTotalIncomePerMin;
+    public TMP_Text txtRidership;
+    public TMP_Text txtIncomePerCustomer;
     public GameObject[] goStars;
     public UIItemGrid gridAreas;
 

@@ -53,7 +53,7 @@ public class FormTurnTable : Form {
 			// Vector3.Angle is unsigned, so slots 1 and 2 on the positive-x side would match their
 			// mirror slots; this remaps them to 5 and 4.
 			if (rewardIndex > 0 && rewardIndex < 3 && transTable.up.x > 0) {//修正数字顺序
-				rewardIndex = 3 * 2 - rewardIndex;
+				rewardIndex = 6 - rewardIndex;
 			}
 			GetRewardInfoByIndex(rewardIndex, out eItemType itemType, out double dbCount);
 			ToolsMgr.ShowGetItemForm(itemType, dbCount);
@@ -68,7 +68,7 @@ public class FormTurnTable : Form {
 			imgIcons[i].sprite = ResMgr.Ins.GetSpriteResource(item.iconName);
 			imgIcons[i].transform.localScale = Vector3.one * item.iconScale;//设置奖励图标并赋值
 			GetRewardInfoByIndex(i, out eItemType itemType, out double dbCount);
-			txtCounts[i].text = string.Format("x{0}", dbCount.CountToKorM());
+			txtCounts[i].text = string.Format(ConstHandler.FmtMultiply, dbCount.CountToKorM());
 		}
 		goAdIcon.SetActive(GameDataMgr.Ins.bFirstTurnTableBuyed);
 		txtRemainTimes.text = string.Format(Localization.Get("str_turnTableRemain"), GameDataMgr.Ins.TurnTableAdFreeRemainTimes);
@@ -102,7 +102,7 @@ public class FormTurnTable : Form {
 				BeginTurn();
 				GameDataMgr.Ins.TurnTableAdFreeRemainTimes--;
 				Dirty();
-			}, (SubEventId_AD.turntable));
+			}, SubEventId_AD.turntable);
 		}
 	}
 

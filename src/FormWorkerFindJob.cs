@@ -129,7 +129,7 @@ public class FormWorkerFindJob : Form {
 		go_NoWorker.SetActive(bNoWorker);
 		go_Time.SetActive(!bNoWorker);
 		//从数据上获取刷新状态
-		bool bRefreshAds = !(GameDataMgr.Ins.JobRefreshNum <= ConfigDataMgr.GlobalData.jobRefreshTime[0]);
+		bool bRefreshAds = GameDataMgr.Ins.JobRefreshNum > ConfigDataMgr.GlobalData.jobRefreshTime[0];
 		go_BtnAds.SetActive(bRefreshAds);
 		go_BtnDiamond.SetActive(!bRefreshAds);
 		go_BtnAdsNoWorker.SetActive(bRefreshAds);//打工人为空时显示刷新按钮（视频界面）
@@ -164,6 +164,6 @@ public class FormWorkerFindJob : Form {
 		ToolsMgr.ShowRewardVideo(() => {
 			GameDataMgr.Ins.RefreshJob(false);
 			Dirty();
-		}, (SubEventId_AD.refreshJob));
+		}, SubEventId_AD.refreshJob);
 	}
 }

@@ -876,10 +876,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
     {
         //未开启的任务中排序最前的, the earlier one on a tie
         TaskConfigData config = null;
-        foreach (var temp in Config.getAllTaskConfigData())
+        foreach (var taskConfig in Config.getAllTaskConfigData())
         {
-            if (!DicTaskProgress.ContainsKey(temp.ID) && (config == null || temp.sort < config.sort))
-                config = temp;
+            if (!DicTaskProgress.ContainsKey(taskConfig.ID) && (config == null || taskConfig.sort < config.sort))
+                config = taskConfig;
         }
         if (config == null)
             return;
@@ -1014,10 +1014,10 @@ public class GameDataMgr : Singleton<GameDataMgr>
         {
             //场上没有的失物
             var listFree = new List<LostAndFoundConfigData>();
-            foreach (var temp in Config.getAllLostAndFoundConfigData())
+            foreach (var lostConfig in Config.getAllLostAndFoundConfigData())
             {
-                if (!OwnerLostProperty().ContainsKey(temp.type))
-                    listFree.Add(temp);
+                if (!OwnerLostProperty().ContainsKey(lostConfig.type))
+                    listFree.Add(lostConfig);
             }
             var (transParent, areaID) = bath.LostsParent();
             if (listFree.Count == 0 || transParent == null)

@@ -68,9 +68,9 @@ public class GameMainCamera : MonoBehaviour
         Vector2 nowPos2 = Input.GetTouch(1).position;
         if (scalePrePos1 != Vector2.zero && scalePrePos2 != Vector2.zero)
         {
-            float v1 = Vector2.Distance(nowPos1, nowPos2);
-            float v2 = Vector2.Distance(scalePrePos1, scalePrePos2);
-            float fChange = v1 - v2;
+            float fTouchDistance = Vector2.Distance(nowPos1, nowPos2);
+            float fPrevTouchDistance = Vector2.Distance(scalePrePos1, scalePrePos2);
+            float fChange = fTouchDistance - fPrevTouchDistance;
             // Relative to the size when the pinch began: 100 pixels wider lowers it by 3; changes
             // of 2 pixels or less are ignored.
             if (Mathf.Abs(fChange) > 2)

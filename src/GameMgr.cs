@@ -360,7 +360,6 @@ public class GameMgr : UnitySingleton<GameMgr>
     public void GoDoTasks(int nTaskID)
     {
         TaskConfigData taskConfigData = Singleton<ConfigDataMgr>.Ins.getTaskConfigData(nTaskID);
-        Singleton<GameDataMgr>.Ins.CurTaskProgress();
         switch ((eTaskType)taskConfigData.taskType)
         {
             #region 解锁区域
@@ -438,9 +437,9 @@ public class GameMgr : UnitySingleton<GameMgr>
         // order, skipping broken and unbuilt ones, until one holds that device below the target
         // level.
         var deviceCfg = Singleton<ConfigDataMgr>.Ins.getAllDeviceConfigData().Where(a => a.taskType == taskConfig.taskType).ToList().ElementAt(0);
-        int listsDeviceID = deviceCfg.deviceID;
+        int nTaskDeviceID = deviceCfg.deviceID;
         var targetRooms = Singleton<ConfigDataMgr>.Ins.getAllRoomConfigData().Where(a =>
-        a.ownDeviceIDs.ToList().Contains(listsDeviceID)
+        a.ownDeviceIDs.ToList().Contains(nTaskDeviceID)
         ).ToList();
 
         foreach (var room in targetRooms)
@@ -452,7 +451,7 @@ public class GameMgr : UnitySingleton<GameMgr>
             {
                 foreach (var v in room.ownDeviceIDs)
                 {
-                    if (listsDeviceID == v && Singleton<GameDataMgr>.Ins.GetDeviceData(areaID, roomID, v).nLvl < taskConfig.target)
+                    if (nTaskDeviceID == v && Singleton<GameDataMgr>.Ins.GetDeviceData(areaID, roomID, v).nLvl < taskConfig.target)
                     {
                         nDeviceID = v;
                         break;
@@ -543,12 +542,12 @@ public class GameMgr : UnitySingleton<GameMgr>
         List<RoomConfigData> roomCfgs = Singleton<ConfigDataMgr>.Ins.getAllRoomConfigData().Where(a => a.taskType == taskConfig.taskType).ToList();
         if (roomCfgs.Count == 0) return;
         int areaID = roomCfgs[0].areaID;
-        AreaData AreaData = Singleton<GameDataMgr>.Ins.GetCurAreaData((eAreaType)areaID);
+        AreaData areaData = Singleton<GameDataMgr>.Ins.GetCurAreaData((eAreaType)areaID);
 
         int roomID = 0;
         foreach (var room in roomCfgs)
         {
-            if (!AreaData.dicRoomData.ContainsKey(room.ID))
+            if (!areaData.dicRoomData.ContainsKey(room.ID))
             {
                 roomID = room.ID;
                 break;

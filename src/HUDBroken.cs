@@ -22,9 +22,9 @@ public class HUDBroken : BaseHUDItem
     {
         // Opens the worker picker. On a pick, the marker is recycled and the chosen worker is sent
         // to this device. An ID with no worker in the current bath does nothing.
-        UnitySingleton<FormMgr>.Ins.pushPopForm<FormWorkerEvent>(new System.Action<WorkerData>((_) =>
+        UnitySingleton<FormMgr>.Ins.pushPopForm<FormWorkerEvent>(new System.Action<WorkerData>((workerData) =>
         {
-            var worker = UnitySingleton<GameMgr>.Ins.CurBath.listWorkers.FirstOrDefault(w => w.ID == _.nID);
+            var worker = UnitySingleton<GameMgr>.Ins.CurBath.listWorkers.FirstOrDefault(w => w.ID == workerData.nID);
             if (worker != null)
             {
                 HUDCanvas.Recycle(this);

@@ -106,9 +106,9 @@ public class HUDCanvas : MonoBehaviour
         BaseHUDItem hudItem = GetHUDRes("HUDBroken", transOwner);
         // If the prefab lacks the expected component, the item is still registered and returned,
         // just not initialised.
-        if (hudItem is not HUDBroken needRepair) return hudItem;
+        if (hudItem is not HUDBroken hudBroken) return hudItem;
 
-        needRepair.Init(device);
+        hudBroken.Init(device);
         return hudItem;
     }
 
@@ -186,8 +186,7 @@ public class HUDCanvas : MonoBehaviour
     /// </summary>
     public static BaseHUDItem SetHUDWait(Transform transOwner)
     {
-        var hudItem = GetHUDRes("HUDWait",transOwner);
-        return hudItem;
+        return GetHUDRes("HUDWait",transOwner);
     }
 
     /// <summary>

@@ -34,17 +34,17 @@ public class LogoZoom : MonoBehaviour
     {
         if (orientation == ScreenOrientation.Portrait || orientation == ScreenOrientation.PortraitUpsideDown)
         {
-            var temp = width / 3;
+            var nLogoWidth = width / 3;
             var dwh = 1.4238f;
-            var height = temp / dwh; 
-            logo.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(temp, height);
+            var fLogoHeight = nLogoWidth / dwh; 
+            logo.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(nLogoWidth, fLogoHeight);
         }
         else
         {
-            var temp = width / 5;
+            var nLogoHeight = width / 5;
             var dwh = 1.4238f;
-            var height = temp * dwh; 
-            logo.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(height, temp);
+            var fLogoWidth = nLogoHeight * dwh; 
+            logo.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(fLogoWidth, nLogoHeight);
         }
     }
 

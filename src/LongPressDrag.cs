@@ -118,15 +118,15 @@ public class LongPressDrag : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         bIsDraging = true;
         if (bBeginDrag)
         {
-            Vector2 v2 = new Vector2();
-            Vector2 v2_start = new Vector2();
+            Vector2 vecPointerLocalPos = new Vector2();
+            Vector2 vecPointerStartLocalPos = new Vector2();
             // 得到鼠标坐标点 投射到 画布上的 匹配坐标
             RectTransformUtility.ScreenPointToLocalPointInRectangle(GameMgr.Ins.uiCanvas.transform as RectTransform,
-                eventData.position, GameMgr.Ins.uiCamera, out v2);
+                eventData.position, GameMgr.Ins.uiCamera, out vecPointerLocalPos);
             RectTransformUtility.ScreenPointToLocalPointInRectangle(GameMgr.Ins.uiCanvas.transform as RectTransform,
-                vecPointerStartScreenPos, GameMgr.Ins.uiCamera, out v2_start);
+                vecPointerStartScreenPos, GameMgr.Ins.uiCamera, out vecPointerStartLocalPos);
             // 差值
-            Vector2 _vecPointerOffsetPos = v2 - v2_start;
+            Vector2 _vecPointerOffsetPos = vecPointerLocalPos - vecPointerStartLocalPos;
             // 最终差值 = transform 差值
             transDragTarget.localPosition = vecStartLocalPos + _vecPointerOffsetPos;
             return;
