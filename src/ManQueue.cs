@@ -9,10 +9,6 @@ using DG.Tweening;
 /// </summary>
 public class ManQueue : MonoBehaviour
 {
-    /// <summary>
-    /// Comments in this file rely on Update, Enqueue and GetQueuePosByIndex: slot positions come
-    /// from the child waypoints, read once in Init.
-    /// </summary>
     public eAreaType areaType;
     Transform[] listWayPoint;
     int nPreManCount;

@@ -28,7 +28,7 @@ public class MultiplySlot : MonoBehaviour {
 		this.index = index;
 		this.value = value;
 
-		float posX = X();
+		float posX = GetPosX();
 		//槽设置
 		rect.sizeDelta = new Vector2(nWidth, 80);
 		img_bg.transform.localPosition = new Vector3(posX, -31, 0);
@@ -38,7 +38,7 @@ public class MultiplySlot : MonoBehaviour {
 		txt_value.text = "x" + value;
 	}
 
-	float X() {
+	float GetPosX() {
 		float posX = 0;
 		// The centre index is the ceiling of half the length and 1-based; for example, 5
 		// multipliers give 3.

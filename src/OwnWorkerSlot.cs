@@ -35,12 +35,10 @@ public class OwnWorkerSlot : UISlotFancy {
 				txtLvl.text=string.Format(ConstHandler.FmtLevel, data.workerData.nLvl);
 				img_Nature.sprite = ResMgr.Ins.GetSpriteResource("icon_characterNature" +data.workerConfig.natureType);
 
-				// This flag is actually true at maximum level, so the can/can't objects are set to
-				// its negation.
-				bool canLvlup = data.workerData.nLvl >= GameDataMgr.Ins.GetWorkerMaxLvl(data.workerData.nID);
-				goCanLvlup.SetActive(!canLvlup);
-				goCantLvlup.SetActive(canLvlup);
-				if (!canLvlup) {
+				bool bLvlMax = data.workerData.nLvl >= GameDataMgr.Ins.GetWorkerMaxLvl(data.workerData.nID);
+				goCanLvlup.SetActive(!bLvlMax);
+				goCantLvlup.SetActive(bLvlMax);
+				if (!bLvlMax) {
 					var workerLvlData = GameDataMgr.Ins.GetWorkerCurLvlConfig(data.workerConfig.ID);
 					txtLvlupCost.text =workerLvlData.lvlupCosts.CountToKorM();
 					// The button sprite reflects whether the current gold covers the level-up

@@ -131,10 +131,10 @@ public class PathMover : MonoBehaviour
         if (bMoveTmp)
         {
             transform.position = Vector3.MoveTowards(transform.position, curTargetPtInfo.pos, owner.Speed * curTargetPtInfo.fSpeedRate * Time.deltaTime);
-            float br = 0.1f;
+            float fReachDist = 0.1f;
             // Above speed 40 the arrival radius widens from 0.1 to 3.
-            if (owner.Speed > 40) br = 3;
-            if (Vector3.Distance(transform.position, curTargetPtInfo.pos) < br)
+            if (owner.Speed > 40) fReachDist = 3;
+            if (Vector3.Distance(transform.position, curTargetPtInfo.pos) < fReachDist)
             {
                 OnReachPt(curTargetPtInfo);
             }

@@ -25,12 +25,10 @@ public class SubStatisticsAreaSlot : UIItemSlot
         if (data != null)
         {
             BaseArea area = GameMgr.Ins.CurBath.GetAreaFromType(data.areaType);
-            // True while the area is still locked, because the manager result is negated. The lock
-            // flag follows it directly.
-            bool bIsUnlock = !GameDataMgr.Ins.IsAreaUnlock(area.areaType);
+            bool bIsLock = !GameDataMgr.Ins.IsAreaUnlock(area.areaType);
             
-            goLockFlag.SetActive(bIsUnlock);
-            goUnlockFlag.SetActive(!bIsUnlock);
+            goLockFlag.SetActive(bIsLock);
+            goUnlockFlag.SetActive(!bIsLock);
             
             AreaConfigData config = ConfigDataMgr.Ins.getAreaConfigData(area.ID, true);
             txtTitle.text = Localization.Get(config.areaName);
@@ -38,7 +36,7 @@ public class SubStatisticsAreaSlot : UIItemSlot
             
             // Locked areas stop here, so income, service time and the good/bad flags keep whatever
             // they last showed.
-            if (bIsUnlock) return;
+            if (bIsLock) return;
 
             double balance = GameDataMgr.Ins.AreaIncomeEachMinute(area.ID);
             txtVal_Income.text = string.Format(Localization.Get("str_permin"), ToolsMgr.CountToKorM(balance));

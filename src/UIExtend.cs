@@ -7,7 +7,7 @@ public static class UIExtend
     {
         // Skips making a new Material when already grey; every other call with true creates a new
         // instance.
-        if (isGray == true && image.material.shader.name == "Sprites/Gray")
+        if (isGray && image.material.shader.name == "Sprites/Gray")
             return;
 
         image.material = isGray ? new Material(Shader.Find("Sprites/Gray")) : null;
@@ -15,7 +15,7 @@ public static class UIExtend
 
     public static void setGray(this Text text, bool isGray)
     {
-        if (isGray == true && text.material.shader.name == "Sprites/Gray")
+        if (isGray && text.material.shader.name == "Sprites/Gray")
             return;
 
         text.material = isGray ? new Material(Shader.Find("Sprites/Gray")) : null;

@@ -62,8 +62,6 @@ public class UIItemGrid : MonoBehaviour
             cellHeight = m_template.GetComponent<RectTransform>().rect.height * m_template.transform.localScale.y;
         }
 
-        var width = GetComponentInParent<RectTransform>().rect.width;
-        
         if (mArrangement == Arrangement.Horizontal)
         {
             var addWidth = cellWidth * maxPerLine;
@@ -264,42 +262,42 @@ public class UIItemGrid : MonoBehaviour
         // Row count is the data count divided by maxPerLine, rounded up: 10 items at 4 per line
         // give 3 rows. maxPerLine must be above zero.
         int dataCount = mDataList != null ? mDataList.Count : 0;
-        int nTemp = (dataCount / maxPerLine);
+        int nLineCount = (dataCount / maxPerLine);
         if (dataCount % maxPerLine > 0)
         {
-            nTemp++;
+            nLineCount++;
         }
 
-        float x1;
-        float y1;
+        float fGridWidth;
+        float fGridHeight;
         if (bAllowDiffHeightSlot)
         {
             if (mArrangement == Arrangement.Horizontal)
             {
-                x1 = cellWidth * maxPerLine;
-                y1 = wholeSize;
+                fGridWidth = cellWidth * maxPerLine;
+                fGridHeight = wholeSize;
             }
             else
             {
-                x1 = wholeSize;
-                y1 = cellHeight * maxPerLine;
+                fGridWidth = wholeSize;
+                fGridHeight = cellHeight * maxPerLine;
             }
         }
         else
         {
             if (mArrangement == Arrangement.Horizontal)
             {
-                x1 = cellWidth * maxPerLine;
-                y1 = cellHeight * nTemp;
+                fGridWidth = cellWidth * maxPerLine;
+                fGridHeight = cellHeight * nLineCount;
             }
             else
             {
-                x1 = cellWidth * nTemp;
-                y1 = cellHeight * maxPerLine;
+                fGridWidth = cellWidth * nLineCount;
+                fGridHeight = cellHeight * maxPerLine;
             }
         }
         // BottomPadding is added to the height only.
-        GetComponent<RectTransform>().sizeDelta = new Vector2(x1, y1 + BottomPadding);
+        GetComponent<RectTransform>().sizeDelta = new Vector2(fGridWidth, fGridHeight + BottomPadding);
         // Restores the previous selection, clamped to the last shown slot: index 7 with 5 items
         // becomes 4.
         if (mAutoSelect && mSelectIndex != -1 && targetCount > 0)
@@ -317,15 +315,15 @@ public class UIItemGrid : MonoBehaviour
     /// </summary>
     public List<UIItemSlot> getListSlot()
     {
-        List<UIItemSlot> temp = new List<UIItemSlot>();
+        List<UIItemSlot> listSlot = new List<UIItemSlot>();
         foreach (UIItemSlot itemSlot in mItemSlotList)
         {
             if (itemSlot.gameObject.activeInHierarchy)
             {
-                temp.Add(itemSlot);
+                listSlot.Add(itemSlot);
             }
         }
-        return temp;
+        return listSlot;
     }
 
     public UIItemSlot SelectItem
@@ -387,7 +385,7 @@ public class UIItemGrid : MonoBehaviour
     /// Searches inactive children too, but matches only slots that are active themselves and
     /// selectable. If none has this nIndex, nothing happens.
     /// </summary>
-    public void SelectItemSlot(int itemSlot)
+    public void SelectItemSlot(int nIndex)
     {
         UIItemSlot[] items = transform.gameObject.GetComponentsInChildren<UIItemSlot>(true);
         for(int i = 0; i < items.Length; ++i)
@@ -396,7 +394,7 @@ public class UIItemGrid : MonoBehaviour
             {
                 if (items[i].CanSelect())
                 {
-                    if (items[i].nIndex == itemSlot)
+                    if (items[i].nIndex == nIndex)
                     {
                         SelectItemSlot(items[i]);
                         return;

@@ -26,7 +26,7 @@ public class UIItemSlot : DirtyNode
     [HideInInspector]
     public bool bTopUpTarget;
 
-    private UIItemData nItemData;
+    private UIItemData m_ItemData;
 
     public enum ScaleSelectSpriteStyle
     {
@@ -60,7 +60,7 @@ public class UIItemSlot : DirtyNode
     }
 
     public T GetItemData<T>() where T : UIItemData {
-        return nItemData as T;
+        return m_ItemData as T;
     }
 
     protected void Awake()
@@ -97,7 +97,7 @@ public class UIItemSlot : DirtyNode
 
     public virtual void SetItemData(UIItemData itemData)
     {
-        nItemData = itemData;
+        m_ItemData = itemData;
     }
 
     protected virtual void UnSelected()

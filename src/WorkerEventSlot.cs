@@ -99,13 +99,13 @@ public class WorkerEventSlot : UISlotFancy
                 
                 if(bMove)
                 {
-                    float tt = GameDataMgr.Ins.GetWorkerRepairCleanSpeed(
+                    float fTime = GameDataMgr.Ins.GetWorkerRepairCleanSpeed(
                         worker.ID, 
                         worker.deviceRepairOrCleaning.IsDirty ? eWorkerMoveType.Clean : eWorkerMoveType.Repair
                         );
                     // One second is added, so a speed of 5 gives a countdown ending 6 seconds from
                     // now.
-                    dtTime = TimeHandler.Now.AddSeconds(tt + 1);
+                    dtTime = TimeHandler.Now.AddSeconds(fTime + 1);
                 }
 
                 // Idle workers stop here, so the skill icon keeps its previous sprite.
