@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum SpiralMode { ExpandingRadius }
+    public enum SpiralMode { Expand }
 }
 
 namespace DG.Tweening.Plugins.Core

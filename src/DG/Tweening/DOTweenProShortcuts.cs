@@ -40,7 +40,7 @@ namespace DG.Tweening
 		/// <param name="snapping">If TRUE the tween will smoothly snap all values to integers</param>
 		public static Tweener DOSpiral(
 			this Transform target, float duration, Vector3? axis = null,
-			SpiralMode mode = SpiralMode.ExpandingRadius, float speed = 1, float frequency = 10, float depth = 0,
+			SpiralMode mode = SpiralMode.Expand, float speed = 1, float frequency = 10, float depth = 0,
 			bool snapping = false
 		)
 		{
@@ -82,7 +82,7 @@ namespace DG.Tweening
 		/// <param name="snapping">If TRUE the tween will smoothly snap all values to integers</param>
 		public static Tweener DOSpiral(
 			this Rigidbody target, float duration, Vector3? axis = null,
-			SpiralMode mode = SpiralMode.ExpandingRadius, float speed = 1, float frequency = 10, float depth = 0,
+			SpiralMode mode = SpiralMode.Expand, float speed = 1, float frequency = 10, float depth = 0,
 			bool snapping = false
 		)
 		{
