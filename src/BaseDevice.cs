@@ -318,8 +318,8 @@ public class BaseDevice : DirtyNode
             {
                 dicOwnMan.Remove(key);
 
-                // Office devices never break. Every arrBrokenParam[0]-th use rolls against arrBrokenParam[1]; on
-                // success it is dirty or broken with equal odds.
+                // Office devices never break. Every arrBrokenParam[0]-th use rolls against
+                // arrBrokenParam[1]; on success it is dirty or broken with equal odds.
                 if(ownRoom.OwnArea.areaType != eAreaType.Office)
                 {
                     var arrBrokenParam = Tool.Database.ConfigDataMgr.GlobalData.deviceBrokenParam;

@@ -158,8 +158,8 @@ public class FormMain : Form
     {
         var task = Singleton<GameDataMgr>.Ins.CurTaskProgress();
         var taskConfig = ConfigDataMgr.Ins.getTaskConfigData(task.nID);
-        // UnlockArea formats an area name from the target number, BuildRoom_Foot to GetIncome insert
-        // the raw target, and any other type uses the config's count and target.
+        // UnlockArea formats an area name from the target number, BuildRoom_Foot to GetIncome
+        // insert the raw target, and any other type uses the config's count and target.
         if (taskConfig.taskType == (int)eTaskType.UnlockArea)
         {
             txt_taskDesc.text = string.Format(Localization.Get(taskConfig.taskDesc), Localization.Get("str_area_" + task.dbTarget));
